@@ -1,0 +1,93 @@
+/*
+ * Steps a wizard through an ordered list of screen numbers instead of consecutive ones.
+ * incrementIndicator is a position in ivIncrementList, and ivScreenCounter holds the screen number
+ * at that position. next shows the current screen and then advances. previous steps back, shows
+ * that screen and advances again, and sets cancel once the counter is at or below the first listed
+ * screen.
+ */
+using System;
+
+
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+using leagueScheduler.classes.license;
+
+namespace leagueScheduler.classes.application 
+{
+    class DirectAccessWizard : ClassicWizard 
+    {
+        private List<int> ivIncrementList;
+        private int incrementIndicator;
+
+        public override bool hasNext() 
+        {
+            return incrementIndicator < ivIncrementList.Count;
+        }
+
+        public override bool next() 
+        {
+            if (this.hasNext())
+            {
+                if(this.showScreen())
+                    this.increment();
+                else
+                    return false;
+            }
+
+            return true;
+        }
+
+        public override bool previous() 
+        {
+            bool result = false;
+            ivDoingPrevious = true;
+
+            if (ivScreenCounter > this.ivIncrementList[0])
+            {
+                this.decrement();
+
+                result = this.showScreen();
+
+                if (result)
+                    this.increment();
+            }
+
+            if (ivScreenCounter <= this.ivIncrementList[0])
+            {
+                this.setCancel(true);
+            }
+            
+            ivDoingPrevious = false;
+
+            return result;
+        }
+
+        private void increment() 
+        {
+            try
+            {
+                // Moving past the last entry throws, and the counter then just advances by one:
+                // for the list {2,5,7}, at index 2 the counter 7 becomes 8 and hasNext turns
+                // false.
+                ivScreenCounter = this.ivIncrementList[++this.incrementIndicator];
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                ivScreenCounter++;
+            }
+        }
+
+        private void decrement() 
+        {
+            try
+            {
+                ivScreenCounter = this.ivIncrementList[--this.incrementIndicator];
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                ivScreenCounter--;
+            }
+        }
+    }
+}
