@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using leagueScheduler.classes.license;
 
 namespace leagueScheduler.classes.application 
 {

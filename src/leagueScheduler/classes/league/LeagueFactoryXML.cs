@@ -10,7 +10,6 @@ using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
 
-using leagueScheduler.classes.validation;
 using leagueScheduler.classes.utility;
 
 namespace leagueScheduler.classes.league

@@ -10,7 +10,6 @@
  */
 using System;
 using System.Collections;
-using System.Data;
 using leagueScheduler.classes.league.schedule;
 using leagueScheduler.classes.league.division;
 using leagueScheduler.classes.league.matchups;

@@ -15,7 +15,7 @@ using System.Security.Principal;
 using System.Security.AccessControl;
 
 using leagueScheduler.classes;
-using AppController = leagueScheduler.classes.Global.AppController;
+using static leagueScheduler.classes.Global;
 
 namespace leagueScheduler.forms.mdi
 {

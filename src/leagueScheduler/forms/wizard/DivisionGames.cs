@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using leagueScheduler.classes.league.division;
 using leagueScheduler.classes.utility;
 using leagueScheduler.classes;
-using leagueScheduler.classes.events;
 using leagueScheduler.classes.utility.treeNodes;
 using leagueScheduler.classes.utility.listViewItems;
 using leagueScheduler.classes.league.matchups;

@@ -17,7 +17,6 @@ using leagueScheduler.classes;
 using leagueScheduler.classes.utility;
 using leagueScheduler.classes.league;
 using leagueScheduler.classes.league.division;
-using leagueScheduler.classes.league.conference;
 using leagueScheduler.classes.utility.listViewItems;
 
 namespace leagueScheduler.forms.wizard

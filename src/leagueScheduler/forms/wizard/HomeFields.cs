@@ -10,10 +10,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using leagueScheduler.classes.league.division;
-using leagueScheduler.classes.league.game;
-using leagueScheduler.classes.database;
 using leagueScheduler.classes.@field;
-using leagueScheduler.classes.utility.exception;
 using leagueScheduler.classes.utility.listViewItems;
 
 namespace leagueScheduler.forms.wizard

@@ -22,7 +22,7 @@ using leagueScheduler.classes.league.schedule;
 using leagueScheduler.classes.@field;
 using leagueScheduler.classes.placement;
 using leagueScheduler.classes.utility.listViewItems;
-using leagueScheduler.classes.Global;
+using static leagueScheduler.classes.Global;
 using leagueScheduler.classes.exceptions;
 using leagueScheduler.forms.mdi.schedule;
 

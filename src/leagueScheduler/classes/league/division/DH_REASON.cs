@@ -7,10 +7,7 @@ using leagueScheduler.classes.@field;
 using leagueScheduler.classes.league.schedule;
 using leagueScheduler.classes.league.matchups;
 
-using leagueScheduler.classes.league.exceptions;
-using leagueScheduler.classes.league.division.teamdivision;
 
-using leagueScheduler.classes.league.division.teamdivision.test;
 
 namespace leagueScheduler.classes.league.division
 {

@@ -4,9 +4,6 @@
  */
 using leagueScheduler.classes.@field;
 using leagueScheduler.classes.league.schedule;
-using leagueScheduler.classes.league.division.teamdivision;
-using leagueScheduler.classes.league.division.teamdivision.test;
-using leagueScheduler.classes.league.matchups.pitchtype;
 
 namespace leagueScheduler.classes.league.matchups
 {

@@ -12,7 +12,6 @@ using leagueScheduler.classes.field;
 using System.Collections;
 using leagueScheduler.classes.league.schedule;
 using System.Data.OleDb;
-using leagueScheduler.classes.utility.schedule;
 using leagueScheduler.classes;
 using System.Windows.Forms;
 using leagueScheduler.classes.utility.listViewItems;

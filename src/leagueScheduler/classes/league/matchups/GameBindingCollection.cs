@@ -6,7 +6,6 @@ using System.Collections;
 using System.Data.OleDb;
 
 using leagueScheduler.classes.@field;
-using leagueScheduler.classes.league.idGenerator;
 using leagueScheduler.classes.league.division;
 
 namespace leagueScheduler.classes.league.matchups

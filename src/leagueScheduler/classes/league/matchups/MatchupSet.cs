@@ -12,7 +12,6 @@ namespace leagueScheduler.classes.league.matchups
     using System.Collections.Generic;
     using leagueScheduler.classes.league.division;
     using System.Collections;
-    using leagueScheduler.classes.Global;
     using System.Data.OleDb;
 
     /// <summary>

@@ -8,8 +8,6 @@ using leagueScheduler.classes.league.matchups;
 using leagueScheduler.classes.league.schedule;
 using leagueScheduler.classes.@field;
 using leagueScheduler.classes.league;
-using leagueScheduler.classes.league.division.teamdivision;
-using leagueScheduler.classes.league.matchups.pitchtype;
 
 using leagueScheduler.forms; //need for listview object access
 

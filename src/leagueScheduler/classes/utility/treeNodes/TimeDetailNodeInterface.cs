@@ -11,7 +11,6 @@ using leagueScheduler.classes.@field;
 using leagueScheduler.classes.league;
 using leagueScheduler.forms;
 using System.Collections;
-using leagueScheduler.classes.league.division.teamdivision;
 using leagueScheduler.classes.league.matchups;
 
 namespace leagueScheduler.classes.utility.treeNodes

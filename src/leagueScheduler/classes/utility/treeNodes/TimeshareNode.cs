@@ -8,10 +8,7 @@ namespace leagueScheduler.classes.utility.treeNodes
     using leagueScheduler.classes.league.division;
     using leagueScheduler.classes.league.schedule;
     using leagueScheduler.classes.league.matchups;
-    using leagueScheduler.classes.Global;
-    using leagueScheduler.classes.@interface.tree;
     using leagueScheduler.classes.utility;
-    using leagueScheduler.classes.league.common;
 
     public class TimeshareNode : TreeNode
     {

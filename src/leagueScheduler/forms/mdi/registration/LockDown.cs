@@ -9,7 +9,7 @@ namespace leagueScheduler.forms.mdi.registration
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using leagueScheduler.classes.Global;
+    using static leagueScheduler.classes.Global;
 
     public class LockDown : Form
     {
