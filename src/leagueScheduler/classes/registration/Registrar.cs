@@ -319,7 +319,7 @@ namespace leagueScheduler.classes.registration
             date = getTrialBeginDate();
             try
             {
-                DateTime check2 = DateTime.Parse(date.ToString());
+                DateTime check2 = DateTime.Parse(date ?? "");
                 check2 = new DateTime(check2.Ticks);
             }
             catch (FormatException)

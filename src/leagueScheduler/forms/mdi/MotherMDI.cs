@@ -12,14 +12,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using leagueScheduler.forms.mdi.home;
 using leagueScheduler.forms.mdi.options;
 using leagueScheduler.forms.mdi.reports;
 using leagueScheduler.classes;
 using leagueScheduler.classes.utility;
-using leagueScheduler.forms.mdi.options.start_new_options;
-using leagueScheduler.forms.mdi.options.division_names_options;
-using leagueScheduler.forms.mdi.options.field_names_format_options;
 using leagueScheduler.classes.exceptions;
 using leagueScheduler.classes.league;
 using System.Deployment.Application;
@@ -121,6 +117,11 @@ private System.Windows.Forms.MenuItem iVexportReport;
 		/// Owns mainMenu and updateController1, so disposing it in Dispose releases both.
 		/// </summary>
 		private System.ComponentModel.IContainer components;
+
+		public MotherMDI()
+		{
+			InitializeComponent();
+		}
 
 
 		/// <summary>

@@ -36,6 +36,12 @@ namespace leagueScheduler.forms.mdi
         /// </summary>
         private DialogResult _Result;
 
+        public StartNewOptions(DialogResult pResult)
+        {
+            _Result = pResult;
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

@@ -21,6 +21,11 @@ namespace leagueScheduler.forms.mdi
 {
     public partial class Upgrade : Form
     {
+        public Upgrade()
+        {
+            InitializeComponent();
+        }
+
         private void okButton_Click(object sender, EventArgs e)
         {
             // Blank or whitespace-only input is ignored silently, with no message shown.

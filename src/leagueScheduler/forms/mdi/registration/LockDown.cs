@@ -24,6 +24,11 @@ namespace leagueScheduler.forms.mdi.registration
 
         #endregion
 
+        public LockDown()
+        {
+            InitializeComponent();
+        }
+
         private void LockDown_Load(object sender, EventArgs e)
         {
 
