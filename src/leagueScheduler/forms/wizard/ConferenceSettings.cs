@@ -46,6 +46,13 @@ namespace leagueScheduler.forms.wizard
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
+		/// <summary>
+		/// Builds the controls; setConference must follow before the form is shown.
+		/// </summary>
+		public ConferenceSettings() {
+			this.InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing) {
 			if (disposing && this.components != null) {
 				this.components.Dispose();

@@ -70,6 +70,13 @@ namespace leagueScheduler.forms.wizard {
 		/// </summary>
 		private TimeBlock rvTimeBlock;
 
+		/// <summary>
+		/// Builds the controls; setResult, then setTimeBlock when editing, then initForm follow.
+		/// </summary>
+		public ExceptionDetail() {
+			InitializeComponent();
+		}
+
 		protected override void Dispose( bool disposing ) {
 			if( disposing ) {
 				if (components != null) {

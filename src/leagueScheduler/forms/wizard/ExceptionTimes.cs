@@ -49,6 +49,14 @@ namespace leagueScheduler.forms.wizard
         /// </summary>
         private TimeBlockListItem currSelected;
 
+        /// <summary>
+        /// Builds the controls; the tree is filled from the league when the form loads.
+        /// </summary>
+        public ExceptionTimes()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing) 
         {
             if (disposing && (components != null)) 

@@ -56,6 +56,13 @@ namespace leagueScheduler.forms.wizard
 		#region Public Methods
 
 		///
+		/// Builds the controls; setDivision must follow before the form is shown.
+		///
+		public HomeFields() {
+			InitializeComponent();
+		}
+
+		///
 		/// Sets the Division to be edited
 		///
 		public void setDivision(Division pDiv) {

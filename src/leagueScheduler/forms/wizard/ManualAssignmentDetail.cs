@@ -48,6 +48,14 @@ namespace leagueScheduler.forms.wizard
 		private System.Windows.Forms.Label label3;
 
 		/// <summary>
+		/// Builds the controls; initForm must follow with the game to place.
+		/// </summary>
+		public ManualAssignmentDetail()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
 		/// Initializes all the form with matchup information and fields.
 		/// </summary>
 		public void initForm( Game pGame )
@@ -65,13 +73,15 @@ namespace leagueScheduler.forms.wizard
 			// reused.
 			mvLocationList.Items.Clear();
 
-			foreach( Field f in pGame.getDivision().getAllowedFields() )
+			// A division with no allowed fields may use every field, so the league's fields are
+			// filtered through hasAllowedField.
+			foreach( Field f in Global.ivLeague.getFieldCollection() )
 			{
-				mvLocationList.Items.Add( new FieldListItem( f ) );
+				if( pGame.getDivision().hasAllowedField( f ) )
+					mvLocationList.Items.Add( new FieldListItem( f ) );
 			}
 
-			// Setting index 0 raises SelectedIndexChanged, so fieldChanged fills the tree here. If
-			// the division allows no fields, this assignment throws ArgumentOutOfRangeException.
+			// Setting index 0 raises SelectedIndexChanged, so fieldChanged fills the tree here.
 			mvLocationList.SelectedIndex = 0;
 
 			clearStatus();

@@ -2,9 +2,9 @@
  * Dialog that edits a league's team groups and the timing rules that bind them, working on one
  * bindings object and writing into a second only when OK is pressed. The New, Edit and Remove
  * handlers change the working object and then rebuild or update the list box. populateForm loads
- * the time spinners and the list from the working object, and updateEnabledState ties the
- * minimum-gap controls to the check box. setResult must be called before OK or Cancel, since both
- * report their outcome through the result it stores.
+ * the time spinners, the check box and the list from the working object; the check box writes
+ * back into it, and updateEnabledState ties the minimum-gap controls to it. setResult must be
+ * called before OK or Cancel, since both report their outcome through the result it stores.
  */
 using System;
 using System.ComponentModel;
@@ -49,6 +49,19 @@ namespace leagueScheduler.forms.wizard
         private Label label5;
         private NumericUpDown MinMinutesUpDown;
         private NumericUpDown MinHoursUpDown;
+
+        /// <summary>
+        /// Takes the league's bindings as the target and edits a deep copy of them, so nothing
+        /// reaches the league before OK.
+        /// </summary>
+        public TeamBindingsForm()
+        {
+            InitializeComponent();
+            ivOriginalBindings = Global.ivLeague.getTeamBindings();
+            ivBindings = new TeamBindings();
+            ivBindings.copyFrom(ivOriginalBindings);
+            populateForm();
+        }
 
         public void setResult(FormResult pResult)
         {
@@ -119,6 +132,7 @@ namespace leagueScheduler.forms.wizard
             MinMinutesUpDown.Value = ivBindings.MinTimeDiffField.Minutes;
             MaxHoursUpDown.Value = ivBindings.MaxTimeSameField.Hours;
             MaxMinutesUpDown.Value = ivBindings.MaxTimeSameField.Minutes;
+            AllowSameDayCheckBox.Checked = ivBindings.AllowDiffField;
             GroupsListBox.Items.Clear();
             GroupListItem item = null;
             foreach (TeamGroup group in ivBindings.getAllGroups())
@@ -139,6 +153,7 @@ namespace leagueScheduler.forms.wizard
 
         private void AllowSameDayCheckBox_CheckedChanged(object sender, EventArgs e)
         {
+            ivBindings.AllowDiffField = AllowSameDayCheckBox.Checked;
             updateEnabledState();
         }
 
