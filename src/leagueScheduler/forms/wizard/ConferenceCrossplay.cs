@@ -3,8 +3,9 @@
  * other conference of the same division, in division order, with a check on each one already in
  * the conference's no-crossplay list. Like ConferenceSettings it writes straight into the
  * conference: checking a row calls addNoCrossplay, unchecking calls removeNoCrossplay (both keep
- * the two sides in step), so Close only closes the form. A shared flag stops the checks set while
- * loading from being written back.
+ * the two sides in step), and either marks the conference dirty so its division's games are
+ * generated again; Close only closes the form. A shared flag stops the checks set while loading
+ * from being written back.
  */
 using System;
 using System.Collections;
