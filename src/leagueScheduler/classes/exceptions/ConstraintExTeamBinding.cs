@@ -2,6 +2,8 @@
  * Marks a team binding violation with the advanced-option severity and gives its warning the title
  * Team Binding Violation.
  */
+using leagueScheduler.classes.league.matchups;
+
 namespace leagueScheduler.classes.exceptions
 {
 	/// <summary>
@@ -10,6 +12,11 @@ namespace leagueScheduler.classes.exceptions
 	/// </summary>
 	internal class ConstraintExTeamBinding : ConstraintException
 	{
+		public ConstraintExTeamBinding(string pMessage, Game pGame) : base(pMessage, pGame)
+		{
+			setSeverity();
+		}
+
 		public void setSeverity()
 		{
 			setSeverity(ConstraintException.Severity.AdvancedOption);

@@ -2,6 +2,8 @@
  * When setSeverity is called without arguments, the duplicate-ID constraint violation is marked as
  * fatal.
  */
+using leagueScheduler.classes.league.matchups;
+
 namespace leagueScheduler.classes.exceptions
 {
 	/// <summary>
@@ -10,6 +12,11 @@ namespace leagueScheduler.classes.exceptions
 	/// </summary>
 	internal class ConstraintExUniqueExistence : ConstraintException
 	{
+		public ConstraintExUniqueExistence(string pMessage, Game pGame) : base(pMessage, pGame)
+		{
+			setSeverity();
+		}
+
 		public void setSeverity()
 		{
 			setSeverity(ConstraintException.Severity.Fatal);

@@ -30,6 +30,24 @@ namespace leagueScheduler.classes.exceptions
         /// </summary>
         private ArrayList ivConflictGames;
 
+        /// <summary>
+        /// Starts with no conflict games and severity Okay; each subclass sets its own severity.
+        /// </summary>
+        public ConstraintException(string pMessage) : base(pMessage)
+        {
+            ivConflictGames = new ArrayList();
+        }
+
+        public ConstraintException(string pMessage, Game pGame) : this(pMessage)
+        {
+            addConflictGame(pGame);
+        }
+
+        public ConstraintException(string pMessage, ArrayList pGames) : this(pMessage)
+        {
+            addConflictGames(pGames);
+        }
+
         public void addConflictGame(Game pGame)
         {
             ivConflictGames.Add(pGame);

@@ -23,6 +23,12 @@ namespace leagueScheduler.classes.field
 		/// </summary>
 		private FieldOpeningCollection myOpenings;
 
+		public Field()
+		{
+			myFMTimeBlocks = new ArrayList();
+			myOpenings = new FieldOpeningCollection();
+		}
+
 		public void setID(int pID) {myID = pID;}
 		public int ID {get {return myID;}}
 

@@ -20,6 +20,8 @@ namespace leagueScheduler.classes.field
 	{
 		public FieldCollection()
 		{
+			// setFieldType trims the current type, so it must never be null.
+			myFieldType = "Field";
 		}
 
 		#region "Fields"

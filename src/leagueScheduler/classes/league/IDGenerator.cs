@@ -23,6 +23,12 @@ namespace leagueScheduler.classes.league
         /// League whose divisions, fields, timeshares and participants most next methods scan.
         /// </summary>
         private League ivLeague;
+
+        public IDGenerator(League pLeague)
+        {
+            this.ivLeague = pLeague;
+        }
+
 		public int nextConferenceID()
 		{
 			/*A conference ID is unique across all divisions*/

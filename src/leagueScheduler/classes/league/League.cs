@@ -46,6 +46,23 @@ namespace leagueScheduler.classes.league
         private RankingPoints ivRankingPoints;
         private ParticipantController ivParticipantController;        
 
+        /// <summary>
+        /// Starts with an empty name, because setName trims the stored one, and with every part
+        /// empty but present.
+        /// </summary>
+        public League()
+        {
+            this.ivLeagueName = "";
+            this.ivDivision = new ArrayList();
+            this.ivTimeshare = new ArrayList();
+            this.ivFieldCollection = new FieldCollection();
+            this.ivTeamBindings = new TeamBindings();
+            this.ivIDGenerator = new IDGenerator(this);
+            this.ivTimeBlockController = new TimeBlockController();
+            this.ivRankingPoints = new RankingPoints();
+            this.ivParticipantController = new ParticipantController();
+        }
+
         public TeamBindings getTeamBindings()
         {
             return ivTeamBindings;

@@ -22,6 +22,35 @@ namespace leagueScheduler.classes.league
 
 		private static StringCollection mTiebreakStrings = new StringCollection();
 
+		/// <summary>
+		/// Fills the shared tiebreak list once. TiebreakIndex indexes it, and each entry names one
+		/// of the TeamRank figures that decides between teams level on ranking points.
+		/// </summary>
+		static RankingPoints()
+		{
+			mTiebreakStrings.AddRange(new string[] {
+				"Most Wins",
+				"Fewest Losses",
+				"Most Ties",
+				"Most Points For",
+				"Fewest Points Against"});
+		}
+
+		public RankingPoints()
+		{
+		}
+
+		/// <summary>
+		/// Copies the four values, so edits to the copy leave pPoints as it was.
+		/// </summary>
+		public RankingPoints(RankingPoints pPoints)
+		{
+			this.WinPoints = pPoints.WinPoints;
+			this.LossPoints = pPoints.LossPoints;
+			this.TiePoints = pPoints.TiePoints;
+			this.TiebreakIndex = pPoints.TiebreakIndex;
+		}
+
 		public int WinPoints
 		{
 			get{return mWinPoints;}

@@ -17,6 +17,11 @@ namespace leagueScheduler.classes.league
         /// </summary>
         private ArrayList participants;
 
+        public Roster()
+        {
+            this.participants = new ArrayList();
+        }
+
         public void addPlayer(Participant pParticipant)
         {
             participants.Add(pParticipant);

@@ -54,6 +54,15 @@ namespace leagueScheduler.classes.placement
 		/// </summary>
 		private CalendarIndex mvCalendar;
 
+		/// <summary>
+		/// The stats report every step to pForm, which shows the engine's progress.
+		/// </summary>
+		public GamePlacementEngine(forms.wizard.GamePlacement pForm)
+		{
+			mvPlacementStats = new GamePlacementStats(pForm);
+			mvPlacementFilter = new GamePlacementFilter();
+		}
+
 		public GamePlacementStats getPlacementStats()
 		{
 			return mvPlacementStats;

@@ -30,6 +30,17 @@ namespace leagueScheduler.classes.placement
         /// </summary>
         private ArrayList moves;
 
+        /// <summary>
+        /// The game's moves are drawn from its division's timeshare.
+        /// </summary>
+        public GamePriority(Game pGame)
+        {
+            game = pGame;
+            timeshare = pGame.getDivision().getTimeshare();
+            candidateMoves = new ArrayList();
+            moves = new ArrayList();
+        }
+
 
         public void setController(GamePriorityController pController)
         {

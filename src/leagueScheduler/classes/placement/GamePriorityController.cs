@@ -20,15 +20,23 @@ namespace leagueScheduler.classes.placement
         private ArrayList priorities;
         private TimeSlotDemand slotDemand;
         /// <summary>
-        /// Starts false, so getNext returns the stored nextPriority unchanged until a successful
-        /// placement sets it.
+        /// Starts true, so the first getNext ranks the games added so far; after that only a
+        /// successful placement sets it again.
         /// </summary>
-        private bool needsRefresh = false;
+        private bool needsRefresh = true;
         private GameTimeOfDayController todController;
         /// <summary>
         /// Best priority from the last refresh, or null when no priority had any move.
         /// </summary>
         private GamePriority nextPriority;
+
+        public GamePriorityController(TimeSlotWeek pSlotWeek, GameTimeOfDayController pTODController)
+        {
+            slotWeek = pSlotWeek;
+            todController = pTODController;
+            priorities = new ArrayList();
+            slotDemand = new TimeSlotDemand();
+        }
 
 
         public GameTimeOfDayController getTODController()

@@ -41,6 +41,16 @@ namespace leagueScheduler.classes.placement
         private Hashtable gamesPerTeamFloor;
         private Hashtable gamesPerTeamCeiling;
 
+        public GameTimeOfDay(Timeshare pTimeshare, TimeSpan pTimeOfDay)
+        {
+            timeshare = pTimeshare;
+            timeOfDay = pTimeOfDay;
+            slots = new ArrayList();
+            locations = new ArrayList();
+            gamesPerTeamFloor = new Hashtable();
+            gamesPerTeamCeiling = new Hashtable();
+        }
+
 
         /// <summary>
         /// Gets the timeshare this instance belongs to.

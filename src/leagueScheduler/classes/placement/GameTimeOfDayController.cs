@@ -21,6 +21,17 @@ namespace leagueScheduler.classes.placement
         private CalendarIndex ivCalendarIndex;
 
         /// <summary>
+        /// Groups the index's slots at once, so the figures reflect the slots and games as they
+        /// stand when the controller is made.
+        /// </summary>
+        public GameTimeOfDayController(CalendarIndex pCalendarIndex)
+        {
+            ivCalendarIndex = pCalendarIndex;
+            ivAllGTOD = new ArrayList();
+            buildGTODS();
+        }
+
+        /// <summary>
         /// A new bucket is created only when no existing one accepts the slot. It takes the slot's
         /// timeshare and the time-of-day part of the slot's time.
         /// </summary>

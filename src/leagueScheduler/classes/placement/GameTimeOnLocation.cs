@@ -24,6 +24,13 @@ namespace leagueScheduler.classes.placement
         private ArrayList slots;
         private int totalGameDemand;
 
+        public GameTimeOnLocation(GameTimeOfDay pTimeOfDay, Field pLocation)
+        {
+            this.timeOfDay = pTimeOfDay;
+            this.location = pLocation;
+            this.slots = new ArrayList();
+        }
+
 
         public Field getLocation()
         {

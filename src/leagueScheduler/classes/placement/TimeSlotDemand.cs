@@ -17,6 +17,11 @@ namespace leagueScheduler.classes.placement
     {
         private Dictionary<int, int> demandBySlot;
 
+        public TimeSlotDemand()
+        {
+            demandBySlot = new Dictionary<int, int>();
+        }
+
 
         public void increase(TimeSlot pSlot)
         {

@@ -23,6 +23,18 @@ namespace leagueScheduler.classes.placement
         private PlacementProgress ivPP;
         private ArrayList ivConflictCache;
 
+        /// <summary>
+        /// The source is the game's slot when the move is made, which undo returns it to; a null
+        /// pTo moves the game out of its slot.
+        /// </summary>
+        public TimeSlotMove(Game pGame, TimeSlot pTo)
+        {
+            ivGame = pGame;
+            ivFrom = pGame.getTimeSlot();
+            ivTo = pTo;
+            ivPP = new PlacementProgress();
+        }
+
         public Game getGame()
         {
             return ivGame;

@@ -19,6 +19,20 @@ namespace leagueScheduler.classes.placement
         private ArrayList ivFixedPerDepth;
         private int ivDepth;
 
+        /// <summary>
+        /// Starts at depth 0 with one empty level, so moves can be recorded before any marker.
+        /// </summary>
+        public TimeSlotMoveHistory()
+        {
+            ivMoveHistory = new ArrayList();
+            ivFixedGames = new ArrayList();
+            ivMovePerDepth = new ArrayList();
+            ivFixedPerDepth = new ArrayList();
+            ivMovePerDepth.Add(new ArrayList());
+            ivFixedPerDepth.Add(new ArrayList());
+            ivDepth = 0;
+        }
+
         public void undo(int pDepthMarker)
         {
             ArrayList lMoves;

@@ -50,6 +50,17 @@ namespace leagueScheduler.classes.league.division
         private bool ivIsDirty = true;
         #endregion
 
+        public Conference( Division pParent )
+        {
+            ivParent = pParent;
+            ivTeams = new ArrayList();
+            ivAllGames = new GameCollection( pParent );
+            ivCrossPlayGames = new GameCollection( pParent );
+            ivInnerPlayGames = new GameCollection( pParent );
+            ivNoCrossplayConferences = new ArrayList();
+        }
+
+
         #region Getters/Setters
         public bool isDirty()
         {

@@ -22,6 +22,11 @@ namespace leagueScheduler.classes.league.division
 		private Division mDivision;
 		private bool mDirty = false;
 
+		public ConferenceCollection(Division pDivision)
+		{
+			mDivision = pDivision;
+		}
+
 
 		public bool isDirty()
 		{

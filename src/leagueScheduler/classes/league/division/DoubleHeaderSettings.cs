@@ -29,6 +29,16 @@ namespace leagueScheduler.classes.league.division
 		private bool mSameOpponent = false;
 		DH_REASON mReason = DH_REASON.NONE;
 
+		/// <summary>
+		/// A new division's double headers hold two games, the smallest size the settings screen
+		/// offers, so the size list has a valid choice and the per-team count divides by it.
+		/// </summary>
+		public DoubleHeaderSettings(Division pDivision)
+		{
+			mDivision = pDivision;
+			mNumGames = 2;
+		}
+
 		// modified status handling
 		public bool isDirty()
 		{

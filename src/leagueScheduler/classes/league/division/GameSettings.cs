@@ -17,6 +17,12 @@ namespace leagueScheduler.classes.league.division
         private bool ivInvertHomeAway;
         private DoubleHeaderSettings ivDoubleHeaderSettings;
 
+        public GameSettings(Division pParent)
+        {
+            ivParent = pParent;
+            ivDoubleHeaderSettings = new DoubleHeaderSettings(pParent);
+        }
+
         #region getters/setters
         /// <summary>
         /// Reports dirty when either this object or the attached double-header settings is dirty.

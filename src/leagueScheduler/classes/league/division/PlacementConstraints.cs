@@ -30,6 +30,10 @@ namespace leagueScheduler.classes.league.division {
         private bool balanceIntraWeek = false;
         private bool canExceed = false;
 
+        public PlacementConstraints(Division pDivision) {
+            division = pDivision;
+        }
+
         public void setIdealGamesPerWeek(int pCnt){
             idealCnt = pCnt;
         }

@@ -34,6 +34,19 @@ namespace leagueScheduler.classes.league.division
         private ArrayList ivTimeBlocks;
         private Roster ivRoster;
 
+        /// <summary>
+        /// The team's own game list belongs to its division, like the division's master list.
+        /// </summary>
+        public Team(Division pDivision)
+        {
+            this.ivDivision = pDivision;
+            this.ivGames = new GameCollection(pDivision);
+            this.ivHomeFields = new ArrayList();
+            this.ivTravelFields = new ArrayList();
+            this.ivTimeBlocks = new ArrayList();
+            this.ivRoster = new Roster();
+        }
+
         public Roster getRoster()
         {
             return this.ivRoster;

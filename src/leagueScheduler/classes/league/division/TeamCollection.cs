@@ -28,6 +28,11 @@ namespace leagueScheduler.classes.league.division
         /// </summary>
         private Division moDivision;
 
+        public TeamCollection(Division pDivision)
+        {
+            this.moDivision = pDivision;
+        }
+
         #region Properties
         public int NumTeams
         { 

@@ -83,6 +83,24 @@ namespace leagueScheduler.classes.league.division
         private ArrayList divisionTimeBlocks;
 
         /// <summary>
+        /// Every child collection is created here and handed this division, so setID can push the
+        /// ID into them and addGame can fill them at once.
+        /// </summary>
+        public Division()
+        {
+            this.teams = new TeamCollection(this);
+            this.allowedFields = new ArrayList();
+            this.conferences = new ConferenceCollection(this);
+            this.games = new GameCollection(this);
+            this.matchupSets = new MatchupSetCollection(this);
+            this.gameBindings = new GameBindingCollection(this);
+            this.gameWeeks = new GameWeekCollection(this);
+            this.placementConstraints = new PlacementConstraints(this);
+            this.gameSettings = new GameSettings(this);
+            this.divisionTimeBlocks = new ArrayList();
+        }
+
+        /// <summary>
         /// Pushes the ID into the games, matchup sets and bindings held at this moment. Collections
         /// installed later through setGames, setMatchupSets or setGameBindings do not get it unless
         /// setID is called again.

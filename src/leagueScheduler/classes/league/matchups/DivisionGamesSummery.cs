@@ -35,6 +35,21 @@ namespace leagueScheduler.classes.league.matchups
         private leagueScheduler.classes.league.division.Division ivDivision;
         #endregion
 
+        /// <summary>
+        /// Builds one summery per team, all over the division's master game list, so every
+        /// recommendation reads the games added so far.
+        /// </summary>
+        public DivisionGamesSummery(leagueScheduler.classes.league.division.Division pDivision)
+        {
+            ivDivision = pDivision;
+            ivSumHs = new Hashtable();
+            foreach (Team aTeam in pDivision.getTeamCollection())
+            {
+                ivSumHs[aTeam.getID()] = new TeamGamesSummery(aTeam, pDivision.getGames());
+            }
+        }
+
+
         #region PUBLIC METHODS
         /// <summary>
         /// Uses the non-forced search, so null comes back once every candidate has hit a game

@@ -56,6 +56,20 @@ namespace leagueScheduler.classes.league.matchups
             ivMoveable;
         private int		        
             ivForeignKey;
+        /// <summary>
+        /// A new game is unplayed, unbound and movable, so placement may put it anywhere.
+        /// </summary>
+        public Game(Division pDivision)
+        {
+            ivDivision =
+                pDivision;
+            ivBindings =
+                new ArrayList();
+            ivState =
+                GAME_STATE.UNPLAYED;
+            ivMoveable =
+                true;
+        }
         public void setForeignKey(int pForeignKey)
         {
             ivForeignKey =

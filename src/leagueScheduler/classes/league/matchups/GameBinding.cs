@@ -30,6 +30,13 @@ namespace leagueScheduler.classes.league.matchups
         private DH_REASON myReason;
         private bool myEnforceability;
 
+        public GameBinding(Division pDivision, DH_REASON pReason)
+        {
+            myDivision = pDivision;
+            myReason = pReason;
+            myBoundGames = new ArrayList();
+        }
+
         public Division getDivision() { return myDivision; }
         public void setID(int pID) { myID = pID; }
         public int getID() { return myID; }

@@ -14,6 +14,10 @@ namespace leagueScheduler.classes.league.matchups
 	{
 		private Division ivDivision;
 		private int ivID;
+		public GameBindingCollection(Division pDivision)
+		{
+			this.ivDivision = pDivision;
+		}
 		public Division getDivision()
 		{
 			return this.ivDivision;

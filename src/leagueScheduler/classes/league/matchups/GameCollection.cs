@@ -19,6 +19,11 @@ namespace leagueScheduler.classes.league.matchups
         private int ivID;
         private Division ivDivision;
 
+        public GameCollection( Division pDivision )
+        {
+            ivDivision = pDivision;
+        }
+
         public Division getDivision()
         {
             return ivDivision;

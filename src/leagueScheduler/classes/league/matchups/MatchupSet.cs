@@ -24,6 +24,10 @@ namespace leagueScheduler.classes.league.matchups
         // this is the game that contained the extra team.
         private Game myExtraGame;
 
+        public MatchupSet(Division pDivision) : base(pDivision)
+        {
+        }
+
         // extra team accessors
         public bool hasExtraTeam() { return (myExtraTeam != null); }
         public void setExtraTeam(Team pTeam) { myExtraTeam = pTeam; }

@@ -19,6 +19,11 @@ namespace leagueScheduler.classes.league.matchups
 	{
 		private Division					ivDivisionRef;
 		private int							ivID;
+
+		public MatchupSetCollection(Division pDivision)
+		{
+			ivDivisionRef = pDivision;
+		}
 		
 		public void setID(int pID)
 		{

@@ -8,6 +8,12 @@ namespace leagueScheduler.classes.league.matchups {
 		private MatchupSet from;
 		private MatchupSet to;
 
+		public MatchupSetMove(Game pGame, MatchupSet pFrom, MatchupSet pTo){
+			game = pGame;
+			from = pFrom;
+			to = pTo;
+		}
+
 		public Game getGame(){
 			return game;
 		}

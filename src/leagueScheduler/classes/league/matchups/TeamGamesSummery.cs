@@ -28,6 +28,14 @@ namespace leagueScheduler.classes.league.matchups {
         /// </summary>
         private ArrayList mBalanceOfPlays;
 
+        public TeamGamesSummery(Team pTeam, GameCollection pGames) {
+            ivTeam = pTeam;
+            ivGames = pGames;
+            ivDivision = pTeam.getDivision();
+            mBalanceOfPlays = new ArrayList();
+            collectTeamMatchupInfo();
+        }
+
 
         /// <summary>
         /// This method gathers information about team match quantities

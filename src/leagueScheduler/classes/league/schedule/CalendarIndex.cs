@@ -44,6 +44,21 @@ namespace leagueScheduler.classes.league.schedule
 		private ArrayList ivDays;
 
 		/// <summary>
+		/// Numbers weeks and days the way the current culture does, then indexes the league's slots
+		/// at once. The time-of-day controller is left to getTODController, so an index can be built
+		/// for a league whose divisions do not all have a timeshare yet.
+		/// </summary>
+		public CalendarIndex()
+		{
+			ivCalendar = CultureInfo.CurrentCulture.Calendar;
+			ivCalendarWeekRule = CultureInfo.CurrentCulture.DateTimeFormat.CalendarWeekRule;
+			ivFirstDayOfWeek = CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
+			ivWeeks = new ArrayList();
+			ivDays = new ArrayList();
+			build();
+		}
+
+		/// <summary>
 		/// Build this index from all Timeslots in the League.
 		/// </summary>
 		public void build()
@@ -100,6 +115,11 @@ namespace leagueScheduler.classes.league.schedule
 		/// <returns></returns>
 		public GameTimeOfDayController getTODController()
 		{
+			// Built on first use, from the slots indexed at that time.
+			if (ivTODController == null)
+			{
+				ivTODController = new GameTimeOfDayController(this);
+			}
 			return ivTODController;
 		}
 

@@ -11,6 +11,9 @@ namespace leagueScheduler.classes.league.schedule {
      
     public class GameWeek : GameCollection{
         private ArrayList matchupSets = new ArrayList();
+
+        public GameWeek(Division pDivision) : base(pDivision) {
+        }
         
         // --- MEMBER METHODS ---
         public virtual void Clear() {

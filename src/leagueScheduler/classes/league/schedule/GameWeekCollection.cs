@@ -16,6 +16,11 @@ namespace leagueScheduler.classes.league.schedule
         private Division ivDivision;
         private int ivID;
 
+        public GameWeekCollection(Division pDivision)
+        {
+            ivDivision = pDivision;
+        }
+
         public GameWeek getWeek(int pIndex)
         {
             return (GameWeek)List[pIndex];

@@ -42,6 +42,12 @@ namespace leagueScheduler.classes.league.schedule
 
         #endregion
 
+        public TimeBlockController()
+        {
+            this.ivAllBlocks = new ArrayList();
+            this.ivGlobalBlocks = new ArrayList();
+        }
+
         /// <summary>
         /// Add this time block to this controller.
         /// </summary>

@@ -19,6 +19,23 @@ namespace leagueScheduler.classes.league.schedule
 
         #endregion
 
+        #region Constructors...
+
+        /// <summary>
+        /// The new day files itself under its week, which is how the week's day list is filled.
+        /// </summary>
+        public TimeSlotDay(TimeSlotWeek pWeek, int pDayNumber, DayOfWeek pDayOfWeek)
+        {
+            this.ivTimeSlotWeek = pWeek;
+            this.ivDayNumber = pDayNumber;
+            this.ivDayOfWeek = pDayOfWeek;
+            this.ivTimeSlots = new ArrayList();
+            pWeek.addTimeSlotDay(this);
+        }
+
+        #endregion
+
+
         #region Methods...
 
         public DayOfWeek getDayOfWeek()

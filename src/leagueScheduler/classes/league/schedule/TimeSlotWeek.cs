@@ -20,6 +20,14 @@ namespace leagueScheduler.classes.league.schedule
 
 		private ArrayList ivDays;
 
+		public TimeSlotWeek(int pWeekNum, int pWeekYear)
+		{
+			ivWeekNum = pWeekNum;
+			ivWeekYear = pWeekYear;
+			ivTimeSlots = new ArrayList();
+			ivDays = new ArrayList();
+		}
+
 		public int getWeekNum()
 		{
 			return ivWeekNum;

@@ -30,6 +30,11 @@ namespace leagueScheduler.classes.league.schedule
         private TimeSpan ivLength;
         private ArrayList ivDivisions;
 
+        public Timeshare()
+        {
+            ivDivisions = new ArrayList();
+        }
+
         /**
 		 * Getting the id of the timeshare.
 		 *

@@ -13,6 +13,10 @@ namespace leagueScheduler.classes.league.teambinding {
         public TimeSpan ivMaxTimeSameField;
         private ArrayList ivTeamGroups;
 
+        public TeamBindings() {
+            this.ivTeamGroups = new ArrayList();
+        }
+
         public bool AllowDiffField {
             get {
                 return this.ivAllowDiffField;
