@@ -1068,13 +1068,13 @@ namespace leagueScheduler.classes.league {
                     // A separate tab was written just before, so the score sits two tabs after the
                     // away team. Unplayed games print two blank underline fields; others print
                     // home then away, e.g. 4 - 2.
-                    if (g.getGameState() == GAME_STATE.NOT_PLAYED) {
+                    if (g.getGameState() == GAME_STATE.UNPLAYED) {
                         pTextWriter.Write("____  ____\t");
                     } else {
                         pTextWriter.Write(g.getHomeScore() + " - " + g.getAwayScore() + "\t");
                     }
                     //Write Home Team flag
-                    if (g.getGameState() == GAME_STATE.NOT_PLAYED) {
+                    if (g.getGameState() == GAME_STATE.UNPLAYED) {
                         // The flag is chosen from the scores, not the game state: 1 when home
                         // scored more, 2 when away scored more, and 0 for an unplayed game or
                         // equal scores, so a canceled game recorded as 0 - 0 also gets 0.
@@ -1093,7 +1093,7 @@ namespace leagueScheduler.classes.league {
                     // 4 - 2 result writes 3 then 0, a 2 - 4 result 0 then 3, a 3 - 3 result 1 and
                     // 1, and an unplayed game 0 and 0. The last column ends without a trailing
                     // tab.
-                    if (g.getGameState() == GAME_STATE.NOT_PLAYED) {
+                    if (g.getGameState() == GAME_STATE.UNPLAYED) {
                         pTextWriter.Write("0\t0");
                     } else if (g.getHomeScore() > g.getAwayScore()) {
                         pTextWriter.Write(lPoints.WinPoints + "\t" + lPoints.LossPoints);
@@ -1407,12 +1407,12 @@ namespace leagueScheduler.classes.league {
                                         String lAwayPoints;
                                         String lGameStatus;
                                         // A RESULT element is written only when the state is
-                                        // anything other than NOT_PLAYED. Points come from the
+                                        // anything other than UNPLAYED. Points come from the
                                         // state, not the scores: HOME_WIN gives home WinPoints and
                                         // away LossPoints, AWAY_WIN the reverse, and every other
                                         // played state, TBT, CANCELED, RAINOUT and EXHIBITION
                                         // included, gives both sides TiePoints.
-                                        if (lGame.getGameState() != GAME_STATE.NOT_PLAYED) {
+                                        if (lGame.getGameState() != GAME_STATE.UNPLAYED) {
                                             if (lGame.getGameState() == GAME_STATE.HOME_WIN) {
                                                 lHomePoints = lPoints.WinPoints.ToString();
                                                 lAwayPoints = lPoints.LossPoints.ToString();
@@ -1744,9 +1744,9 @@ namespace leagueScheduler.classes.league {
                                         String lAwayPoints;
                                         String lGameStatus;
                                         // Result rules match the 2.1 writer: no RESULT for
-                                        // NOT_PLAYED, points by game state, and TiePoints for
+                                        // UNPLAYED, points by game state, and TiePoints for
                                         // every state other than the two wins.
-                                        if (lGame.getGameState() != GAME_STATE.NOT_PLAYED) {
+                                        if (lGame.getGameState() != GAME_STATE.UNPLAYED) {
                                             if (lGame.getGameState() == GAME_STATE.HOME_WIN) {
                                                 lHomePoints = lPoints.WinPoints.ToString();
                                                 lAwayPoints = lPoints.LossPoints.ToString();
@@ -1983,13 +1983,13 @@ namespace leagueScheduler.classes.league {
                     pTextWriter.Write(g.getAwayTeam().Name + ",");
                     //Write separation
                     pTextWriter.Write(",");
-                    if (g.getGameState() == GAME_STATE.NOT_PLAYED) {
+                    if (g.getGameState() == GAME_STATE.UNPLAYED) {
                         pTextWriter.Write("____  ____,");
                     } else {
                         pTextWriter.Write(g.getHomeScore() + " - " + g.getAwayScore() + ",");
                     }
                     //Write Home Team flag
-                    if (g.getGameState() == GAME_STATE.NOT_PLAYED) {
+                    if (g.getGameState() == GAME_STATE.UNPLAYED) {
                         // The home flag follows the scores as in the text export: 1 home ahead, 2
                         // away ahead, 0 for unplayed or level.
                         pTextWriter.Write("0,");
@@ -2004,7 +2004,7 @@ namespace leagueScheduler.classes.league {
                     RankingPoints lPoints = Global.ivLeague.getRankingPoints();
                     // With WinPoints 3, LossPoints 0 and TiePoints 1, a 4 - 2 result writes 3,0
                     // and a 3 - 3 result 1,1; the last field ends without a comma.
-                    if (g.getGameState() == GAME_STATE.NOT_PLAYED) {
+                    if (g.getGameState() == GAME_STATE.UNPLAYED) {
                         pTextWriter.Write("0,0");
                     } else if (g.getHomeScore() > g.getAwayScore()) {
                         pTextWriter.Write(lPoints.WinPoints + "," + lPoints.LossPoints);

@@ -27,7 +27,7 @@ namespace leagueScheduler.classes.league.division
 		private int mMaxRestSpans = 0;
 		private bool mSameField = false;
 		private bool mSameOpponent = false;
-		DH_REASON mReason = DH_REASON.NONE;
+		DH_REASON mReason = DH_REASON.NORMAL;
 
 		/// <summary>
 		/// A new division's double headers hold two games, the smallest size the settings screen
