@@ -173,7 +173,7 @@ namespace leagueScheduler.classes.placement
 				{
 					// Checks run in the numeric order of Validation, starting at whatever Case the
 					// caller left, not in the order the cases are written below. DoubleHeaderRules
-					// has no branch and serves only to end the loop.
+					// is the last check and also ends the loop.
 					while (pProgress.Case <= PlacementValidator.Validation.DoubleHeaderRules)
 					{
 						switch (pProgress.Case)
@@ -232,6 +232,9 @@ namespace leagueScheduler.classes.placement
 								break;
 							case Validation.SeriesPlayRules_AwayTeam:
 								validateSeriesPlay(pGame.getAwayTeam(), pGame, pSlot);
+								break;
+							case Validation.DoubleHeaderRules:
+								validateDoubleHeaderRules(pGame, pSlot);
 								break;
 						}
 						// This line is skipped when a check throws, so on failure Case still names
@@ -1488,8 +1491,87 @@ namespace leagueScheduler.classes.placement
 		// DOUBLEHEADER RULES //////////
 		////////////////////////////////////////////////////////////////////////
 		
+		//**********************************************************
+		/// <summary>
+		/// Makes sure pGame keeps the division's double header
+		/// settings with the scheduled games it is bound to: the
+		/// same day, the same field when required, and a rest
+		/// between games of at least the minimum and, to the
+		/// nearest bound game, at most the maximum number of game
+		/// lengths. Throws a Critical ConstraintException carrying
+		/// the bound games that break a rule.
+		/// </summary>
+		//**********************************************************
 		public static void validateDoubleHeaderRules(Game pGame, TimeSlot pSlot)
 		{
+			// Bindings only hold while the division plays double headers.
+			if (!pGame.isBound()
+				|| !pGame.getDivision().getGameSettings().getDoDoubleHeaders())
+				return;
+
+			DoubleHeaderSettings dhs = pGame.getDivision().getGameSettings()
+				.getDoubleHeaderSettings();
+			long length = pSlot.getTimeshare().getLength().Ticks;
+			ArrayList conflicts = new ArrayList();
+			Game nearest = null;
+			long nearestRest = long.MaxValue;
+			string sMsg = "";
+
+			foreach (GameBinding binding in pGame.getBindings())
+			{
+				foreach (Game g in binding.getBoundGames())
+				{
+					// Unplaced partners and pGame itself set no limit.
+					if (g.Equals(pGame) || !g.isScheduled() || conflicts.Contains(g))
+						continue;
+
+					TimeSlot ts = g.getTimeSlot();
+					// The rest is the time between the end of the earlier game and the start
+					// of the later one; a negative rest means the games overlap.
+					long rest = Math.Abs(ts.getTime().Ticks - pSlot.getTime().Ticks) - length;
+
+					if (ts.getTime().Date != pSlot.getTime().Date)
+					{
+						sMsg = "This placement will split a double header over two days.";
+						conflicts.Add(g);
+					}
+					else if (dhs.getSameField() && !ts.getField().Equals(pSlot.getField()))
+					{
+						sMsg = "This placement will split a double header over two fields.";
+						conflicts.Add(g);
+					}
+					else if (rest < dhs.getMinRestSpans() * length)
+					{
+						sMsg = "This placement leaves less than the minimum rest between"
+							+ " double header games.";
+						conflicts.Add(g);
+					}
+					else if (rest < nearestRest)
+					{
+						nearest = g;
+						nearestRest = rest;
+					}
+				}
+			}
+
+			// Only the nearest partner has to be within the maximum rest, so a third game
+			// can follow the second.
+			if (conflicts.Count == 0 && nearest != null
+				&& nearestRest > dhs.getMaxRestSpans() * length)
+			{
+				sMsg = "This placement leaves more than the maximum rest between"
+					+ " double header games.";
+				conflicts.Add(nearest);
+			}
+
+			if (conflicts.Count > 0)
+			{
+				sMsg += "\n\nIgnore?";
+				ConstraintException ex = new ConstraintException(sMsg, conflicts);
+				ex.setSeverity(ConstraintException.Severity.Critical);
+				ex.setWarningTitle("Double Header Violation");
+				throw ex;
+			}
 		}
 		
 		////////////////////////////////////////////////////////////////////////

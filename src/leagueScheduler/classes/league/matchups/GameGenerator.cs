@@ -227,14 +227,142 @@ namespace leagueScheduler.classes.league.matchups
 			}
 		}
 
+		/// <summary>
+		/// Far travel: each team with travel fields, in ID order, makes trips while the settings
+		/// say it needs more double headers. A trip is a FAR_TRAVEL binding of up to size games of
+		/// that team: the first is hosted on one of its travel fields, the others on a travel field
+		/// every host of the trip may use, against teams still eligible for the binding. A trip
+		/// that ends with a single game is pruned with its game, and the team makes no more trips.
+		/// Regular games then fill every team up to games per team, and each trip joins the
+		/// matchup set of its first game, as in doBBDoubleHeaderGenerationLogic.
+		/// </summary>
 		private static void doDDoubleHeaderGenerationLogic(Division game_gen_division)
 		{
+			DivisionGamesSummery gameSummery = new DivisionGamesSummery(game_gen_division);
+			DoubleHeaderSettings dhSettings = game_gen_division.getGameSettings().getDoubleHeaderSettings();
 
+			Game newGame = null;
+			GameBinding newBinding = null;
+			ArrayList tripFields = null;
+			ArrayList sharedFields = null;
+			bool aTeamNeedsGames = false;
+
+			GameCollection addedGames = new GameCollection(game_gen_division);
+
+			game_gen_division.getTeamCollection().sortByID();
+
+			foreach(Team aTeam in game_gen_division.getTeamCollection())
+			{
+				aTeamNeedsGames = !aTeam.hasTravelFields();
+
+				while (!aTeamNeedsGames && dhSettings.needsMoreBindings(aTeam))
+				{
+					newBinding = new GameBinding(game_gen_division, DH_REASON.FAR_TRAVEL);
+					tripFields = new ArrayList(aTeam.getTravelFields());
+
+					for (int i = 0; i < dhSettings.getSize() && tripFields.Count > 0; i++)
+					{
+						newGame = gameSummery.recommendGameWithFilters(aTeam, tripFields, newBinding.getEligableTeams());
+						if (newGame == null)
+						{
+							break;
+						}
+
+						game_gen_division.addGame(newGame);
+						newBinding.bind(newGame);
+
+						// Later games stay on the travel fields every host so far may use.
+						sharedFields = newBinding.getBoundHomeFieldIntersection();
+						tripFields = new ArrayList();
+						foreach (Field aField in aTeam.getTravelFields())
+						{
+							if (sharedFields.Contains(aField))
+							{
+								tripFields.Add(aField);
+							}
+						}
+					}
+
+					// A lone game pairs with nothing, so it leaves the division too.
+					newBinding.pruneGames(true);
+
+					if (newBinding.getBoundGames().Count > 1)
+					{
+						game_gen_division.getGameBindings().add(newBinding);
+						addedGames.add((Game)newBinding.getBoundGames()[0]);
+					}
+					else
+					{
+						newBinding.destroy();
+
+						aTeamNeedsGames = true;
+					}
+				}
+			}
+
+			if (game_gen_division.usesConferences())
+			{
+				GameGenerator.fillConferenceGames(game_gen_division);
+			}
+			else
+			{
+				GameGenerator.fillNormalGames(game_gen_division);
+			}
+
+			foreach (Game aGame in game_gen_division.getGames())
+			{
+				if (!aGame.isBound())
+				{
+					addedGames.add(aGame);
+				}
+			}
+
+			MatchupSetFactory.createMatchupSets(game_gen_division, addedGames);
+
+			foreach(MatchupSet aSet in game_gen_division.getMatchupSets())
+			{
+				ArrayList set = new ArrayList();
+
+				foreach(Game aGame in aSet)
+				{
+					foreach(GameBinding aBinding in aGame.getBindings())
+					{
+						foreach(Game boundGame in aBinding.getBoundGames())
+						{
+							if (!boundGame.Equals(aGame))
+							{
+								set.Add(boundGame);
+							}
+						}
+					}
+				}
+
+				foreach (Game aGame in set)
+				{
+					aSet.add(aGame);
+				}
+			}
 		}
 
+		/// <summary>
+		/// Odd teams: the rotations of createPreppedOddGameMatchupSets leave one team out of each
+		/// set. The sets are then paired, the two teams a pair leaves out meet in an extra game,
+		/// and the games of each pair are bound into double headers.
+		/// </summary>
 		private static void doEDoubleHeaderGenerationLogic(Division game_gen_division)
 		{
+			game_gen_division.getTeamCollection().sortByID();
 
+			MatchupSetFactory.createPreppedOddGameMatchupSets(
+				game_gen_division,
+				new ArrayList(game_gen_division.getTeamCollection()),
+				game_gen_division.getGameSettings().getGamesPerTeam());
+
+			// removeAllGames emptied the division's sets, so they are exactly the new ones.
+			MatchupSetFactory.addExtraGamesToOddGameMatchuupSets(
+				game_gen_division,
+				new ArrayList(game_gen_division.getMatchupSets()),
+				true);
 		}
 
 		/// <summary>

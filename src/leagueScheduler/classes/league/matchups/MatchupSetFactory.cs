@@ -489,7 +489,7 @@ namespace leagueScheduler.classes.league.matchups
         /// the allowed fields, excluding the second's, is added to the division and set as both
         /// sets' extra game. The sets are bound if pShouldBind.
         /// </summary>
-        private static void addExtraGamesToOddGameMatchuupSets(Division pDiv, ArrayList pSets, bool pShouldBind)
+        public static void addExtraGamesToOddGameMatchuupSets(Division pDiv, ArrayList pSets, bool pShouldBind)
         {
             MatchupSet _set = null;
             MatchupSet _set2 = null;
