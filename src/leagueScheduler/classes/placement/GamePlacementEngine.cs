@@ -119,6 +119,9 @@ namespace leagueScheduler.classes.placement
 				// same instance.
 				mvCalendar = new CalendarIndex();
 				getPlacementStats().setCalendar( mvCalendar );
+				// The validator's own index is rebuilt too, so its week and day lookups know the
+				// slots as they are now.
+				PlacementValidator.resetCalendarIndex();
 				
 				getPlacementStats().incrementPhaseMajor();
 			}

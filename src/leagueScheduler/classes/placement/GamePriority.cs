@@ -142,7 +142,6 @@ namespace leagueScheduler.classes.placement
                 if (move.hasNoConflicts())
                 {
                     insertMove(move);
-                    moves.Add(move);
                     controller.getTimeSlotDemand().increase(move.getTo());
                     index++;
                 }

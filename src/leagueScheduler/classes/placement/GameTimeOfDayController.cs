@@ -3,8 +3,8 @@
  * computes per-division figures on those buckets. The figures are total game demand, per-field
  * demand, and the floor and ceiling on how many games each team may play in each time of day.
  * buildGTODS runs these steps in a fixed order, because the per-team limits come from the slot
- * counts gathered while grouping. findGTOD matches a slot with validateSlot and also passes the
- * slot to addSlot on the match, so every lookup adds to that bucket.
+ * counts gathered while grouping. findGTOD only looks a slot's bucket up with validateSlot;
+ * buildGTODS alone adds each slot, once.
  */
 using System;
 using System.Collections;
@@ -159,7 +159,6 @@ namespace leagueScheduler.classes.placement
             {
                 if (gtod.validateSlot(pSlot))
                 {
-                    gtod.addSlot(pSlot);
                     return gtod;
                 }
             }

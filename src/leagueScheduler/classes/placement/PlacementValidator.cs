@@ -72,10 +72,12 @@ namespace leagueScheduler.classes.placement
 			progress.reset();
 			// The game's current slot and the target's occupant are both remembered here, because
 			// both are restored at the end. Releasing pGame first keeps its own slot from showing
-			// up as a team clash, as a game on that day or week, or as a series neighbour.
+			// up as a team clash, as a game on that day or week, or as a series neighbour. Games are
+			// lifted with setTimeSlot(null), which, unlike releaseTimeSlot, leaves a locked game
+			// locked when setTimeSlot puts it back.
 			TimeSlot oldSlot = pGame.getTimeSlot();
 			Game gameToDelete = pSlot.getGame();
-			pGame.releaseTimeSlot();
+			pGame.setTimeSlot(null);
 			progress.Success = false;
 			// Each pass runs from progress.Case until a check throws. The loop ends only when a
 			// pass gets beyond the last Validation value without a throw. For example, if
@@ -99,7 +101,7 @@ namespace leagueScheduler.classes.placement
 					// If the first constraint had a problem,
 					// ignore it and move on.
 					if (progress.Case == Validation.TimeSlotAvail)
-						gameToDelete.releaseTimeSlot();
+						gameToDelete.setTimeSlot(null);
 
 					// Start where progress left off.
 					progress.Case++;
@@ -132,7 +134,7 @@ namespace leagueScheduler.classes.placement
 			// pSlot fails at TimeSlotAvail. pGame is released only for the duration of the call
 			// and then returned to oldSlot.
 			TimeSlot oldSlot = pGame.getTimeSlot();
-			pGame.releaseTimeSlot();
+			pGame.setTimeSlot(null);
 			PlacementProgress progress = validatePlacement(pProgress, pGame, pSlot);
 			pGame.setTimeSlot(oldSlot);
 			return progress;
@@ -542,13 +544,13 @@ namespace leagueScheduler.classes.placement
 		/// <returns></returns>
 		public static int countGamePerWeekInfractions( Team pTeam )
 		{
-			// Counts are indexed directly by week number, so the calendar index must produce week
-			// numbers from 0 to 52; any larger value would throw IndexOutOfRangeException.
+			// Counts are indexed directly by week number, which Calendar.GetWeekOfYear gives from 1
+			// to at most 54.
 			int iInfractions = 0;
 			
 			// this array will hold the number of games this team
 			// plays per week.
-			int[] aWeeks = new int[53]; 
+			int[] aWeeks = new int[55]; 
 			
 			// calculate number per week
 			foreach( Game g in pTeam.getGames() )
@@ -560,7 +562,7 @@ namespace leagueScheduler.classes.placement
 			}
 			
 			// count num of infractions
-			for ( int i = 0; i < 53; i++ )
+			for ( int i = 0; i < aWeeks.Length; i++ )
 			{
 				// A week counts once however far it is over ideal: 4 games against an ideal of 2
 				// is one infraction.

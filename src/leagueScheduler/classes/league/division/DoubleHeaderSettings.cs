@@ -7,6 +7,7 @@
  * straight into the fields, bypassing the setters, so it never changes the dirty flag on its own.
  */
 using System.Data.OleDb;
+using leagueScheduler.classes.league.matchups;
 
 namespace leagueScheduler.classes.league.division
 {
@@ -16,8 +17,8 @@ namespace leagueScheduler.classes.league.division
 	public class DoubleHeaderSettings
 	{
 		/// <summary>
-		/// This division supplies the ID that keys the stored row and the games-per-team figure
-		/// used in getExpectedDHPerTeamExpected.
+		/// This division supplies the ID that keys the stored row, the games-per-team figure used
+		/// in getExpectedDHPerTeamExpected and the bindings counted by needsMoreBindings.
 		/// </summary>
 		private Division mDivision;
 		private bool mDirty = false;
@@ -119,25 +120,21 @@ namespace leagueScheduler.classes.league.division
 		}
 
 		/// <summary>
-		/// Only far-travel doubleheaders give a nonzero count. An explicit per-team count wins;
-		/// otherwise games per team are divided by games per doubleheader. For example, 12 games
-		/// with size 2 give 6, and integer division turns 13 / 2 into 6. A size of 0 throws
-		/// DivideByZeroException.
+		/// An explicit per-team count wins; otherwise games per team are divided by games per
+		/// doubleheader. For example, 12 games with size 2 give 6, and integer division turns 13 /
+		/// 2 into 6. A size of 0 throws DivideByZeroException.
 		/// </summary>
 		public int getExpectedDHPerTeamExpected()
 		{
 			int expectedDHCount = 0;
-			if(this.getReason() == DH_REASON.FAR_TRAVEL)
+			if(this.getDoubleHeadersPerTeam() == 0)
 			{
-				if(this.getDoubleHeadersPerTeam() == 0)
-				{
-					expectedDHCount = mDivision.getGameSettings().getGamesPerTeam()
-						/ mDivision.getGameSettings().getDoubleHeaderSettings().getSize();
-				}
-				else
-				{
-					expectedDHCount = getDoubleHeadersPerTeam();
-				}
+				expectedDHCount = mDivision.getGameSettings().getGamesPerTeam()
+					/ mDivision.getGameSettings().getDoubleHeaderSettings().getSize();
+			}
+			else
+			{
+				expectedDHCount = getDoubleHeadersPerTeam();
 			}
 
 			return expectedDHCount;
@@ -199,12 +196,19 @@ namespace leagueScheduler.classes.league.division
 		}
 
 		/// <summary>
-		/// The result depends only on the expected count: it is true whenever that count is above
-		/// zero, whatever team is passed.
+		/// True while the team has fewer double headers than expected, counting the division's
+		/// bindings in which the team plays more than one game.
 		/// </summary>
 		public bool needsMoreBindings(Team pTeam)
 		{
 			int diff = 0;
+			foreach(GameBinding binding in mDivision.getGameBindings())
+			{
+				if(binding.getBoundGames(pTeam).Count > 1)
+				{
+					diff++;
+				}
+			}
 			return (diff < getExpectedDHPerTeamExpected());
 		}
 

@@ -658,7 +658,7 @@ namespace leagueScheduler.classes.league.matchups
                 // With no fit, retries allowed and pTeam's own balance even, the wanted role is
                 // flipped through the ref flag and the search runs once more with retries off; the
                 // caller sees the flip.
-                if (!suitableOpponentFound && forceRandomAwayTeam && mustPlayInnerplayGame(pTeam, recGameTeam))
+                if (!suitableOpponentFound && forceRandomAwayTeam && !mustPlayInnerplayGame(pTeam, recGameTeam))
                 {
                     currOppSum = (TeamGamesSummery)ivSumHs[pTeam.getID()];
                     if (currOppSum.getHomeAwayBalance() == 0)

@@ -115,7 +115,9 @@ namespace leagueScheduler.classes.league.matchups
             // Hashtable.Add throw.
             Hashtable fh = new Hashtable();
             ArrayList rmf = new ArrayList();
-            foreach (Field f in myDivision.getAllowedFields())
+            // No allowed fields means every field (see Division.hasAllowedField).
+            foreach (Field f in (myDivision.getAllowedFields().Count > 0 ? myDivision.getAllowedFields()
+                                 : new ArrayList(Global.ivLeague.getFieldCollection())))
             {
                 fh.Add(f.ID, f);
             }

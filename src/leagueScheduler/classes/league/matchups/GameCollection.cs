@@ -108,11 +108,12 @@ namespace leagueScheduler.classes.league.matchups
                 List.Add( pGame );
         }
         /// <summary>
-        /// Unbinds the game from every binding it reports before removing it from this list.
+        /// Unbinds the game from every binding it reports before removing it from this list. The
+        /// bindings are walked in a copy, because unbind removes each from the game's own list.
         /// </summary>
         public virtual void remove( Game pGame )
         {
-            foreach ( GameBinding lvBinding in pGame.getBindings() )
+            foreach ( GameBinding lvBinding in new ArrayList( pGame.getBindings() ) )
                 lvBinding.unbind( pGame );
             List.Remove( pGame );
         }

@@ -50,11 +50,12 @@ namespace leagueScheduler.classes.league.matchups
             }
         }
         /// <summary>
-        /// The game's set link is cleared even if the game was not in this set.
+        /// The game's set link is cleared even if the game was not in this set. Leaving a set is
+        /// not leaving the division, so the game keeps its double header bindings.
         /// </summary>
         override public void remove(Game pGame)
         {
-            base.remove(pGame);
+            List.Remove(pGame);
             pGame.setMatchupSet(null);
         }
 

@@ -102,8 +102,10 @@ namespace leagueScheduler.classes.league.matchups
 						{
 							bindingGames = new ArrayList();
 							bindingGames.Add(set.getExtraTeam());
+							// No allowed fields means every field (see Division.hasAllowedField).
 							recGame = sum.recommendGameWithFilters(changeSet.getExtraTeam(),
-								new ArrayList(ivDivisionRef.getAllowedFields()),bindingGames);
+								ivDivisionRef.getAllowedFields().Count > 0 ? new ArrayList(ivDivisionRef.getAllowedFields())
+									: new ArrayList(Global.ivLeague.getFieldCollection()),bindingGames);
 							ivDivisionRef.addGame(recGame);
 							setsFields = changeSet.getGames(set.getExtraTeam());
 							changeSet.add(recGame);

@@ -509,8 +509,10 @@ namespace leagueScheduler.classes.league.matchups
                     _exceptTeams = new ArrayList();
                     _exceptTeams.Add(_set2.getExtraTeam());
 
+                    // No allowed fields means every field (see Division.hasAllowedField).
                     _secondGame = _summery.recommendGameWithFilters(_set.getExtraTeam(),
-                        new ArrayList(pDiv.getAllowedFields()),
+                        pDiv.getAllowedFields().Count > 0 ? new ArrayList(pDiv.getAllowedFields())
+                            : new ArrayList(Global.ivLeague.getFieldCollection()),
                         _exceptTeams);
 
                     pDiv.addGame(_secondGame);

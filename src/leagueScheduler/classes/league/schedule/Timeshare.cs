@@ -1,6 +1,7 @@
 /*
  * Groups divisions that play games of the same length and derives scheduling figures from them.
- * Its fields are the allowed fields of its divisions, and its openings are those on these fields
+ * Its fields are the allowed fields of its divisions (every field for a division that lists
+ * none), and its openings are those on these fields
  * that name this timeshare, so the time slot counts cover only fields that some division may use.
  * addDivision and clearDivisions keep each division's back-reference in step with the list.
  * Equality is by ID, which is how field openings are matched to a timeshare, and persist writes
@@ -167,7 +168,9 @@ namespace leagueScheduler.classes.league.schedule
             ArrayList vFields = new ArrayList();
             foreach (Division vDiv in ivDivisions)
             {
-                foreach (Field vField in vDiv.getAllowedFields())
+                // A division with no allowed fields may use every field (see hasAllowedField).
+                foreach (Field vField in (vDiv.getAllowedFields().Count > 0 ? vDiv.getAllowedFields()
+                                          : new ArrayList(Global.ivLeague.getFieldCollection())))
                 {
                     // Contains drops fields shared by several divisions, so getFieldOpenings
                     // gathers each field's openings once.
