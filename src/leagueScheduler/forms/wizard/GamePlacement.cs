@@ -2,9 +2,11 @@
  * Runs the game placement engine on a separate thread and shows its progress in this wizard step.
  * Load creates the engine, passed this form, and keeps its stats object. It builds the thread but
  * does not start it. The Start button then moves through three states: it starts the thread, asks
- * the engine to pause, or resumes a suspended thread. updateInterface reads the engine's state to
- * refresh the labels, the progress bar and the selected tab's list. It also suspends the thread
- * once the engine reports a pause, and unlocks the controls once it reports completion. Accept,
+ * the engine to pause, or releases a held thread. updateInterface reads the engine's state to
+ * refresh the labels, the progress bar and the selected tab's list; called from the engine thread,
+ * it does that on the UI thread. It also holds the engine thread once the engine reports a pause
+ * (a wait on an event, since Thread.Suspend and Resume do not work under Mono), and unlocks the
+ * controls once it reports completion. Accept,
  * Back and Exit report the outcome through the FormResult given to setFormResult.
  */
 using System;
@@ -101,11 +103,26 @@ namespace leagueScheduler.forms.wizard
         private System.Windows.Forms.MenuItem menuItem8;
         private System.Windows.Forms.MenuItem menuItem9;
         private System.ComponentModel.IContainer components;
+        /// <summary>
+        /// The engine thread waits on this after each refresh. updateInterface resets it when it
+        /// shows a pause, and Continue sets it again.
+        /// </summary>
+        private ManualResetEvent                m_resumeEvent = new ManualResetEvent(true);
+        /// <summary>
+        /// True from the refresh that shows a pause until Continue releases the engine thread.
+        /// </summary>
+        private bool                            m_engineHeld = false;
 
         #endregion
+
+        public GamePlacement()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Releases the designer components. If the engine is paused, it also stops the engine and
-        /// its thread so that a suspended thread does not outlive the form.
+        /// its thread so that a held thread does not outlive the form.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -124,9 +141,8 @@ namespace leagueScheduler.forms.wizard
                     if (m_gamePlacementEngine.isPaused())
                     {
                         m_gamePlacementEngine.kill();
-                        // The thread is resumed before it is aborted so that the suspended thread
-                        // can run again and receive the abort.
-                        m_engineThread.Resume();
+                        // The held thread receives the abort where it waits, so it never runs on
+                        // without its form.
                         m_engineThread.Abort();
                     }
                 }
@@ -666,6 +682,8 @@ namespace leagueScheduler.forms.wizard
             m_gamePlacementEngine = new GamePlacementEngine( this );
             m_gamePlacementStats = m_gamePlacementEngine.getPlacementStats();
             m_engineThread = new Thread( new ThreadStart( m_gamePlacementEngine.run ) );
+            // A thread held at a pause when the wizard moves on must not keep the program alive.
+            m_engineThread.IsBackground = true;
             // Accept starts enabled only when the league does not report itself dirty. Running the
             // engine disables it until a pause or completion.
             OKButton.Enabled = !Global.ivLeague.isDirty();
@@ -704,7 +722,7 @@ namespace leagueScheduler.forms.wizard
 
         /// <summary>
         /// Chooses the action from the state. If the engine is not running, the thread starts. If
-        /// the thread is Suspended, scheduling resumes. In any other case a pause is requested. The
+        /// the thread is held, scheduling resumes. In any other case a pause is requested. The
         /// hourglass is shown for the duration of the click.
         /// </summary>
         private void StartButton_Click(object sender, System.EventArgs e)
@@ -729,38 +747,38 @@ namespace leagueScheduler.forms.wizard
             }
             else
             {
-                // The choice is based on the thread's state, not the engine's pause flag. The
-                // thread reaches Suspended only through the Suspend call in updateInterface.
-                switch ( m_engineThread.ThreadState )
+                // The choice is based on whether the thread is held, not the engine's pause flag.
+                // The thread is held only through the pause branch of updateInterface.
+                if ( m_engineHeld )
                 {
-                    case System.Threading.ThreadState.Suspended                  :
-                        MainMessageLabel.Text           = "Game placement has been resumed. Scheduling...";
-                        EngineStatusLabel.ForeColor     = Color.DarkGreen;
-                        EngineStatusLabel.Text          = "- [running]";
-                        StartButton.Text                = "Pause";
-                        menuItem1.Enabled               = false;
-                        OKButton.Enabled                = false;
-                        BackButton.Enabled              = false;
-                        // The engine's pause flag is cleared before the thread runs again.
-                        // Otherwise the next updateInterface would still see isPaused and suspend
-                        // it at once.
-                        m_gamePlacementEngine.unPause();
-                        m_engineThread.Resume();
-                        break;
-                    default                     :
-                        MainMessageLabel.Text           = "Attempting to 'Pause' placement engine. This must be done safely and may take a minute or two.";
-                        EngineStatusLabel.ForeColor     = Color.Firebrick;
-                        EngineStatusLabel.Text          = "- [halting]";
-                        StartButton.Text                = "halting...";
-                        // This only asks the engine to pause. The thread keeps running until
-                        // updateInterface sees isPaused, suspends it and turns the button into
-                        // Continue. Until then Start stays disabled, so the request cannot be sent
-                        // twice.
-                        m_gamePlacementEngine.pause();
-                        StartButton.Enabled             = false;
-                        OKButton.Enabled                = false;
-                        BackButton.Enabled              = false;
-                        break;
+                    MainMessageLabel.Text           = "Game placement has been resumed. Scheduling...";
+                    EngineStatusLabel.ForeColor     = Color.DarkGreen;
+                    EngineStatusLabel.Text          = "- [running]";
+                    StartButton.Text                = "Pause";
+                    menuItem1.Enabled               = false;
+                    OKButton.Enabled                = false;
+                    BackButton.Enabled              = false;
+                    // The engine's pause flag is cleared before the thread runs again.
+                    // Otherwise the next updateInterface would still see isPaused and hold
+                    // it at once.
+                    m_gamePlacementEngine.unPause();
+                    m_engineHeld = false;
+                    m_resumeEvent.Set();
+                }
+                else
+                {
+                    MainMessageLabel.Text           = "Attempting to 'Pause' placement engine. This must be done safely and may take a minute or two.";
+                    EngineStatusLabel.ForeColor     = Color.Firebrick;
+                    EngineStatusLabel.Text          = "- [halting]";
+                    StartButton.Text                = "halting...";
+                    // This only asks the engine to pause. The thread keeps running until
+                    // updateInterface sees isPaused, holds it and turns the button into
+                    // Continue. Until then Start stays disabled, so the request cannot be sent
+                    // twice.
+                    m_gamePlacementEngine.pause();
+                    StartButton.Enabled             = false;
+                    OKButton.Enabled                = false;
+                    BackButton.Enabled              = false;
                 }
             }
             Global.AppController.mousePointerToNormal();
@@ -796,6 +814,19 @@ namespace leagueScheduler.forms.wizard
             int                     firstWeek;
             ProgressTimeSlotListViewItem    item;
 
+            // From the engine thread the refresh runs on the UI thread, which owns the controls.
+            // The engine thread then waits while the engine is held at a pause. Once the form is
+            // closed there is nothing left to refresh.
+            if ( InvokeRequired )
+            {
+                if ( IsDisposed || !IsHandleCreated )
+                {
+                    return;
+                }
+                Invoke( new MethodInvoker( updateInterface ) );
+                m_resumeEvent.WaitOne();
+                return;
+            }
             
             // update the number of placed games
 
@@ -919,8 +950,8 @@ namespace leagueScheduler.forms.wizard
                     MessageBox.Show( nullEx.Message, "Summery Grid Update Error", MessageBoxButtons.OK);
                 }
                 // When the engine has reached a pause, the controls are unlocked and Start becomes
-                // Continue. The thread is then suspended, which is the Suspended state that
-                // StartButton_Click checks to resume.
+                // Continue. The thread is then held, which is the state that StartButton_Click
+                // checks to release it.
                 if (m_gamePlacementEngine.isPaused())
                   {
                     MainMessageLabel.Text   = "Paused. Press 'Continue' to finish scheduling.";
@@ -931,7 +962,8 @@ namespace leagueScheduler.forms.wizard
                     OKButton.Enabled        = true;
                     menuItem1.Enabled       = true;
                     BackButton.Enabled      = true;
-                    m_engineThread.Suspend();
+                    m_engineHeld            = true;
+                    m_resumeEvent.Reset();
                 }
 
               } // is running
