@@ -23,17 +23,18 @@ namespace leagueScheduler.classes.league
 		private static StringCollection mTiebreakStrings = new StringCollection();
 
 		/// <summary>
-		/// Fills the shared tiebreak list once. TiebreakIndex indexes it, and each entry names one
-		/// of the TeamRank figures that decides between teams level on ranking points.
+		/// Fills the shared tiebreak list once. TiebreakIndex indexes it, and each entry names the
+		/// TeamRank figure that decides between teams level on ranking points (the differential is
+		/// PointsFor minus PointsAgainst).
 		/// </summary>
 		static RankingPoints()
 		{
 			mTiebreakStrings.AddRange(new string[] {
 				"Most Wins",
 				"Fewest Losses",
-				"Most Ties",
 				"Most Points For",
-				"Fewest Points Against"});
+				"Fewest Points Against",
+				"Best Point Differential"});
 		}
 
 		public RankingPoints()
