@@ -196,11 +196,19 @@ namespace leagueScheduler.classes.league.matchups
 			}
 
 			// Matchup sets are built from the first game of each group only. Each set then
-			// receives the other games bound to its members, collected in a separate list so the
-			// set isn't changed while it is being iterated.
-			ArrayList set;
-
+			// receives the other games bound to its members.
 			MatchupSetFactory.createMatchupSets(game_gen_division, addedGames);
+
+			GameGenerator.joinBoundGames(game_gen_division);
+		}
+
+		/// <summary>
+		/// Each matchup set receives the other games bound to its members, collected in a separate
+		/// list so the set isn't changed while it is being iterated.
+		/// </summary>
+		private static void joinBoundGames(Division game_gen_division)
+		{
+			ArrayList set;
 
 			foreach(MatchupSet aSet in game_gen_division.getMatchupSets())
 			{
@@ -319,29 +327,7 @@ namespace leagueScheduler.classes.league.matchups
 
 			MatchupSetFactory.createMatchupSets(game_gen_division, addedGames);
 
-			foreach(MatchupSet aSet in game_gen_division.getMatchupSets())
-			{
-				ArrayList set = new ArrayList();
-
-				foreach(Game aGame in aSet)
-				{
-					foreach(GameBinding aBinding in aGame.getBindings())
-					{
-						foreach(Game boundGame in aBinding.getBoundGames())
-						{
-							if (!boundGame.Equals(aGame))
-							{
-								set.Add(boundGame);
-							}
-						}
-					}
-				}
-
-				foreach (Game aGame in set)
-				{
-					aSet.add(aGame);
-				}
-			}
+			GameGenerator.joinBoundGames(game_gen_division);
 		}
 
 		/// <summary>
