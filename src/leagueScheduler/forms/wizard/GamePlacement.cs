@@ -749,36 +749,37 @@ namespace leagueScheduler.forms.wizard
             {
                 // The choice is based on whether the thread is held, not the engine's pause flag.
                 // The thread is held only through the pause branch of updateInterface.
-                if ( m_engineHeld )
+                switch ( m_engineHeld )
                 {
-                    MainMessageLabel.Text           = "Game placement has been resumed. Scheduling...";
-                    EngineStatusLabel.ForeColor     = Color.DarkGreen;
-                    EngineStatusLabel.Text          = "- [running]";
-                    StartButton.Text                = "Pause";
-                    menuItem1.Enabled               = false;
-                    OKButton.Enabled                = false;
-                    BackButton.Enabled              = false;
-                    // The engine's pause flag is cleared before the thread runs again.
-                    // Otherwise the next updateInterface would still see isPaused and hold
-                    // it at once.
-                    m_gamePlacementEngine.unPause();
-                    m_engineHeld = false;
-                    m_resumeEvent.Set();
-                }
-                else
-                {
-                    MainMessageLabel.Text           = "Attempting to 'Pause' placement engine. This must be done safely and may take a minute or two.";
-                    EngineStatusLabel.ForeColor     = Color.Firebrick;
-                    EngineStatusLabel.Text          = "- [halting]";
-                    StartButton.Text                = "halting...";
-                    // This only asks the engine to pause. The thread keeps running until
-                    // updateInterface sees isPaused, holds it and turns the button into
-                    // Continue. Until then Start stays disabled, so the request cannot be sent
-                    // twice.
-                    m_gamePlacementEngine.pause();
-                    StartButton.Enabled             = false;
-                    OKButton.Enabled                = false;
-                    BackButton.Enabled              = false;
+                    case true                   :
+                        MainMessageLabel.Text           = "Game placement has been resumed. Scheduling...";
+                        EngineStatusLabel.ForeColor     = Color.DarkGreen;
+                        EngineStatusLabel.Text          = "- [running]";
+                        StartButton.Text                = "Pause";
+                        menuItem1.Enabled               = false;
+                        OKButton.Enabled                = false;
+                        BackButton.Enabled              = false;
+                        // The engine's pause flag is cleared before the thread runs again.
+                        // Otherwise the next updateInterface would still see isPaused and hold
+                        // it at once.
+                        m_gamePlacementEngine.unPause();
+                        m_engineHeld = false;
+                        m_resumeEvent.Set();
+                        break;
+                    default                     :
+                        MainMessageLabel.Text           = "Attempting to 'Pause' placement engine. This must be done safely and may take a minute or two.";
+                        EngineStatusLabel.ForeColor     = Color.Firebrick;
+                        EngineStatusLabel.Text          = "- [halting]";
+                        StartButton.Text                = "halting...";
+                        // This only asks the engine to pause. The thread keeps running until
+                        // updateInterface sees isPaused, holds it and turns the button into
+                        // Continue. Until then Start stays disabled, so the request cannot be sent
+                        // twice.
+                        m_gamePlacementEngine.pause();
+                        StartButton.Enabled             = false;
+                        OKButton.Enabled                = false;
+                        BackButton.Enabled              = false;
+                        break;
                 }
             }
             Global.AppController.mousePointerToNormal();
@@ -814,12 +815,17 @@ namespace leagueScheduler.forms.wizard
             int                     firstWeek;
             ProgressTimeSlotListViewItem    item;
 
+            // Once the form is closed there is nothing left to refresh; this also covers a refresh
+            // the engine thread queued just before the form closed.
+            if ( IsDisposed )
+            {
+                return;
+            }
             // From the engine thread the refresh runs on the UI thread, which owns the controls.
-            // The engine thread then waits while the engine is held at a pause. Once the form is
-            // closed there is nothing left to refresh.
+            // The engine thread then waits while the engine is held at a pause.
             if ( InvokeRequired )
             {
-                if ( IsDisposed || !IsHandleCreated )
+                if ( !IsHandleCreated )
                 {
                     return;
                 }
