@@ -22,6 +22,36 @@ namespace leagueScheduler.classes.league
 
 		private static StringCollection mTiebreakStrings = new StringCollection();
 
+		/// <summary>
+		/// Fills the shared tiebreak list once. TiebreakIndex indexes it, and each entry names the
+		/// TeamRank figure that decides between teams level on ranking points (the differential is
+		/// PointsFor minus PointsAgainst).
+		/// </summary>
+		static RankingPoints()
+		{
+			mTiebreakStrings.AddRange(new string[] {
+				"Most Wins",
+				"Fewest Losses",
+				"Most Points For",
+				"Fewest Points Against",
+				"Best Point Differential"});
+		}
+
+		public RankingPoints()
+		{
+		}
+
+		/// <summary>
+		/// Copies the four values, so edits to the copy leave pPoints as it was.
+		/// </summary>
+		public RankingPoints(RankingPoints pPoints)
+		{
+			this.WinPoints = pPoints.WinPoints;
+			this.LossPoints = pPoints.LossPoints;
+			this.TiePoints = pPoints.TiePoints;
+			this.TiebreakIndex = pPoints.TiebreakIndex;
+		}
+
 		public int WinPoints
 		{
 			get{return mWinPoints;}

@@ -54,6 +54,15 @@ namespace leagueScheduler.classes.placement
 		/// </summary>
 		private CalendarIndex mvCalendar;
 
+		/// <summary>
+		/// The stats report every step to pForm, which shows the engine's progress.
+		/// </summary>
+		public GamePlacementEngine(forms.wizard.GamePlacement pForm)
+		{
+			mvPlacementStats = new GamePlacementStats(pForm);
+			mvPlacementFilter = new GamePlacementFilter();
+		}
+
 		public GamePlacementStats getPlacementStats()
 		{
 			return mvPlacementStats;
@@ -110,6 +119,9 @@ namespace leagueScheduler.classes.placement
 				// same instance.
 				mvCalendar = new CalendarIndex();
 				getPlacementStats().setCalendar( mvCalendar );
+				// The validator's own index is rebuilt too, so its week and day lookups know the
+				// slots as they are now.
+				PlacementValidator.resetCalendarIndex();
 				
 				getPlacementStats().incrementPhaseMajor();
 			}

@@ -30,6 +30,17 @@ namespace leagueScheduler.classes.placement
         /// </summary>
         private ArrayList moves;
 
+        /// <summary>
+        /// The game's moves are drawn from its division's timeshare.
+        /// </summary>
+        public GamePriority(Game pGame)
+        {
+            game = pGame;
+            timeshare = pGame.getDivision().getTimeshare();
+            candidateMoves = new ArrayList();
+            moves = new ArrayList();
+        }
+
 
         public void setController(GamePriorityController pController)
         {
@@ -131,7 +142,6 @@ namespace leagueScheduler.classes.placement
                 if (move.hasNoConflicts())
                 {
                     insertMove(move);
-                    moves.Add(move);
                     controller.getTimeSlotDemand().increase(move.getTo());
                     index++;
                 }

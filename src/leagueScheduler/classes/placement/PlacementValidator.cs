@@ -72,10 +72,12 @@ namespace leagueScheduler.classes.placement
 			progress.reset();
 			// The game's current slot and the target's occupant are both remembered here, because
 			// both are restored at the end. Releasing pGame first keeps its own slot from showing
-			// up as a team clash, as a game on that day or week, or as a series neighbour.
+			// up as a team clash, as a game on that day or week, or as a series neighbour. Games are
+			// lifted with setTimeSlot(null), which, unlike releaseTimeSlot, leaves a locked game
+			// locked when setTimeSlot puts it back.
 			TimeSlot oldSlot = pGame.getTimeSlot();
 			Game gameToDelete = pSlot.getGame();
-			pGame.releaseTimeSlot();
+			pGame.setTimeSlot(null);
 			progress.Success = false;
 			// Each pass runs from progress.Case until a check throws. The loop ends only when a
 			// pass gets beyond the last Validation value without a throw. For example, if
@@ -99,7 +101,7 @@ namespace leagueScheduler.classes.placement
 					// If the first constraint had a problem,
 					// ignore it and move on.
 					if (progress.Case == Validation.TimeSlotAvail)
-						gameToDelete.releaseTimeSlot();
+						gameToDelete.setTimeSlot(null);
 
 					// Start where progress left off.
 					progress.Case++;
@@ -132,7 +134,7 @@ namespace leagueScheduler.classes.placement
 			// pSlot fails at TimeSlotAvail. pGame is released only for the duration of the call
 			// and then returned to oldSlot.
 			TimeSlot oldSlot = pGame.getTimeSlot();
-			pGame.releaseTimeSlot();
+			pGame.setTimeSlot(null);
 			PlacementProgress progress = validatePlacement(pProgress, pGame, pSlot);
 			pGame.setTimeSlot(oldSlot);
 			return progress;
@@ -173,7 +175,7 @@ namespace leagueScheduler.classes.placement
 				{
 					// Checks run in the numeric order of Validation, starting at whatever Case the
 					// caller left, not in the order the cases are written below. DoubleHeaderRules
-					// has no branch and serves only to end the loop.
+					// is the last check and also ends the loop.
 					while (pProgress.Case <= PlacementValidator.Validation.DoubleHeaderRules)
 					{
 						switch (pProgress.Case)
@@ -232,6 +234,9 @@ namespace leagueScheduler.classes.placement
 								break;
 							case Validation.SeriesPlayRules_AwayTeam:
 								validateSeriesPlay(pGame.getAwayTeam(), pGame, pSlot);
+								break;
+							case Validation.DoubleHeaderRules:
+								validateDoubleHeaderRules(pGame, pSlot);
 								break;
 						}
 						// This line is skipped when a check throws, so on failure Case still names
@@ -539,13 +544,13 @@ namespace leagueScheduler.classes.placement
 		/// <returns></returns>
 		public static int countGamePerWeekInfractions( Team pTeam )
 		{
-			// Counts are indexed directly by week number, so the calendar index must produce week
-			// numbers from 0 to 52; any larger value would throw IndexOutOfRangeException.
+			// Counts are indexed directly by week number, which Calendar.GetWeekOfYear gives from 1
+			// to at most 54.
 			int iInfractions = 0;
 			
 			// this array will hold the number of games this team
 			// plays per week.
-			int[] aWeeks = new int[53]; 
+			int[] aWeeks = new int[55]; 
 			
 			// calculate number per week
 			foreach( Game g in pTeam.getGames() )
@@ -557,7 +562,7 @@ namespace leagueScheduler.classes.placement
 			}
 			
 			// count num of infractions
-			for ( int i = 0; i < 53; i++ )
+			for ( int i = 0; i < aWeeks.Length; i++ )
 			{
 				// A week counts once however far it is over ideal: 4 games against an ideal of 2
 				// is one infraction.
@@ -1488,8 +1493,87 @@ namespace leagueScheduler.classes.placement
 		// DOUBLEHEADER RULES //////////
 		////////////////////////////////////////////////////////////////////////
 		
+		//**********************************************************
+		/// <summary>
+		/// Makes sure pGame keeps the division's double header
+		/// settings with the scheduled games it is bound to: the
+		/// same day, the same field when required, and a rest
+		/// between games of at least the minimum and, to the
+		/// nearest bound game, at most the maximum number of game
+		/// lengths. Throws a Critical ConstraintException carrying
+		/// the bound games that break a rule.
+		/// </summary>
+		//**********************************************************
 		public static void validateDoubleHeaderRules(Game pGame, TimeSlot pSlot)
 		{
+			// Bindings only hold while the division plays double headers.
+			if (!pGame.isBound()
+				|| !pGame.getDivision().getGameSettings().getDoDoubleHeaders())
+				return;
+
+			DoubleHeaderSettings dhs = pGame.getDivision().getGameSettings()
+				.getDoubleHeaderSettings();
+			long length = pSlot.getTimeshare().getLength().Ticks;
+			ArrayList conflicts = new ArrayList();
+			Game nearest = null;
+			long nearestRest = long.MaxValue;
+			string sMsg = "";
+
+			foreach (GameBinding binding in pGame.getBindings())
+			{
+				foreach (Game g in binding.getBoundGames())
+				{
+					// Unplaced partners and pGame itself set no limit.
+					if (g.Equals(pGame) || !g.isScheduled() || conflicts.Contains(g))
+						continue;
+
+					TimeSlot ts = g.getTimeSlot();
+					// The rest is the time between the end of the earlier game and the start
+					// of the later one; a negative rest means the games overlap.
+					long rest = Math.Abs(ts.getTime().Ticks - pSlot.getTime().Ticks) - length;
+
+					if (ts.getTime().Date != pSlot.getTime().Date)
+					{
+						sMsg = "This placement will split a double header over two days.";
+						conflicts.Add(g);
+					}
+					else if (dhs.getSameField() && !ts.getField().Equals(pSlot.getField()))
+					{
+						sMsg = "This placement will split a double header over two fields.";
+						conflicts.Add(g);
+					}
+					else if (rest < dhs.getMinRestSpans() * length)
+					{
+						sMsg = "This placement leaves less than the minimum rest between"
+							+ " double header games.";
+						conflicts.Add(g);
+					}
+					else if (rest < nearestRest)
+					{
+						nearest = g;
+						nearestRest = rest;
+					}
+				}
+			}
+
+			// Only the nearest partner has to be within the maximum rest, so a third game
+			// can follow the second.
+			if (conflicts.Count == 0 && nearest != null
+				&& nearestRest > dhs.getMaxRestSpans() * length)
+			{
+				sMsg = "This placement leaves more than the maximum rest between"
+					+ " double header games.";
+				conflicts.Add(nearest);
+			}
+
+			if (conflicts.Count > 0)
+			{
+				sMsg += "\n\nIgnore?";
+				ConstraintException ex = new ConstraintException(sMsg, conflicts);
+				ex.setSeverity(ConstraintException.Severity.Critical);
+				ex.setWarningTitle("Double Header Violation");
+				throw ex;
+			}
 		}
 		
 		////////////////////////////////////////////////////////////////////////

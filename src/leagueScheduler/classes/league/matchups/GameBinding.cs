@@ -30,6 +30,13 @@ namespace leagueScheduler.classes.league.matchups
         private DH_REASON myReason;
         private bool myEnforceability;
 
+        public GameBinding(Division pDivision, DH_REASON pReason)
+        {
+            myDivision = pDivision;
+            myReason = pReason;
+            myBoundGames = new ArrayList();
+        }
+
         public Division getDivision() { return myDivision; }
         public void setID(int pID) { myID = pID; }
         public int getID() { return myID; }
@@ -108,7 +115,9 @@ namespace leagueScheduler.classes.league.matchups
             // Hashtable.Add throw.
             Hashtable fh = new Hashtable();
             ArrayList rmf = new ArrayList();
-            foreach (Field f in myDivision.getAllowedFields())
+            // No allowed fields means every field (see Division.hasAllowedField).
+            foreach (Field f in (myDivision.getAllowedFields().Count > 0 ? myDivision.getAllowedFields()
+                                 : new ArrayList(Global.ivLeague.getFieldCollection())))
             {
                 fh.Add(f.ID, f);
             }

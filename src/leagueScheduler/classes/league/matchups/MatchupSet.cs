@@ -24,6 +24,10 @@ namespace leagueScheduler.classes.league.matchups
         // this is the game that contained the extra team.
         private Game myExtraGame;
 
+        public MatchupSet(Division pDivision) : base(pDivision)
+        {
+        }
+
         // extra team accessors
         public bool hasExtraTeam() { return (myExtraTeam != null); }
         public void setExtraTeam(Team pTeam) { myExtraTeam = pTeam; }
@@ -46,11 +50,12 @@ namespace leagueScheduler.classes.league.matchups
             }
         }
         /// <summary>
-        /// The game's set link is cleared even if the game was not in this set.
+        /// The game's set link is cleared even if the game was not in this set. Leaving a set is
+        /// not leaving the division, so the game keeps its double header bindings.
         /// </summary>
         override public void remove(Game pGame)
         {
-            base.remove(pGame);
+            List.Remove(pGame);
             pGame.setMatchupSet(null);
         }
 

@@ -489,7 +489,7 @@ namespace leagueScheduler.classes.league.matchups
         /// the allowed fields, excluding the second's, is added to the division and set as both
         /// sets' extra game. The sets are bound if pShouldBind.
         /// </summary>
-        private static void addExtraGamesToOddGameMatchuupSets(Division pDiv, ArrayList pSets, bool pShouldBind)
+        public static void addExtraGamesToOddGameMatchuupSets(Division pDiv, ArrayList pSets, bool pShouldBind)
         {
             MatchupSet _set = null;
             MatchupSet _set2 = null;
@@ -509,8 +509,10 @@ namespace leagueScheduler.classes.league.matchups
                     _exceptTeams = new ArrayList();
                     _exceptTeams.Add(_set2.getExtraTeam());
 
+                    // No allowed fields means every field (see Division.hasAllowedField).
                     _secondGame = _summery.recommendGameWithFilters(_set.getExtraTeam(),
-                        new ArrayList(pDiv.getAllowedFields()),
+                        pDiv.getAllowedFields().Count > 0 ? new ArrayList(pDiv.getAllowedFields())
+                            : new ArrayList(Global.ivLeague.getFieldCollection()),
                         _exceptTeams);
 
                     pDiv.addGame(_secondGame);
