@@ -20,7 +20,7 @@ namespace AccountManagerLibrary
         /// Built once when the class is first used, from the working directory at that moment, so a
         /// later change of working directory does not move this default.
         /// </summary>
-        private static string sDefaultAccountsFilePath = Directory.GetCurrentDirectory() + @"\" + sDefaultAccountsFileName;
+        private static string sDefaultAccountsFilePath = Path.Combine(Directory.GetCurrentDirectory(), sDefaultAccountsFileName);
 
         /// <summary>
         /// Returns the account chosen in the selection dialog, or null when the user cancels the
