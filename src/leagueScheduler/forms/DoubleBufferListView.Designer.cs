@@ -6,7 +6,7 @@ namespace leagueScheduler.forms
 	/// <summary>
 	/// Summary description for DoubleBufferListView.
 	/// </summary>
-	public class DoubleBufferListView : System.Windows.Forms.ListView
+	public partial class DoubleBufferListView : System.Windows.Forms.ListView
 	{
         private System.ComponentModel.IContainer m_components;
 

@@ -52,6 +52,16 @@ namespace leagueScheduler.classes.application
 		protected bool ivDoingPrevious;
 
 		/// <summary>
+		/// Starts the wizard on the given screen, not cancelled: 1 for File &gt; New, or the screen
+		/// a league file was saved on.
+		/// </summary>
+		public ClassicWizard(int pScreen)
+		{
+			ivScreenCounter = pScreen;
+			ivCancelled = false;
+		}
+
+		/// <summary>
 		/// Resets the manager and its wizard. 
 		/// </summary>
 		public void reset()

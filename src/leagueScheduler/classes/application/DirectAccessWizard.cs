@@ -19,6 +19,22 @@ namespace leagueScheduler.classes.application
         private List<int> ivIncrementList;
         private int incrementIndicator;
 
+        /// <summary>
+        /// Walks the screens pStart to pEnd. An end before the start, such as the -1 that the
+        /// one-argument jumpToWizard passes, walks the start screen only.
+        /// </summary>
+        public DirectAccessWizard(int pStart, int pEnd) : base(pStart)
+        {
+            ivIncrementList = new List<int>();
+            ivIncrementList.Add(pStart);
+            for (int i = pStart + 1; i <= pEnd; i++)
+            {
+                ivIncrementList.Add(i);
+            }
+            incrementIndicator = 0;
+            ivScreenCounter = ivIncrementList[0];
+        }
+
         public override bool hasNext() 
         {
             return incrementIndicator < ivIncrementList.Count;

@@ -44,6 +44,10 @@ namespace leagueScheduler.forms.wizard
         /// </summary>
         private FormResult formResult;
 
+        public AdvancedOptions()
+        {
+            this.InitializeComponent();
+        }
         
         protected override void Dispose(bool disposing)
         {

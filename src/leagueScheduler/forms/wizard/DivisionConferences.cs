@@ -76,6 +76,14 @@ namespace leagueScheduler.forms.wizard
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
+		public DivisionConferences()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// The components container owns the main menu, so disposing it releases the menu before
 		/// the base form disposes its controls.

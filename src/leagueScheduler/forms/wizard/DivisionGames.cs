@@ -91,6 +91,16 @@ namespace leagueScheduler.forms.wizard
 		#region Methods defining the function of this view
 
 			/*****************************************************************/
+			/* builds the form; the invert check box is muted while it runs   */
+			/*****************************************************************/
+			public DivisionGames()
+			{
+				inConstructor = true;
+				InitializeComponent();
+				inConstructor = false;
+			}
+
+			/*****************************************************************/
 			/* stores the result object used to report the user's choice     */
 			/*****************************************************************/
 			public void setFormResult(FormResult pResult)

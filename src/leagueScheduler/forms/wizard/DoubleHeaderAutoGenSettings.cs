@@ -85,6 +85,11 @@ namespace leagueScheduler.forms.wizard
 
 		#region METHODS
 
+		public DoubleHeaderAutoGenSettings()
+		{
+			InitializeComponent();
+		}
+
 		public void setFormResult (FormResult pResult)
 		{
 			_result = pResult;

@@ -35,6 +35,13 @@ namespace leagueScheduler.forms.wizard
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
+		public FieldCalendar()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
 		
 		/// <summary>
 		/// Clean up any resources being used.

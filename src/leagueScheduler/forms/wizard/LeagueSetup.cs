@@ -28,6 +28,13 @@ namespace leagueScheduler.forms.wizard
 		private System.Windows.Forms.Label label2;
 		private FormResult mvFormResult;
 
+		public LeagueSetup()
+		{
+			// Required for Windows Form Designer support; setFormResult fills the text box, so it
+			// must be called after this.
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Stores the result object that both buttons report to and loads the current league name
 		/// into the text box. Without this call, either button would find mvFormResult still null.

@@ -16,12 +16,20 @@ namespace leagueScheduler.classes.utility.listViewItems
 	{
 		private Division mDivision;
 
+		public DivisionConferenceCntListItem(Division pDivision)
+		{
+			mDivision = pDivision;
+			update();
+		}
+
 		public void update()
 		{
 			int unassigned = 0;
 			int invalid = 0;
 
 			SubItems.Clear();
+			// The ID goes in the first, hidden column.
+			Text = Convert.ToString(mDivision.getID());
 			SubItems.Add(mDivision.Name);
 			unassigned = mDivision.getConferences().getUnassignedTeams().Count;
 			// Unassigned teams are reported first; conferences are checked for size only when

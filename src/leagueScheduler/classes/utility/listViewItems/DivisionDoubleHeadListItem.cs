@@ -17,6 +17,12 @@ namespace leagueScheduler.classes.utility.listViewItems
 
 		private Division mDivision;
 
+		public DivisionDoubleHeadListItem(Division pDivision)
+		{
+			mDivision = pDivision;
+			update();
+		}
+
 		public Division getDivision()
 		{
 			return mDivision;
@@ -28,8 +34,10 @@ namespace leagueScheduler.classes.utility.listViewItems
 
 		public void update()
 		{
-			// After Clear, the division name added next becomes the row's first column.
+			// After Clear, the ID is put back in the first, hidden column, so the division name
+			// added next lands in the Division column.
 			SubItems.Clear();
+			Text = mDivision.getID().ToString();
 			SubItems.Add(mDivision.Name);
 			// A reason with no case here, such as NONE, leaves the row holding only the name.
 			switch(mDivision.getGameSettings().getDoubleHeaderSettings().getReason())

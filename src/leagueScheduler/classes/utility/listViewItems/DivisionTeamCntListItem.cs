@@ -15,6 +15,12 @@ namespace leagueScheduler.classes.utility.listViewItems
 	{
 		private Division myDivision;
 
+		public DivisionTeamCntListItem(Division pDivision)
+		{
+			myDivision = pDivision;
+			update();
+		}
+
 		#region Public Methods
 
 		///
@@ -22,8 +28,10 @@ namespace leagueScheduler.classes.utility.listViewItems
 		///
 		public void update()
 		{
-			// Clearing first stops repeated calls from appending more cells.
+			// Clearing first stops repeated calls from appending more cells. The ID goes in the
+			// first, hidden column.
 			SubItems.Clear ();
+			Text = Convert.ToString(myDivision.getID());
 			SubItems.Add (myDivision.Name);
 			SubItems.Add (Convert.ToString(myDivision.getTeamCollection().Count));
 		}

@@ -37,6 +37,22 @@ namespace leagueScheduler.classes.utility.listViewItems
         private int
             ivFromIndex;
 
+        /// <summary>
+        /// A schedule row unless another style is given, as the clipboard does.
+        /// </summary>
+        public DragDropListItem(Game pGame)
+            : this(pGame, ListStyle.Schedule)
+        {
+        }
+        public DragDropListItem(Game pGame, ListStyle pStyle)
+            : base(pGame, pStyle)
+        {
+            ivProgress =
+                new PlacementProgress();
+            ivSource =
+                ItemSource.None;
+        }
+
 
         /* accessors */
         public PlacementProgress Progress
@@ -105,7 +121,7 @@ namespace leagueScheduler.classes.utility.listViewItems
                 return;
             }
 
-            // Each pass validates and stops on Valid; otherwise it asks Yes/No. No stops with the
+            // Each pass validates and stops on Okay; otherwise it asks Yes/No. No stops with the
             // warning left in Progress. Yes bumps Case, so the next validateMove call receives the
             // next case number.
             while (true)
@@ -113,7 +129,7 @@ namespace leagueScheduler.classes.utility.listViewItems
                 ivProgress =
                     PlacementValidator.validateMove(ivProgress, Game, wSlot);
 
-                if (ivProgress.Status == ConstraintException.Severity.Valid)
+                if (ivProgress.Status == ConstraintException.Severity.Okay)
                 {
                     break;
                 }

@@ -14,6 +14,22 @@ namespace leagueScheduler.classes.utility.listViewItems
 	internal class FieldListItem : ListViewItem
 	{
 		private Field mvField;
+
+		/// <summary>
+		/// A null field stands for all fields and reads "All".
+		/// </summary>
+		public FieldListItem(Field pField)
+		{
+			mvField = pField;
+			if (pField == null)
+			{
+				Text = "All";
+			}
+			else
+			{
+				Text = pField.Name;
+			}
+		}
 		
 		public Field getField()
 		{

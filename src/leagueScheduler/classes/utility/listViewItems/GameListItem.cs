@@ -24,6 +24,13 @@ namespace leagueScheduler.classes.utility.listViewItems
         private Dictionary<string, string> ivDisplayTable;
         #endregion
 
+        public GameListItem(league.matchups.Game pGame, ListStyle pStyle)
+        {
+            this.ivGame = pGame;
+            this.ivStyle = pStyle;
+            this.setListItemStyle();
+        }
+
         #region Getters/Setters...
 
         public league.matchups.Game getGame()
@@ -73,9 +80,9 @@ namespace leagueScheduler.classes.utility.listViewItems
                 this.ivDisplayTable.Add(gameTable.DivisionNameColumn.Caption, this.ivGame.getDivision().Name);
                 this.ivDisplayTable.Add(gameTable.HomeTeamColumn.Caption, this.ivGame.getHomeTeam().Name);
                 this.ivDisplayTable.Add(gameTable.AwayTeamColumn.Caption, this.ivGame.getAwayTeam().Name);
-                // Any state other than NotPlayed shows the score as home-away, e.g. home 3 and
+                // Any state other than UNPLAYED shows the score as home-away, e.g. home 3 and
                 // away 1 give "3-1"; unplayed games show an empty score.
-                if (this.ivGame.getGameState() != league.GameState.NotPlayed)
+                if (this.ivGame.getGameState() != league.matchups.GAME_STATE.UNPLAYED)
                 {
                     this.ivDisplayTable.Add(gameTable.ScoreColumn.Caption, this.ivGame.getHomeScore().ToString() + "-" + this.ivGame.getAwayScore().ToString());
                 }

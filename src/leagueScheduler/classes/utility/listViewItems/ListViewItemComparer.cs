@@ -20,6 +20,19 @@ namespace leagueScheduler.classes.utility.listViewItems
         private bool
             ivInvert;
 
+        public ListViewItemComparer(int pColumn, COMPARE_AS pCompareAs)
+            : this(pColumn, pCompareAs, false)
+        {
+        }
+        public ListViewItemComparer(int pColumn, COMPARE_AS pCompareAs, bool pInvert)
+        {
+            ivColumn =
+                pColumn;
+            ivCompareAs =
+                pCompareAs;
+            ivInvert =
+                pInvert;
+        }
         public int getColumn()
         {
             return
@@ -108,7 +121,7 @@ namespace leagueScheduler.classes.utility.listViewItems
                 cResult =
                     DateTime.Compare(dtX, dtY);
             }
-            else if (ivCompareAs == COMPARE_AS.NUMERIC)
+            else if (ivCompareAs == COMPARE_AS.INT)
             {
                 int
                     nX =

@@ -11,6 +11,19 @@ namespace leagueScheduler.classes.utility.listViewItems
     {
       private Participant participant;
 
+      /// <summary>
+      /// Columns: the participant's ID (hidden), last name, first name, e-mail and home phone.
+      /// </summary>
+      public ParticipantListItem(Participant pParticipant)
+      {
+         this.participant = pParticipant;
+         this.Text = pParticipant.ID.ToString();
+         this.SubItems.Add(pParticipant.LastName);
+         this.SubItems.Add(pParticipant.FirstName);
+         this.SubItems.Add(pParticipant.Email);
+         this.SubItems.Add(pParticipant.HomePhone);
+      }
+
       public Participant Participant
       {
          get

@@ -24,6 +24,56 @@ namespace leagueScheduler.classes.utility.listViewItems
         private int availableTimeSlots;
         private int totalAvailableTimeSlots;
 
+        /// <summary>
+        /// Week rows: hidden, week number, total, available, used.
+        /// </summary>
+        public ProgressTimeSlotListViewItem(TimeSlotWeek pWeek, int pIndex)
+        {
+            this.timeSlotWeek = pWeek;
+            this.index = pIndex;
+            setup(pIndex.ToString(), pWeek.getTimeSlots().Count, pWeek.getAvailableTimeSlots().Count);
+        }
+
+        /// <summary>
+        /// Field rows: hidden, field name, total, available, used.
+        /// </summary>
+        public ProgressTimeSlotListViewItem(Field pField)
+        {
+            this.field = pField;
+            setup(pField.Name, pField.getTotalTimeSlots(), pField.getAvailableTimeSlots());
+        }
+
+        /// <summary>
+        /// Timeshare rows have one more column before available: hidden, name, total, games
+        /// assigned, available, used.
+        /// </summary>
+        public ProgressTimeSlotListViewItem(Timeshare pTimeshare)
+        {
+            this.timeshare = pTimeshare;
+            this.Text = "";
+            SubItems.Add(pTimeshare.Name);
+            SubItems.Add(pTimeshare.getTotalTimeSlots().ToString());
+            SubItems.Add(pTimeshare.getGameCount().ToString());
+            this.availableTimeSlots = pTimeshare.getTotalTimeSlots();
+            this.totalAvailableTimeSlots = pTimeshare.getAvailableTimeSlots();
+            SubItems.Add(this.totalAvailableTimeSlots.ToString());
+            SubItems.Add((this.availableTimeSlots - this.totalAvailableTimeSlots).ToString());
+        }
+
+        /// <summary>
+        /// The total is kept as the reference count and the free count as the first baseline.
+        /// </summary>
+        private void setup(string pName, int pTotal, int pAvailable)
+        {
+            this.availableTimeSlots = pTotal;
+            this.totalAvailableTimeSlots = pAvailable;
+            this.Text = "";
+            SubItems.Add(pName);
+            SubItems.Add(pTotal.ToString());
+            SubItems.Add(pAvailable.ToString());
+            SubItems.Add((pTotal - pAvailable).ToString());
+        }
+
         public void update() 
         {
             // Checks week, then field, then timeshare, so only the first non-null source is

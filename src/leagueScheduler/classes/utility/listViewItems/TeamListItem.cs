@@ -12,6 +12,16 @@ namespace leagueScheduler.classes.utility.listViewItems
         Division ivDivision;
         Team ivTeam;
 
+        /// <summary>
+        /// A null team stands for every team of the division.
+        /// </summary>
+        public TeamListItem(Division pDivision, Team pTeam)
+        {
+            this.ivDivision = pDivision;
+            this.ivTeam = pTeam;
+            this.Text = this.ToString();
+        }
+
         public Division getDivision()
         {
             return this.ivDivision;

@@ -16,6 +16,13 @@ namespace leagueScheduler.classes.utility.listViewItems
         private TimeSlot
             ivTimeSlot;
 
+        public TimeSlotListItem(TimeSlot pTimeSlot)
+        {
+            ivTimeSlot =
+                pTimeSlot;
+            setListItemStyle();
+        }
+
         public TimeSlot getTimeSlot()
         {
             return
@@ -24,11 +31,12 @@ namespace leagueScheduler.classes.utility.listViewItems
 
         private void setListItemStyle()
         {
-            // The item text is blanked and the subitems are rebuilt from scratch, so calling
-            // update after the slot's time or field changes redraws the row without stale columns.
+            // The subitems are rebuilt from scratch and the blank status column is put back first,
+            // so calling update after the slot's time or field changes redraws the row without
+            // stale columns, and the date stays in the Date column as on game rows.
+            SubItems.Clear();
             this.Text =
                 "";
-            SubItems.Clear();
             this.SubItems.Add(ivTimeSlot.getTime().ToString("ddd, MM/dd/yyyy"));
             this.SubItems.Add(ivTimeSlot.getTime().ToShortTimeString());
             this.SubItems.Add(ivTimeSlot.getField().Name);

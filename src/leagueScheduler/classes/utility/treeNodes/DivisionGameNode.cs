@@ -21,6 +21,89 @@ namespace leagueScheduler.classes.utility.treeNodes
 		private bool ivCrossplay;
 		private bool ivInside;
 		/// <summary>
+		/// The root of the tree. It has no division, so selecting it lists no games.
+		/// </summary>
+		public DivisionGameNode()
+		{
+			this.Text = "Divisions";
+		}
+		/// <summary>
+		/// A division's node builds its own subtree. With conferences it holds one node per
+		/// conference and, under each, that conference's teams; without them it holds the teams
+		/// directly. Each team node holds Home and Away nodes, and in a conference also Crossplay
+		/// and Innerplay nodes.
+		/// </summary>
+		public DivisionGameNode(Division pDivision)
+		{
+			this.ivDivision = pDivision;
+			this.Text = pDivision.Name;
+			if (pDivision.usesConferences())
+			{
+				foreach (Conference conference in pDivision.getConferences())
+				{
+					DivisionGameNode conferenceNode = new DivisionGameNode(pDivision, conference, null);
+					this.Nodes.Add(conferenceNode);
+					foreach (Team team in conference.getTeams())
+					{
+						conferenceNode.Nodes.Add(new DivisionGameNode(pDivision, conference, team));
+					}
+				}
+			}
+			else
+			{
+				foreach (Team team in pDivision.getTeamCollection())
+				{
+					this.Nodes.Add(new DivisionGameNode(pDivision, null, team));
+				}
+			}
+		}
+		/// <summary>
+		/// A conference's node when the team is null, otherwise a team's node with its filter
+		/// children.
+		/// </summary>
+		private DivisionGameNode(Division pDivision, Conference pConference, Team pTeam)
+		{
+			this.ivDivision = pDivision;
+			this.ivConference = pConference;
+			this.ivTeam = pTeam;
+			if (pTeam == null)
+			{
+				this.Text = pConference.Name;
+			}
+			else
+			{
+				this.Text = pTeam.Name;
+				this.Nodes.Add(new DivisionGameNode(pDivision, pConference, pTeam, true, true));
+				this.Nodes.Add(new DivisionGameNode(pDivision, pConference, pTeam, true, false));
+				if (pConference != null)
+				{
+					this.Nodes.Add(new DivisionGameNode(pDivision, pConference, pTeam, false, true));
+					this.Nodes.Add(new DivisionGameNode(pDivision, pConference, pTeam, false, false));
+				}
+			}
+		}
+		/// <summary>
+		/// A team's filter node: home (pFirst) or away games when pHomeAway is set, otherwise
+		/// crossplay (pFirst) or innerplay games. update gives it its label.
+		/// </summary>
+		private DivisionGameNode(Division pDivision, Conference pConference, Team pTeam, bool pHomeAway, bool pFirst)
+		{
+			this.ivDivision = pDivision;
+			this.ivConference = pConference;
+			this.ivTeam = pTeam;
+			if (pHomeAway)
+			{
+				this.ivHomeAway = true;
+				this.ivHome = pFirst;
+			}
+			else
+			{
+				this.ivInside = true;
+				this.ivCrossplay = pFirst;
+			}
+			this.update();
+		}
+		/// <summary>
 		/// The precedence is: home/away filter, then crossplay filter, then team, then conference,
 		/// then division, and the first match wins, so a set home/away flag hides the crossplay
 		/// filter. Every branch except home/away wraps its result in a new ArrayList.

@@ -41,6 +41,46 @@ namespace leagueScheduler.classes.utility.treeNodes
         #endregion
 
         /// <summary>
+        /// The root: every block in the league.
+        /// </summary>
+        public TimeBlockNode()
+        {
+            this.ivType = TimeBlockNodeType.ALLEXCEPTIONS;
+            this.Text = "All Blocks";
+        }
+
+        /// <summary>
+        /// The blocks of one division.
+        /// </summary>
+        public TimeBlockNode(Division pDivision)
+        {
+            this.ivDivision = pDivision;
+            this.ivType = TimeBlockNodeType.DIVISION;
+            this.Text = pDivision.Name;
+        }
+
+        /// <summary>
+        /// The blocks of one team of a division.
+        /// </summary>
+        public TimeBlockNode(Division pDivision, Team pTeam)
+        {
+            this.ivDivision = pDivision;
+            this.ivTeam = pTeam;
+            this.ivType = TimeBlockNodeType.DIVISIONTEAM;
+            this.Text = pTeam.Name;
+        }
+
+        /// <summary>
+        /// The blocks of one field.
+        /// </summary>
+        public TimeBlockNode(Field pField)
+        {
+            this.ivField = pField;
+            this.ivType = TimeBlockNodeType.FIELD;
+            this.Text = pField.Name;
+        }
+
+        /// <summary>
         /// Returns a constant that specifies what TimeBlocks this node will return.
         /// </summary>
         /// <returns>A constant that specifies what TimeBlocks this node will return.</returns>

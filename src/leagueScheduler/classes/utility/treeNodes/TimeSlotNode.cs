@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 using leagueScheduler.classes.league.schedule;
 using leagueScheduler.classes.league.matchups;
+using leagueScheduler.classes.field;
 
 namespace leagueScheduler.classes.utility.treeNodes
 {
@@ -18,7 +19,34 @@ namespace leagueScheduler.classes.utility.treeNodes
 	{
 		private TimeSlot mvTimeSlot;
 
-		
+		/// <summary>
+		/// An opening's node, labelled with its date and times, holds one child node per time
+		/// slot. It has no slot of its own, so it is never valid.
+		/// </summary>
+		public TimeSlotNode( FieldOpening pOpening )
+		{
+			this.Text = pOpening.DateBegin.ToString("ddd, MM/dd/yyyy") + " " +
+				pOpening.DateBegin.ToShortTimeString() + " - " + pOpening.DateEnd.ToShortTimeString();
+
+			foreach( TimeSlot ts in pOpening.getTimeSlots() )
+			{
+				this.Nodes.Add( new TimeSlotNode( ts ) );
+			}
+		}
+
+		/// <summary>
+		/// A slot's node, labelled with its start time and, when taken, the game in it.
+		/// </summary>
+		public TimeSlotNode( TimeSlot pTimeSlot )
+		{
+			mvTimeSlot = pTimeSlot;
+			this.Text = pTimeSlot.getTime().ToShortTimeString();
+			if( pTimeSlot.getGame() != null )
+			{
+				this.Text += " (game #" + pTimeSlot.getGame().getID() + ")";
+			}
+		}
+
 
 		/// <summary>
 		/// Gives an empty string when no slot is attached, the free message when the slot holds no

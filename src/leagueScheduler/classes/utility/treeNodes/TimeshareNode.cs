@@ -15,6 +15,34 @@ namespace leagueScheduler.classes.utility.treeNodes
         Timeshare myTimeshare;
         Division myDivision;
 
+        /// <summary>
+        /// A timeshare's node, labelled with its name and game length. A null timeshare gives the
+        /// node that gathers the divisions in no timeshare.
+        /// </summary>
+        public TimeshareNode(Timeshare pTimeshare)
+        {
+            myTimeshare = pTimeshare;
+            if (pTimeshare == null)
+            {
+                this.Text = "No Timeshare";
+            }
+            else
+            {
+                this.Text = pTimeshare.Name + " (" + (int)pTimeshare.getLength().TotalMinutes + " min games)";
+            }
+        }
+
+        /// <summary>
+        /// A division's node under its timeshare's node; the timeshare is null for a division in
+        /// none.
+        /// </summary>
+        public TimeshareNode(Division pDivision, Timeshare pTimeshare)
+        {
+            myDivision = pDivision;
+            myTimeshare = pTimeshare;
+            this.Text = pDivision.Name;
+        }
+
         public Division getDivision()
         {
             return myDivision;
