@@ -1,9 +1,9 @@
 /*
  * Shows the league's playing fields in a resource calendar and lets the user change the calendar's
- * time step. On load, the league's field collection is read and the calendar's resource list is
- * emptied, then the time-step list is filled from the HoursResolutions enum. Choosing an entry
- * maps its name back to the matching enum value. The button opens a modal dialog for adding a
- * field opening.
+ * time step. On load, the league's field collection is read into the calendar, one resource row
+ * per field holding copies of its openings, then the time-step list is filled from the
+ * HoursResolutions enum. Choosing an entry maps its name back to the matching enum value. The
+ * button opens a modal dialog for adding a field opening, and the calendar is reloaded after it.
  */
 using System;
 using System.Drawing;
@@ -154,6 +154,31 @@ namespace leagueScheduler.forms.wizard
 
 			// Empties the calendar's resource rows, so nothing is left over from an earlier load.
 			FieldScheduler.Resources.Clear();
+			FieldScheduler.Appointments.Clear();
+
+			// One resource row per field, with the field's openings on it. The calendar gets copies,
+			// so it never holds the league's own openings, and its date range is widened to them.
+			DateTime first = DateTime.MaxValue;
+			DateTime last = DateTime.MinValue;
+			for (int i = 0; i < fieldArray.Length; i++)
+			{
+				FieldScheduler.Resources.Add(new PrivoTra.Calendars.Resource(fieldArray[i].Name));
+				foreach (classes.field.FieldOpening opening in fieldArray[i].getFieldOpenings())
+				{
+					PrivoTra.Calendars.Appointment shown = opening.Clone();
+					shown.ResourceIndex = i;
+					shown.Text = opening.getTimeshare().Name;
+					FieldScheduler.Appointments.Add(shown);
+					if (opening.DateBegin < first) first = opening.DateBegin;
+					if (opening.DateEnd > last) last = opening.DateEnd;
+				}
+			}
+			if (first <= last)
+			{
+				FieldScheduler.MaxDate = last.Date.AddDays(7);
+				FieldScheduler.MinDate = first.Date;
+				FieldScheduler.FirstDateTime = first.Date;
+			}
 		}
 
 		private void AddOpeningButtonClick(object sender, System.EventArgs e)
@@ -162,6 +187,7 @@ namespace leagueScheduler.forms.wizard
 			FieldOpeningDetail dialog = new FieldOpeningDetail();
 			// Modal, with this form as owner, so the calendar waits until the dialog closes.
 			dialog.ShowDialog(this);
+			LoadResources();
 		}
 
 		private void HoursResolutionListSelectedIndexChanged(object sender, System.EventArgs e)

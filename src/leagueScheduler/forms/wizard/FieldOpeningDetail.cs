@@ -434,10 +434,10 @@ namespace leagueScheduler.forms.wizard
                     EndTimePicker.Text = "12:00 PM";
 
                     //Check the owner to see if there is a field selected in the lookup...
-                    if (this.Owner != null)
+                    if (this.Owner is TimeAssignment)
                     {
-                        // The owner is assumed to be a TimeAssignment form; any other non-null
-                        // owner makes this cast throw.
+                        // Only the Location Availability screen has a selected location; the
+                        // field calendar and the schedule view, the other callers, have none.
                         Field f = ((TimeAssignment)this.Owner).selectedField();
                         if (f != null)
                         {
