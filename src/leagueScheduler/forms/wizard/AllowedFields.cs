@@ -236,7 +236,7 @@ namespace leagueScheduler.forms.wizard
 
             // AllowedFields
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(345, 492);
+            this.ClientSize = new System.Drawing.Size(345, 512);
             this.ControlBox = false;
             this.Controls.Add(this.grpBoxFields);
             this.Controls.Add(this.divList);
@@ -291,7 +291,8 @@ namespace leagueScheduler.forms.wizard
             fieldList.Items.Clear();
             foreach (Field f in Global.ivLeague.getFieldCollection())
             {
-                fieldList.Items.Add(new FieldListItem(f), division.getAllowedFields().Contains(f));
+                int index = fieldList.Items.Add(new FieldListItem(f));
+                fieldList.SetItemChecked(index, division.getAllowedFields().Contains(f));
             }
             doingBatch = false;
         }

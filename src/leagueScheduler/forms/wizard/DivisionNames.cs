@@ -246,7 +246,7 @@ namespace leagueScheduler.forms.wizard
 
             // DivisionNames
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(345, 386);
+            this.ClientSize = new System.Drawing.Size(345, 406);
             this.ControlBox = false;
             this.Controls.Add(this.grpBoxDivision);
             this.Controls.Add(this.removeDivButton);

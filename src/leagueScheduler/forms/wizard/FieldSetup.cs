@@ -274,7 +274,7 @@ namespace leagueScheduler.forms.wizard
 
             // FieldSetup
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(345, 424);
+            this.ClientSize = new System.Drawing.Size(345, 444);
             this.ControlBox = false;
             this.Controls.Add(this.grpBoxFields);
             this.Controls.Add(this.fieldTypeBox);

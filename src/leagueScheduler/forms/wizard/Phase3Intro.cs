@@ -160,7 +160,7 @@ namespace leagueScheduler.forms.wizard
 
             // Phase3Intro
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(381, 264);
+            this.ClientSize = new System.Drawing.Size(381, 284);
             this.ControlBox = false;
             this.Controls.Add(this.infoLabel);
             this.Controls.Add(this.label1);

@@ -180,16 +180,16 @@ namespace leagueScheduler.forms.wizard
             this.hdr_openingID.Width = 0;
             // hdr_timeshare
             this.hdr_timeshare.Text = "Timeshare";
-            this.hdr_timeshare.Width = 74;
+            this.hdr_timeshare.Width = 70;
             // hdr_date
             this.hdr_date.Text = "Date";
-            this.hdr_date.Width = 92;
+            this.hdr_date.Width = 100;
             // hdr_begin
             this.hdr_begin.Text = "Begin";
-            this.hdr_begin.Width = 58;
+            this.hdr_begin.Width = 56;
             // hdr_end
             this.hdr_end.Text = "End";
-            this.hdr_end.Width = 58;
+            this.hdr_end.Width = 56;
             // hdr_slots
             this.hdr_slots.Text = "Slots";
             this.hdr_slots.Width = 34;
@@ -296,7 +296,7 @@ namespace leagueScheduler.forms.wizard
 
             // TimeAssignment
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(560, 468);
+            this.ClientSize = new System.Drawing.Size(560, 488);
             this.ControlBox = false;
             this.Controls.Add(this.grpBoxOpenings);
             this.Controls.Add(this.locationTree);
@@ -383,7 +383,11 @@ namespace leagueScheduler.forms.wizard
                 return;
             }
             grpBoxOpenings.Enabled = true;
-            grpBoxOpenings.Text = "Openings for " + node.Text;
+            grpBoxOpenings.Text = "Openings for " + node.getRootName();
+            if (node.getTimeshare() != null)
+            {
+                grpBoxOpenings.Text += " (" + node.getTimeshare().Name + ")";
+            }
             // Sorting the field's collection puts the node's openings in date order too.
             node.getField().getFieldOpenings().sortByDate();
             foreach (FieldOpening fo in node.getFieldOpenings())

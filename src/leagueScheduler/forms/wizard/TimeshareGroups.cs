@@ -42,6 +42,10 @@ namespace leagueScheduler.forms.wizard
         /// True while the code itself fills the settings box, so the change handlers skip writing.
         /// </summary>
         private bool internalUpdate;
+        /// <summary>
+        /// True while populateTree rebuilds the tree, whose node changes raise AfterSelect.
+        /// </summary>
+        private bool buildingTree;
         private Label label1;
         private TreeView timeshareTree;
         private Button newTimeshareButton;
@@ -327,7 +331,7 @@ namespace leagueScheduler.forms.wizard
 
             // TimeshareGroups
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(345, 521);
+            this.ClientSize = new System.Drawing.Size(345, 540);
             this.ControlBox = false;
             this.Controls.Add(this.grpBoxTimeshare);
             this.Controls.Add(this.removeTimeshareButton);
@@ -366,8 +370,10 @@ namespace leagueScheduler.forms.wizard
         /// </summary>
         private void populateTree()
         {
+            Timeshare current = timeshare;
             TimeshareNode node;
             TimeshareNode toSelect = null;
+            buildingTree = true;
             timeshareTree.BeginUpdate();
             timeshareTree.Nodes.Clear();
             foreach (Timeshare ts in Global.ivLeague.getTimeshares())
@@ -378,7 +384,7 @@ namespace leagueScheduler.forms.wizard
                     node.Nodes.Add(new TimeshareNode(d, ts));
                 }
                 timeshareTree.Nodes.Add(node);
-                if (timeshare != null && ts.Equals(timeshare))
+                if (current != null && ts.Equals(current))
                 {
                     toSelect = node;
                 }
@@ -397,15 +403,19 @@ namespace leagueScheduler.forms.wizard
             }
             timeshareTree.ExpandAll();
             timeshareTree.EndUpdate();
+            buildingTree = false;
 
             timeshareTree.SelectedNode = toSelect;
-            showTimeshare(toSelect == null ? null : timeshare);
+            showTimeshare(toSelect == null ? null : current);
         }
 
         private void timeshareTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             TimeshareNode node = (TimeshareNode)e.Node;
-            showTimeshare(node.hasTimeshare() ? node.getTimeshare() : null);
+            if (!buildingTree && node != null)
+            {
+                showTimeshare(node.hasTimeshare() ? node.getTimeshare() : null);
+            }
         }
 
         /// <summary>
@@ -431,7 +441,8 @@ namespace leagueScheduler.forms.wizard
                 minutesUpDn.Value = timeshare.getLength().Minutes;
                 foreach (Division d in Global.ivLeague.getDivisions())
                 {
-                    divisionList.Items.Add(new DivisionListItem(d), d.getTimeshare() != null && d.getTimeshare().Equals(timeshare));
+                    int index = divisionList.Items.Add(new DivisionListItem(d));
+                    divisionList.SetItemChecked(index, d.getTimeshare() != null && d.getTimeshare().Equals(timeshare));
                 }
                 grpBoxTimeshare.Enabled = true;
                 removeTimeshareButton.Enabled = true;
