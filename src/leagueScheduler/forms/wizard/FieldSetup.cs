@@ -406,7 +406,7 @@ namespace leagueScheduler.forms.wizard
                 return;
             }
             f.Name = name;
-            Global.ivLeague.getFieldCollection().setDirty(true);
+            Global.ivLeague.setDirty(true);
             populateFieldList(f);
         }
 
