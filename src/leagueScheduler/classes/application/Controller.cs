@@ -622,12 +622,13 @@ namespace leagueScheduler.classes.application
         private ClassicWizard ivClasicWizard;
 
         /// <summary>
-        /// Reuses the stored wizard object by resetting it, including one built by jumpToWizard;
-        /// only when none exists is a new one made, starting at screen 1.
+        /// Reuses the stored classic wizard by resetting it; when none exists, or the stored one
+        /// is a finished DirectAccessWizard from jumpToWizard, a new one is made, starting at
+        /// screen 1.
         /// </summary>
         public void initClassicWizard()
         {
-            if (ivClasicWizard != null)
+            if (ivClasicWizard != null && !(ivClasicWizard is DirectAccessWizard))
             {
                 ivClasicWizard.reset();
             }
