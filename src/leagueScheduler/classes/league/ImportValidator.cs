@@ -1,8 +1,8 @@
 /*
- * Checks league import data with XML validation: validateXml reads a whole file through a
- * validating reader, and validateSchema reads and compiles the embedded import schema. Both report
- * problems through the same callback, which clears the pass flag and appends each message to
- * Message.
+ * Checks league import data with XML validation: validateSchema reads and compiles the embedded
+ * import schema, and validateXml reads a whole file through a reader validating it against that
+ * schema. Both report problems through the same callback, which clears the pass flag and appends
+ * each message to Message.
  */
 using System;
 
@@ -13,6 +13,7 @@ namespace leagueScheduler.classes.league
         #region Private Member Variables
         private bool ivValidates;
         private string ivMessage;
+        private System.Xml.Schema.XmlSchema ivSchema;
         #endregion
 
         #region Public Methods
@@ -27,9 +28,16 @@ namespace leagueScheduler.classes.league
             // With the resolver set to null, the reader does not fetch external resources named in
             // the file.
             tr.XmlResolver = null;
-            System.Xml.XmlValidatingReader vr = new System.Xml.XmlValidatingReader(tr);
-            vr.XmlResolver = null;
-            vr.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(ValidationCallBack);
+            // Validates against the schema validateSchema compiled, which must have run first. An
+            // element the schema does not declare is reported as a warning, which fails too. The
+            // reader comes from XmlReaderSettings: XmlValidatingReader applies no schema under Mono.
+            System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
+            settings.ValidationType = System.Xml.ValidationType.Schema;
+            settings.ValidationFlags |= System.Xml.Schema.XmlSchemaValidationFlags.ReportValidationWarnings;
+            settings.Schemas.Add(ivSchema);
+            settings.XmlResolver = null;
+            settings.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(ValidationCallBack);
+            System.Xml.XmlReader vr = System.Xml.XmlReader.Create(tr, settings);
             // Reset before reading so the result reflects only the errors raised during this call.
             ivValidates = true;
             // The body is empty because reading the document through to the end is what makes the
@@ -55,6 +63,7 @@ namespace leagueScheduler.classes.league
 
                 // Compile the schema.
                 schema.Compile(new System.Xml.Schema.ValidationEventHandler(this.ValidationCallBack));
+                ivSchema = schema;
             }
             finally
             {

@@ -954,8 +954,15 @@ namespace leagueScheduler.classes.league {
             lOleCommand.Dispose();
         }
 
+        /// <summary>
+        /// Writes the league in the current LUSA layout (2.1) beside the league file pPath, under the
+        /// same name with the .lusa extension, replacing an older one. Returns whether the file is
+        /// there afterwards; a write that fails midway has already shown its message.
+        /// </summary>
         public static Boolean writeLUSAFile(String pPath) {
-            return (false);
+            String lLusaFile = Path.ChangeExtension(pPath, ".lusa");
+            exportAsLUSA21(lLusaFile);
+            return (File.Exists(lLusaFile));
         }
 
         /// <summary>
@@ -2088,7 +2095,89 @@ namespace leagueScheduler.classes.league {
             }
         }
 
+        /// <summary>
+        /// Opens pFilename with StreamWriter, creating or overwriting it in UTF-8, and delegates;
+        /// as for the other text exports, the writer overload handles its own errors and the finally
+        /// always closes the writer.
+        /// </summary>
         public static void exportAsICal(String pFilename) {
+            TextWriter tw = null;
+            try {
+                tw = new StreamWriter(pFilename);
+                exportAsICal(tw);
+            } catch (Exception ex) {
+                MessageBox.Show("An error occurred while saving the iCal file, please contact customer support with the following message:\n" + ex.Message,
+                    "Error",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
+            } finally {
+                if (tw != null) {
+                    tw.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes an iCalendar (RFC 5545) calendar named after the league with one VEVENT per
+        /// scheduled game: it starts at the game's time slot (local time) and lasts the slot's
+        /// timeshare length, its summary names the away and home teams, its location the field, and
+        /// its description the division and, once played, the result. Lines end in CRLF as the
+        /// format asks. Errors show a message box and are not thrown; the writer is left open.
+        /// </summary>
+        public static void exportAsICal(TextWriter pTextWriter) {
+            try {
+                if (pTextWriter == null) {
+                    throw new Exception("Text destination is empty");
+                }
+                pTextWriter.NewLine = "\r\n";
+
+                pTextWriter.WriteLine("BEGIN:VCALENDAR");
+                pTextWriter.WriteLine("VERSION:2.0");
+                pTextWriter.WriteLine("PRODID:-//" + Global.APP_TITLE + "//EN");
+                pTextWriter.WriteLine("CALSCALE:GREGORIAN");
+                pTextWriter.WriteLine("X-WR-CALNAME:" + icalText(Global.ivLeague.getName()));
+                String lStamp = DateTime.UtcNow.ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture);
+                foreach (Division lDivision in Global.ivLeague.getDivisions()) {
+                    foreach (Game lGame in lDivision.getGames()) {
+                        if (lGame.isScheduled()) {
+                            DateTime lStart = lGame.getTimeSlot().getTime();
+                            DateTime lEnd = lStart + lGame.getTimeSlot().getTimeshare().getLength();
+                            pTextWriter.WriteLine("BEGIN:VEVENT");
+                            // The game ID with its division's ID names the game within the league.
+                            pTextWriter.WriteLine("UID:game-" + lGame.getID() + "-division-" + lDivision.getID() + "@" + icalText(Global.ivLeague.getName()));
+                            pTextWriter.WriteLine("DTSTAMP:" + lStamp);
+                            pTextWriter.WriteLine("DTSTART:" + lStart.ToString("yyyyMMdd'T'HHmmss", CultureInfo.InvariantCulture));
+                            pTextWriter.WriteLine("DTEND:" + lEnd.ToString("yyyyMMdd'T'HHmmss", CultureInfo.InvariantCulture));
+                            pTextWriter.WriteLine("SUMMARY:" + icalText(lGame.getAwayTeam().Name + " at " + lGame.getHomeTeam().Name));
+                            pTextWriter.WriteLine("LOCATION:" + icalText(lGame.getTimeSlot().getField().Name));
+                            String lDescription = lDivision.Name;
+                            if (lGame.getGameState() != GAME_STATE.UNPLAYED) {
+                                lDescription += "\n" + lGame.getGameState() + ": " + lGame.getHomeTeam().Name + " " + lGame.getHomeScore() +
+                                                " - " + lGame.getAwayTeam().Name + " " + lGame.getAwayScore();
+                            }
+                            pTextWriter.WriteLine("DESCRIPTION:" + icalText(lDescription));
+                            pTextWriter.WriteLine("END:VEVENT");
+                        }
+                    }
+                }
+                pTextWriter.WriteLine("END:VCALENDAR");
+            } catch (Exception ex) {
+                MessageBox.Show("Error exporting iCal file. Please contact customer support with the following message:\n" + ex.Message,
+                    "Error",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Escapes a text value as iCalendar asks: backslash, semicolon and comma get a backslash,
+        /// and a line break becomes \n. A null value gives an empty text.
+        /// </summary>
+        private static String icalText(String pText) {
+            if (pText == null) {
+                return ("");
+            }
+            return (pText.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n"));
         }
     }
 }
