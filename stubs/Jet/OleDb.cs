@@ -190,7 +190,6 @@ namespace System.Data.OleDb
         {
             ivList.Clear();
         }
-
     }
 
     /// <summary>
