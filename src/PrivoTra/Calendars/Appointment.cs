@@ -639,7 +639,7 @@ namespace PrivoTra.Calendars
         /// <summary>Gets or sets the image list index value of the first image displayed on an appointment rectangle.</summary>
         [Category("Data")]
         [Description("Gets or sets the image list index value of the first image displayed on an appointment rectangle.")]
-        [TypeConverter(typeof(ImageIndexConverter))]
+        [TypeConverter(typeof(PrivoTra.Forms.Design.ImageIndexConverter))]
         [DefaultValue(-1)]
         [Editor(typeof(ImageIndexEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public int ImageIndex

@@ -214,9 +214,9 @@ namespace PrivoTra.Calendars
 			{
 				foreach (Appointment ap in this)
 				{
-					// An entry in the Parent state is yielded as it stands, and its recurrence is
-					// not expanded.
-					if (ap.RecurrenceState == RecurrenceState.Parent)
+					// A non-recurring entry is yielded as it stands, and has no recurrence to
+					// expand.
+					if (ap.RecurrenceState == RecurrenceState.NoRecurring)
 					{
 						yield return ap;
 						continue;

@@ -1386,7 +1386,7 @@ namespace PrivoTra.Calendars
                 return null;
             }
             ExceptionOfRecurrence exception = null;
-            if (ap.RecurrenceState != RecurrenceState.NotRecurrenced)
+            if (ap.RecurrenceState != RecurrenceState.NoRecurring)
             {
                 RecurrenceQueryEventArgs args = new RecurrenceQueryEventArgs(PrivoTra.Calendars.RecurrenceQuery.Opening, new Appointment[] { ap });
                 OnReccurenceQuery(args);
@@ -2340,7 +2340,7 @@ namespace PrivoTra.Calendars
                             // splits it there. The drag then continues with the part that
                             // InvokeSplitAppointment returns, which is the later half in default
                             // handling. All-day appointments split at the start of a day.
-                            if (SplitMode && ap.dateStart < dt && dt < ap.dateStop && ap.RecurrenceState == RecurrenceState.NotRecurrenced)
+                            if (SplitMode && ap.dateStart < dt && dt < ap.dateStop && ap.RecurrenceState == RecurrenceState.NoRecurring)
                             {
                                 DateTime sdt = ap.AllDayEvent ? dt.Date : dt;
                                 SplitAppointmentEventArgs args = new SplitAppointmentEventArgs(ap, sdt);
@@ -2642,14 +2642,14 @@ namespace PrivoTra.Calendars
             {
                 string[] resolutions = PrivoTra.Properties.Resources.StrHoursResolutions.Split('\n');
                 ContextMenuStrip cms = null;
-                // Walks the single-bit values 1, 2, 4 and so on up to TwoWeeks. Each bit idx names
-                // its menu item with line idx of a newline-separated resource string, with any
-                // carriage returns removed. Only resolutions that the view supports and
+                // Walks the single-bit values 1, 2, 4 and so on, from TwoWeeks up to the finest
+                // resolution, Second. Each bit idx names its menu item with line idx of a
+                // newline-separated resource string, with any carriage returns removed. Only resolutions that the view supports and
                 // AvailableResolutions includes are listed, and the current one is checked.
                 for (int idx = 0; ; ++idx)
                 {
                     HoursResolutions hr = (HoursResolutions)(1 << idx);
-                    if (hr > HoursResolutions.TwoWeeks)
+                    if (hr > MaxResolution)
                     {
                         break;
                     }
@@ -3008,7 +3008,7 @@ namespace PrivoTra.Calendars
             List<Appointment> recDeletes = new List<Appointment>();
             foreach (Appointment ap in Appointments.Selected)
             {
-                if (ap.RecurrenceState == RecurrenceState.NotRecurrenced)
+                if (ap.RecurrenceState == RecurrenceState.NoRecurring)
                 {
                     deletes.Add(ap);
                 }
@@ -3049,7 +3049,7 @@ namespace PrivoTra.Calendars
                     recDeletes[idx] = null;
                     continue;
                 }
-                if (ap.Master.RecurrenceState == RecurrenceState.NotRecurrenced || args.GetActions()[idx] == RecurrenceActionFor.Series)
+                if (ap.Master.RecurrenceState == RecurrenceState.NoRecurring || args.GetActions()[idx] == RecurrenceActionFor.Series)
                 {
                     recDeletes[idx] = ap = ap.Master;
                     int idxAp = Appointments.IndexOf(ap);
@@ -3328,7 +3328,7 @@ namespace PrivoTra.Calendars
         /// </summary>
         private void merge(Appointment ap1, bool before)
         {
-            if (ap1.RecurrenceState != RecurrenceState.NotRecurrenced)
+            if (ap1.RecurrenceState != RecurrenceState.NoRecurring)
             {
                 return;
             }
@@ -3336,7 +3336,7 @@ namespace PrivoTra.Calendars
             MergeAppointmentsEventArgs args = null;
             foreach (Appointment ap2 in Appointments)
             {
-                if (ap1.ResourceIndex == ap2.ResourceIndex && !ReferenceEquals(ap1, ap2) && ap2.RecurrenceState == RecurrenceState.NotRecurrenced)
+                if (ap1.ResourceIndex == ap2.ResourceIndex && !ReferenceEquals(ap1, ap2) && ap2.RecurrenceState == RecurrenceState.NoRecurring)
                 {
                     if (before ? ap1.dateStart == ap2.dateStop : ap1.dateStop == ap2.dateStart)
                     {

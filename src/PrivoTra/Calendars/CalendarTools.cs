@@ -65,6 +65,12 @@ public static class CalendarTools {
         }
     }    
     /// <summary>
+    /// Two-colour fill with the gradient running top to bottom.
+    /// </summary>
+    internal static void FillRectangle( Graphics g, Rectangle rt, Color color1, Color color2 ) {
+        FillRectangle(g, rt, color1, color2, true);
+    }
+    /// <summary>
     /// Maps each resolution step to its span, from 14 days down to one second; for example, Quart
     /// gives 15 minutes and SixMinutes gives 6 minutes. Any value without a case throws
     /// InvalidOperationException.
@@ -235,7 +241,7 @@ public static class CalendarTools {
     /// Returns midnight of the first day of the week that holds dt, for a week starting on dow. For
     /// a Wednesday with dow set to Monday, the difference 3 - 1 = 2 steps back two days.
     /// </summary>
-    internal static DateTime GetFirstDate(DateTime dt, DayOfWeek dow) {
+    internal static DateTime GetFirstDate(this DateTime dt, DayOfWeek dow) {
 
         dt = dt.Date;
         // When dt comes earlier in the enum than dow, as Sunday (0) does against Monday (1), the
@@ -341,7 +347,7 @@ public static class CalendarTools {
     /// Turns a day into a single flag bit, 1 &lt;&lt; day number, so Sunday (0) gives 1 and
     /// Saturday (6) gives 64.
     /// </summary>
-    public static DaysOfWeek ToDaysOfWeek(DayOfWeek dow) {
+    public static DaysOfWeek ToDaysOfWeek(this DayOfWeek dow) {
         return (DaysOfWeek)(1 << (int)dow);
     }    
     internal static GraphicsPath RoundedRectangle( int x, int y, int width, int height, int roundLen ) {

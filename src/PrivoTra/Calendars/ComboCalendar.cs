@@ -1820,7 +1820,7 @@ namespace PrivoTra.Calendars
 			{
 				currentIndex = 7; // more
 
-				if (r.Range == RecurrenceRange.NoEndDate)
+				if (r.Range == RecurrenceRange.None)
 				{
 					switch(r.RecurrenceType)
 					{
@@ -1834,7 +1834,7 @@ namespace PrivoTra.Calendars
 							}
 							break;
 						case RecurrenceType.Monthly:
-							if(r.Interval == 1 && r.NthOfMonth == NthOfMonth.First)
+							if(r.Interval == 1 && r.NthOfMonth == NthOfMonth.NthDay)
 								currentIndex = 5;
 							break;
 						case RecurrenceType.Weekly:

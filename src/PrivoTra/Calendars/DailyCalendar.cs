@@ -677,9 +677,9 @@ namespace PrivoTra.Calendars {
 					}
 					#endregion
 					internal override bool allowResolution(HoursResolutions hr) {
-						// Relies on enum order: only resolutions at Minute or coarser in that
-						// ordering are offered.
-						return hr >= HoursResolutions.Minute;
+						// Relies on enum order, coarsest first: only the resolutions finer than a
+						// day, which this view paints as rows of hours, are offered.
+						return hr > HoursResolutions.OneDay;
 					}
 					protected override void OnHoursResolutionChanged(EventArgs args) {
 						base.OnHoursResolutionChanged(args);

@@ -35,6 +35,36 @@ namespace PrivoTra.Calendars
 	/// </summary> 
 	[ComVisible( true )]
 	public delegate void SplitAppointmentEventHandler(object sender, SplitAppointmentEventArgs e);
+
+	/// <summary>
+	/// Represents the method that will handle an appointment change or selection event.
+	/// </summary> 
+	[ComVisible( true )]
+	public delegate void AppointmentEventHandler(object sender, AppointmentEventArgs e);
+
+	/// <summary>
+	/// Represents the method that will handle an Editing or Edited event.
+	/// </summary> 
+	[ComVisible( true )]
+	public delegate void EditAppointmentEventHandler(object sender, EditAppointmentEventArgs e);
+
+	/// <summary>
+	/// Represents the method that will handle a MergeAppointments event.
+	/// </summary> 
+	[ComVisible( true )]
+	public delegate void MergeAppointmentsEventHandler(object sender, MergeAppointmentsEventArgs e);
+
+	/// <summary>
+	/// Represents the method that will handle a GetDayInfo event.
+	/// </summary> 
+	[ComVisible( true )]
+	public delegate void GetDayInfoEventHandler(object sender, GetDayInfoEventArgs e);
+
+	/// <summary>
+	/// Represents the method that will handle a CalendarCreated event for ComboCalendar.
+	/// </summary> 
+	[ComVisible( true )]
+	public delegate void CalendarCreatedEventHandler(object sender, CalendarCreatedEventArgs e);
 	#endregion
 
 } // PrivoTra.Calendars

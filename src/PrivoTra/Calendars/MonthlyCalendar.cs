@@ -577,7 +577,7 @@ namespace PrivoTra.Calendars
 
 						PaintImageText(g, resRt,
 							res.GetImages(),
-							ResourceImageAlign == ImageAlign.Left ? ImageTextAlign.Left : ImageTextAlign.Right,
+							ResourceImageAlign == ImageHAlign.Left ? ImageTextAlign.Left : ImageTextAlign.Right,
 							res.Text,
 							TextResourceAlign,
 							null, bodyBrush,

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using PrivoTra.Core;
 using PrivoTra.Forms;
 using PrivoTra.Forms.Design;
-using PrivoTra.Themes;
 
 namespace PrivoTra.Calendars
 {

@@ -2144,9 +2144,9 @@ namespace PrivoTra.Calendars {
                 }
             }
 
-            // Default treats Sunday as the first weekday; any other setting treats Monday as the
-            // first weekday.
-            DayOfWeek firstDay = (DayOfWeek)(getShowWeekNumbers() == FirstDayOfWeek.Default ? 0 : 1);
+            // The week starts on the day ShowWeekNumbers names, or on the culture's first day of
+            // the week for Default.
+            DayOfWeek firstDay = getShowWeekNumbers();
 
             if (!isWeekNumbers) {
                 week = false;
@@ -2635,7 +2635,7 @@ namespace PrivoTra.Calendars {
                 }
             }
 
-            DayOfWeek firstDay = (DayOfWeek)(getShowWeekNumbers() == FirstDayOfWeek.Default ? 0 : 1);
+            DayOfWeek firstDay = getShowWeekNumbers();
 
             if (!isWeekNumbers) {
                 week = false;

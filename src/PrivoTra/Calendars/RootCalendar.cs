@@ -822,7 +822,7 @@ namespace PrivoTra.Calendars
 			{
 				if(ap == null) continue;
 				
-                if(ap.RecurrenceState == RecurrenceStateEnum.NotRecurring)
+                if(ap.RecurrenceState == RecurrenceState.NoRecurring)
 			    {
 			        // The overlap test is strict at both ends. An appointment from 9:00 to 10:00
 			        // is skipped for a window starting at 10:00 and for one ending at 9:00, but
@@ -916,6 +916,14 @@ namespace PrivoTra.Calendars
 		internal bool IsBehavior(BehaviorOptions bo)
 		{
 			return (BehaviorsOptions&bo)!=0;
+		}
+
+		[Category("Behavior")]
+		[Description("Determines which hours resolutions the date and time context menu offers.")]
+		public HoursResolutions AvailableResolutions
+		{
+			get { return pc.availableResolutions; }
+			set { pc.availableResolutions = value; }
 		}
 
 		public bool ShouldSerializeAvailableResolutions()

@@ -16,7 +16,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Globalization;
-using PrivoTra.Calendars.Picker;
 
 namespace PrivoTra.Calendars {
     /// <summary>
@@ -551,7 +550,7 @@ namespace PrivoTra.Calendars {
             s.Value = firstDays;
             s.LargeChange = VisibleWeeks * 7;
             s.SmallChange = 7;
-            PrivoTra.Calendars.Tools.CalendarTools.CheckScroll(s, true);
+            CalendarTools.CheckScroll(s, true);
         }
 
         /// <summary>
@@ -996,7 +995,7 @@ namespace PrivoTra.Calendars {
                                             if (dateFirs && i == 0) {
                                                 if (rt.Width - timeMargin > 40) {
                                                     if (ShowAnalogClock) {
-                                                        PrivoTra.Calendars.Tools.CalendarTools.PaintClock(graphics, ap.Start, left, top, 16);
+                                                        CalendarTools.PaintClock(graphics, ap.Start, left, top, 16);
                                                     } else {
                                                         graphics.DrawString(ap.Start.ToShortTimeString(), tempFont, brMore, rt, sf);
                                                     }
@@ -1007,7 +1006,7 @@ namespace PrivoTra.Calendars {
                                             if (dateLast && i == rts.Count - 1) {
                                                 if (rt.Width - timeMargin > 40) {
                                                     if (ShowAnalogClock) {
-                                                        PrivoTra.Calendars.Tools.CalendarTools.PaintClock(graphics, ap.End, right - appointmentHeight + 3, top, 16);
+                                                        CalendarTools.PaintClock(graphics, ap.End, right - appointmentHeight + 3, top, 16);
                                                     } else {
                                                         // The end time sits in a box flush with the right
                                                         // edge, four pixels wider than the margin, and the
@@ -1033,9 +1032,9 @@ namespace PrivoTra.Calendars {
                                                     drawSecondTime = false;
                                                 }
                                                 if (ShowAnalogClock) {
-                                                    PrivoTra.Calendars.Tools.CalendarTools.PaintClock(graphics, ap.Start, left, top, 16);
+                                                    CalendarTools.PaintClock(graphics, ap.Start, left, top, 16);
                                                     if (drawSecondTime) {
-                                                        PrivoTra.Calendars.Tools.CalendarTools.PaintClock(graphics, ap.End, left + timeMargin + 1, top, 16);
+                                                        CalendarTools.PaintClock(graphics, ap.End, left + timeMargin + 1, top, 16);
                                                     }
                                                 } else {
                                                     // The t format with CurrentCulture gives
