@@ -3001,9 +3001,9 @@ namespace PrivoTra.Calendars
         {
             // Deletes the selected appointments. Recurring ones go through a RecurrenceQuery for
             // series or occurrence; a series or a plain appointment is removed from the
-            // collection, and an occurrence or exception is marked as a deleted exception. Deleted
-            // and SelectionChanged are raised once, before the first AppointmentChanged. Returns
-            // false when nothing was deleted.
+            // collection, and an occurrence or exception is marked as a deleted exception. Deleting
+            // is raised before anything goes; Deleted and SelectionChanged are raised once, before
+            // the first AppointmentChanged. Returns false when nothing was deleted.
             List<Appointment> deletes = new List<Appointment>();
             List<Appointment> recDeletes = new List<Appointment>();
             foreach (Appointment ap in Appointments.Selected)
@@ -3021,10 +3021,13 @@ namespace PrivoTra.Calendars
             {
                 return false;
             }
-            RecurrenceQueryEventArgs args = null;
-            if (recDeletes.Count > 0)
+            // Recurring entries stay first, so their indexes line up with the answers from args;
+            // plain entries follow them.
+            bool anyRecurring = recDeletes.Count > 0;
+            recDeletes.AddRange(deletes);
+            RecurrenceQueryEventArgs args = new RecurrenceQueryEventArgs(PrivoTra.Calendars.RecurrenceQuery.Deleting, recDeletes.ToArray());
+            if (anyRecurring)
             {
-                args = new RecurrenceQueryEventArgs(PrivoTra.Calendars.RecurrenceQuery.Deleting, recDeletes.ToArray());
                 OnReccurenceQuery(args);
                 if (args.Cancel)
                 {
@@ -3036,9 +3039,13 @@ namespace PrivoTra.Calendars
                     return false;
                 }
             }
-            // Recurring entries stay first, so their indexes line up with the answers from args;
-            // plain entries follow them.
-            recDeletes.AddRange(deletes);
+            // Deleting handlers see every appointment about to go, with the answers, and may still
+            // cancel.
+            OnDeleting(args);
+            if (args.Cancel)
+            {
+                return false;
+            }
             for (int idx = 0; idx < recDeletes.Count; idx++)
             {
                 Appointment ap = recDeletes[idx];

@@ -829,9 +829,11 @@ namespace PrivoTra.Calendars
 			        // kept for a window from 9:30 to 11:00.
 			        if(!(ap.dateStop > start && ap.dateStart < end))
 			            continue;
-			        
-                    // Yields the appointment's own period object; excludedAp plays no part for
-                    // non-recurring appointments.
+
+                    // The excluded appointment is left out, so it is never compared with itself.
+                    if(ap == excludedAp)
+                        continue;
+
                     yield return ap.period;
 				    continue;
 			    }

@@ -67,8 +67,8 @@ namespace PrivoTra.Calendars
 
     /// <summary>
     /// Rebuilds the whole mask from all seven boxes, not only the sender. With Monday and Friday
-    /// checked it is ToDaysOfWeek(Monday) | ToDaysOfWeek(Friday); with none checked it stays
-    /// DaysOfWeek.None.
+    /// checked it is ToDaysOfWeek(Monday) | ToDaysOfWeek(Friday). The pattern refuses an empty
+    /// mask, so unticking the last day keeps the old mask and ticks its boxes again.
     /// </summary>
     private void DowCheck_Validated(object sender, EventArgs e)
     {
@@ -80,6 +80,12 @@ namespace PrivoTra.Calendars
         {
           weekMask |= CalendarTools.ToDaysOfWeek((System.DayOfWeek)weekCheck.Tag);
         }
+      }
+
+      if (weekMask == DaysOfWeek.None)
+      {
+        InvokePatternChanged(EventArgs.Empty);
+        return;
       }
 
       RecurrencePattern.DaysOfWeekMask = weekMask;
