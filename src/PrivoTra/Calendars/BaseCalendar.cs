@@ -3250,6 +3250,12 @@ namespace PrivoTra.Calendars
                         Appointments.Remove(EditAppointment);
                         OnSelectionChanged(AppointmentEventArgs.SelectionCalendarChange);
                     }
+                    // The calendar takes the focus back before its editor goes; Mono leaves it on
+                    // the removed control, and no later editor could then take it.
+                    if (args.Control.ContainsFocus)
+                    {
+                        Focus();
+                    }
                     Controls.Remove(args.Control);
                     args.Control.Dispose();
                 }

@@ -9,6 +9,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using PrivoTra.Properties;
@@ -47,6 +48,26 @@ namespace PrivoTra.Calendars
             InvokePatternChanged(args);
             if (PatternChanged != null)
                 PatternChanged(this, args);
+        }
+
+        /// <summary>
+        /// The inputs call this on every change so that their Validating and Validated handlers
+        /// write the new value into the pattern at once. Mono's ContainerControl.Validate does
+        /// nothing, so away from Windows the focused input's two events are raised here.
+        /// </summary>
+        public new bool Validate()
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                return base.Validate();
+            Control control = ActiveControl;
+            if (control == null || !control.CausesValidation)
+                return true;
+            CancelEventArgs args = new CancelEventArgs();
+            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+            if (args.Cancel)
+                return false;
+            typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            return true;
         }
 
         /// <summary>

@@ -583,11 +583,16 @@ namespace PrivoTra.Calendars
 			{
 				// Dates are regenerated only across the span of the selected ones, and only the
 				// selected dates are recreated and reselected. If nothing was selected, the cache
-				// is simply left empty.
+				// is simply left empty. A date whose exception is deleted has no appointment left
+				// to select.
 				foreach (DateTime dt in impl.Generator (start, end, true, this))
 				{
 					if (sel.Contains (dt))
-						CreateOccurrance (dt).Selected = true;
+					{
+						Appointment ap = CreateOccurrance (dt);
+						if (ap != null)
+							ap.Selected = true;
+					}
 				}
 			}
 		}

@@ -3582,7 +3582,7 @@ namespace PrivoTra.Calendars {
         /// </summary>
         internal override void checkSelected() {
             if (SelectedDateBegin == DateTime.MinValue) {
-                updateSelection(FirstDateTime, SelectedDateBegin + CellTimeSpan, SelectedResource, false, false);
+                updateSelection(FirstDateTime, FirstDateTime + CellTimeSpan, SelectedResource, false, false);
             }
         }
 
