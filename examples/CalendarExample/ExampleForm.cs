@@ -63,6 +63,9 @@ namespace CalendarExample
 			Calendar.FirstDateTime = monday;
 			Calendar.BehaviorsOptions &= ~BehaviorOptions.AllowOverlaps;
 			AllowOverlapsItem.Checked = false;
+			// The Organizer button hands an .ics file to the desktop's calendar program, which
+			// this example does not assume.
+			Calendar.VisibleButtons &= ~VisibleButtons.Organizer;
 		}
 
 		private void PrintPreviewItem_Click(object sender, EventArgs e)
