@@ -68,12 +68,44 @@ namespace CalendarExample
 			Calendar.VisibleButtons &= ~VisibleButtons.Organizer;
 		}
 
+		/// <summary>
+		/// Mono's print preview needs an installed printer; without one the page is drawn into a
+		/// picture of a letter page at 100 dots per inch, with one-inch margins.
+		/// </summary>
 		private void PrintPreviewItem_Click(object sender, EventArgs e)
 		{
-			using (PrintPreviewDialog dialog = new PrintPreviewDialog())
+			if (PrinterSettings.InstalledPrinters.Count > 0)
 			{
-				dialog.Document = CalendarDocument;
-				dialog.ShowDialog(this);
+				using (PrintPreviewDialog dialog = new PrintPreviewDialog())
+				{
+					dialog.Document = CalendarDocument;
+					dialog.ShowDialog(this);
+				}
+				return;
+			}
+			using (Bitmap page = new Bitmap(850, 1100))
+			using (Form preview = new Form())
+			{
+				using (Graphics g = Graphics.FromImage(page))
+				{
+					g.Clear(Color.White);
+					Calendar.CurrentCalendar.Print(g, new Rectangle(100, 100, 650, 900));
+				}
+				PictureBox picture = new PictureBox();
+				picture.Image = page;
+				picture.SizeMode = PictureBoxSizeMode.AutoSize;
+				Button close = new Button();
+				close.Text = "Close";
+				close.Dock = DockStyle.Top;
+				close.DialogResult = DialogResult.Cancel;
+				preview.AutoScroll = true;
+				preview.CancelButton = close;
+				preview.ClientSize = new Size(870, 700);
+				preview.Controls.Add(close);
+				preview.Controls.Add(picture);
+				preview.StartPosition = FormStartPosition.CenterParent;
+				preview.Text = "Print preview";
+				preview.ShowDialog(this);
 			}
 		}
 

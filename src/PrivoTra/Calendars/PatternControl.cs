@@ -51,6 +51,12 @@ namespace PrivoTra.Calendars
         }
 
         /// <summary>
+        /// Set while Validate raises the events below, so that the inputs the handlers refill do
+        /// not start it again.
+        /// </summary>
+        private bool validating;
+
+        /// <summary>
         /// The inputs call this on every change so that their Validating and Validated handlers
         /// write the new value into the pattern at once. Mono's ContainerControl.Validate does
         /// nothing, so away from Windows the focused input's two events are raised here.
@@ -60,14 +66,22 @@ namespace PrivoTra.Calendars
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                 return base.Validate();
             Control control = ActiveControl;
-            if (control == null || !control.CausesValidation)
+            if (validating || control == null || !control.CausesValidation)
                 return true;
-            CancelEventArgs args = new CancelEventArgs();
-            typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
-            if (args.Cancel)
-                return false;
-            typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
-            return true;
+            validating = true;
+            try
+            {
+                CancelEventArgs args = new CancelEventArgs();
+                typeof(Control).GetMethod("OnValidating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+                if (args.Cancel)
+                    return false;
+                typeof(Control).GetMethod("OnValidated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+                return true;
+            }
+            finally
+            {
+                validating = false;
+            }
         }
 
         /// <summary>
