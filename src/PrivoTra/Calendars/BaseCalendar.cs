@@ -2644,8 +2644,9 @@ namespace PrivoTra.Calendars
                 ContextMenuStrip cms = null;
                 // Walks the single-bit values 1, 2, 4 and so on, from TwoWeeks up to the finest
                 // resolution, Second. Each bit idx names its menu item with line idx of a
-                // newline-separated resource string, with any carriage returns removed. Only resolutions that the view supports and
-                // AvailableResolutions includes are listed, and the current one is checked.
+                // newline-separated resource string, with any carriage returns removed. Only
+                // resolutions that the view supports and AvailableResolutions includes are listed,
+                // and the current one is checked.
                 for (int idx = 0; ; ++idx)
                 {
                     HoursResolutions hr = (HoursResolutions)(1 << idx);
