@@ -1386,7 +1386,7 @@ namespace PrivoTra.Calendars
                 return null;
             }
             ExceptionOfRecurrence exception = null;
-            if (ap.RecurrenceState != RecurrenceState.NotRecurrenced)
+            if (ap.RecurrenceState != RecurrenceState.NoRecurring)
             {
                 RecurrenceQueryEventArgs args = new RecurrenceQueryEventArgs(PrivoTra.Calendars.RecurrenceQuery.Opening, new Appointment[] { ap });
                 OnReccurenceQuery(args);
@@ -2340,7 +2340,7 @@ namespace PrivoTra.Calendars
                             // splits it there. The drag then continues with the part that
                             // InvokeSplitAppointment returns, which is the later half in default
                             // handling. All-day appointments split at the start of a day.
-                            if (SplitMode && ap.dateStart < dt && dt < ap.dateStop && ap.RecurrenceState == RecurrenceState.NotRecurrenced)
+                            if (SplitMode && ap.dateStart < dt && dt < ap.dateStop && ap.RecurrenceState == RecurrenceState.NoRecurring)
                             {
                                 DateTime sdt = ap.AllDayEvent ? dt.Date : dt;
                                 SplitAppointmentEventArgs args = new SplitAppointmentEventArgs(ap, sdt);
@@ -2642,14 +2642,15 @@ namespace PrivoTra.Calendars
             {
                 string[] resolutions = PrivoTra.Properties.Resources.StrHoursResolutions.Split('\n');
                 ContextMenuStrip cms = null;
-                // Walks the single-bit values 1, 2, 4 and so on up to TwoWeeks. Each bit idx names
-                // its menu item with line idx of a newline-separated resource string, with any
-                // carriage returns removed. Only resolutions that the view supports and
-                // AvailableResolutions includes are listed, and the current one is checked.
+                // Walks the single-bit values 1, 2, 4 and so on, from TwoWeeks up to the finest
+                // resolution, Second. Each bit idx names its menu item with line idx of a
+                // newline-separated resource string, with any carriage returns removed. Only
+                // resolutions that the view supports and AvailableResolutions includes are listed,
+                // and the current one is checked.
                 for (int idx = 0; ; ++idx)
                 {
                     HoursResolutions hr = (HoursResolutions)(1 << idx);
-                    if (hr > HoursResolutions.TwoWeeks)
+                    if (hr > MaxResolution)
                     {
                         break;
                     }
@@ -3001,14 +3002,14 @@ namespace PrivoTra.Calendars
         {
             // Deletes the selected appointments. Recurring ones go through a RecurrenceQuery for
             // series or occurrence; a series or a plain appointment is removed from the
-            // collection, and an occurrence or exception is marked as a deleted exception. Deleted
-            // and SelectionChanged are raised once, before the first AppointmentChanged. Returns
-            // false when nothing was deleted.
+            // collection, and an occurrence or exception is marked as a deleted exception. Deleting
+            // is raised before anything goes; Deleted and SelectionChanged are raised once, before
+            // the first AppointmentChanged. Returns false when nothing was deleted.
             List<Appointment> deletes = new List<Appointment>();
             List<Appointment> recDeletes = new List<Appointment>();
             foreach (Appointment ap in Appointments.Selected)
             {
-                if (ap.RecurrenceState == RecurrenceState.NotRecurrenced)
+                if (ap.RecurrenceState == RecurrenceState.NoRecurring)
                 {
                     deletes.Add(ap);
                 }
@@ -3021,10 +3022,13 @@ namespace PrivoTra.Calendars
             {
                 return false;
             }
-            RecurrenceQueryEventArgs args = null;
-            if (recDeletes.Count > 0)
+            // Recurring entries stay first, so their indexes line up with the answers from args;
+            // plain entries follow them.
+            bool anyRecurring = recDeletes.Count > 0;
+            recDeletes.AddRange(deletes);
+            RecurrenceQueryEventArgs args = new RecurrenceQueryEventArgs(PrivoTra.Calendars.RecurrenceQuery.Deleting, recDeletes.ToArray());
+            if (anyRecurring)
             {
-                args = new RecurrenceQueryEventArgs(PrivoTra.Calendars.RecurrenceQuery.Deleting, recDeletes.ToArray());
                 OnReccurenceQuery(args);
                 if (args.Cancel)
                 {
@@ -3036,9 +3040,13 @@ namespace PrivoTra.Calendars
                     return false;
                 }
             }
-            // Recurring entries stay first, so their indexes line up with the answers from args;
-            // plain entries follow them.
-            recDeletes.AddRange(deletes);
+            // Deleting handlers see every appointment about to go, with the answers, and may still
+            // cancel.
+            OnDeleting(args);
+            if (args.Cancel)
+            {
+                return false;
+            }
             for (int idx = 0; idx < recDeletes.Count; idx++)
             {
                 Appointment ap = recDeletes[idx];
@@ -3049,7 +3057,7 @@ namespace PrivoTra.Calendars
                     recDeletes[idx] = null;
                     continue;
                 }
-                if (ap.Master.RecurrenceState == RecurrenceState.NotRecurrenced || args.GetActions()[idx] == RecurrenceActionFor.Series)
+                if (ap.Master.RecurrenceState == RecurrenceState.NoRecurring || args.GetActions()[idx] == RecurrenceActionFor.Series)
                 {
                     recDeletes[idx] = ap = ap.Master;
                     int idxAp = Appointments.IndexOf(ap);
@@ -3243,6 +3251,12 @@ namespace PrivoTra.Calendars
                         Appointments.Remove(EditAppointment);
                         OnSelectionChanged(AppointmentEventArgs.SelectionCalendarChange);
                     }
+                    // The calendar takes the focus back before its editor goes; Mono leaves it on
+                    // the removed control, and no later editor could then take it.
+                    if (args.Control.ContainsFocus)
+                    {
+                        Focus();
+                    }
                     Controls.Remove(args.Control);
                     args.Control.Dispose();
                 }
@@ -3328,7 +3342,7 @@ namespace PrivoTra.Calendars
         /// </summary>
         private void merge(Appointment ap1, bool before)
         {
-            if (ap1.RecurrenceState != RecurrenceState.NotRecurrenced)
+            if (ap1.RecurrenceState != RecurrenceState.NoRecurring)
             {
                 return;
             }
@@ -3336,7 +3350,7 @@ namespace PrivoTra.Calendars
             MergeAppointmentsEventArgs args = null;
             foreach (Appointment ap2 in Appointments)
             {
-                if (ap1.ResourceIndex == ap2.ResourceIndex && !ReferenceEquals(ap1, ap2) && ap2.RecurrenceState == RecurrenceState.NotRecurrenced)
+                if (ap1.ResourceIndex == ap2.ResourceIndex && !ReferenceEquals(ap1, ap2) && ap2.RecurrenceState == RecurrenceState.NoRecurring)
                 {
                     if (before ? ap1.dateStart == ap2.dateStop : ap1.dateStop == ap2.dateStart)
                     {
