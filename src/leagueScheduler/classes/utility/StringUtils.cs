@@ -25,9 +25,10 @@ namespace leagueScheduler.classes.utility {
             // Create our list binding.
             ArrayList list = new ArrayList();
 
-            // Loop through all of the values and add to it to the list binding.
+            // Loop through all of the values and add to it to the list binding, in value order
+            // (a flags enum's values are not list positions).
             for (int i = 0; i < names.Length; ++i)
-                list.Insert((int)values.GetValue(i), names[i]);
+                list.Add(names[i]);
 
             return list;
         }
