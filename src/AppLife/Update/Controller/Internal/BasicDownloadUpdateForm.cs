@@ -139,7 +139,7 @@ namespace AppLife.Update.Controller.Internal
             this.lblErrorDetailsBorder.Name = "lblErrorDetailsBorder";
             manager.ApplyResources(this.detailsControl, "detailsControl");
             this.detailsControl.Name = "detailsControl";
-            this.detailsControl.AddExpandedChangedHandler(new EventHandler(this.detailsControl_ExpandedChanged));
+            this.detailsControl.ExpandedChanged += new EventHandler(this.detailsControl_ExpandedChanged);
             this.progressBarTimer.Interval = 50;
             this.progressBarTimer.Tick += new EventHandler(this.progressBarTimer_Tick);
             manager.ApplyResources(this, "$this");
@@ -272,7 +272,7 @@ namespace AppLife.Update.Controller.Internal
         {
             // The height changes by exactly the panel height each way, so only alternating expand
             // and collapse keeps the size consistent.
-            if (this.detailsControl.GetExpanded())
+            if (this.detailsControl.Expanded)
             {
                 base.Height += this.pnlErrorDetails.Height;
                 this.pnlErrorDetails.Visible = true;
@@ -286,9 +286,9 @@ namespace AppLife.Update.Controller.Internal
 
         private void ShowError(Exception exception)
         {
-            // Only at the Detailed level is the expander shown and the formatted exception filled
+            // Only at the ShowExceptionMessage level is the expander shown and the formatted exception filled
             // in.
-            if (this.mErrorDisplayLevel == ErrorDisplayLevel.Detailed)
+            if (this.mErrorDisplayLevel == ErrorDisplayLevel.ShowExceptionMessage)
             {
                 this.detailsControl.Visible = true;
                 this.txtErrorDetails.Text = ExceptionFormatter.Format(exception);

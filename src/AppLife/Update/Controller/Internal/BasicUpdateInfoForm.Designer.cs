@@ -204,7 +204,7 @@ namespace AppLife.Update.Controller.Internal
 			// 
 			resources.ApplyResources(this.detailsControl, "detailsControl");
 			this.detailsControl.Name = "detailsControl";
-			this.detailsControl.AddExpandedChangedHandler(new System.EventHandler(this.detailsControl_ExpandedChanged));
+			this.detailsControl.ExpandedChanged += new System.EventHandler(this.detailsControl_ExpandedChanged);
 			// 
 			// $this
 			// 

@@ -200,7 +200,7 @@ namespace AppLife.Update.Controller.Internal
 
 			// At any other level, only the generic error text appears and the details control
 			// stays hidden.
-			if (mErrorDisplayLevel == ErrorDisplayLevel.Full)
+			if (mErrorDisplayLevel == ErrorDisplayLevel.ShowExceptionMessage)
 			{
 				detailsControl.Visible = true;
 				txtErrorDetails.Text = ExceptionFormatter.Format(error);
@@ -333,7 +333,7 @@ namespace AppLife.Update.Controller.Internal
 		{
 			// The form height changes by exactly the panel height, so expanding and then
 			// collapsing restores the original size.
-			if (detailsControl.GetExpanded())
+			if (detailsControl.Expanded)
 			{
 				this.Height += this.pnlErrorDetails.Height;
 

@@ -688,13 +688,13 @@ namespace AppLife.Update.Controller.Internal
 			// Append the filename part (add a / or a \)
 			char slashType;
 			// Locations starting with http:, https: or ftp: (ignoring case) get forward slashes;
-			// anything else is treated as a file-system path and gets a backslash.
+			// anything else is treated as a file-system path and gets the system's separator.
 			if (controller.UpdateLocation.StartsWith("http:", StringComparison.OrdinalIgnoreCase)
 				|| controller.UpdateLocation.StartsWith("https:", StringComparison.OrdinalIgnoreCase)
 				|| controller.UpdateLocation.StartsWith("ftp:", StringComparison.OrdinalIgnoreCase))
 				slashType = '/';
 			else
-				slashType = '\\';
+				slashType = Path.DirectorySeparatorChar;
 			if (controller.UpdateLocation.Length > 0
 				&& controller.UpdateLocation[controller.UpdateLocation.Length - 1] != slashType)
 				location.Append(slashType);

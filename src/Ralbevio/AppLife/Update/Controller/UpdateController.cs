@@ -1221,8 +1221,10 @@ namespace Ralbevio.AppLife.Update.Controller {
 			}
 
 			// When the manifest type was read as trial, TrialForm is shown modally, but only when
-			// the process is interactive.
-			if ((this.currentUpdate.UpdateType == UpdateStage.Completed) && Environment.UserInteractive) {
+			// the process is interactive. Mono always reports UserInteractive false, so outside
+			// Windows the notice is shown.
+			if ((this.currentUpdate.UpdateType == UpdateStage.Completed)
+				&& (Environment.UserInteractive || Environment.OSVersion.Platform != PlatformID.Win32NT)) {
 				using (TrialForm trialForm = new TrialForm()) {
 					trialForm.ShowDialog();
 				}
@@ -2182,8 +2184,8 @@ namespace Ralbevio.AppLife.Update.Controller {
 		/// none does. The caller disposes the returned stream.
 		/// </summary>
 		private static Stream OpenEntry(ZipReader zip, string fileName) {
-			foreach (ZipEntry entry in zip.Entries()) {
-				if (String.Compare(fileName, entry.FileName(), StringComparison.OrdinalIgnoreCase) == 0) {
+			foreach (ZipEntry entry in zip.Entries) {
+				if (String.Compare(fileName, entry.FileName, StringComparison.OrdinalIgnoreCase) == 0) {
 					return entry.Open();
 				}
 			}

@@ -7,7 +7,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 
 namespace AppLife.Update.Controller.Internal.Ipc {
-	internal delegate void IpcMessageReceivedEventHandler(object sender, l e);
+	internal delegate void IpcMessageReceivedEventHandler(object sender, IpcMessageEventArgs e);
 
 	[Flags]
 	internal enum IpcFlags {

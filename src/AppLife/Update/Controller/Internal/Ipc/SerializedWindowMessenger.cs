@@ -4,7 +4,8 @@
  * every other top-level window that has it. SerializeAndSend wraps the object with the property
  * name in a SerializedPayload, binary-serializes it into one unmanaged buffer, and sends it as
  * WM_COPYDATA. Shutdown removes the tag until the next send restores it, while Dispose removes it
- * for good and makes later sends throw.
+ * for good and makes later sends throw. Under Mono, which has no user32, NativeIpcForm keeps the
+ * tags and delivers the message to the IPC windows of this process.
  */
 namespace AppLife.Update.Controller.Internal.Ipc
 {
@@ -112,8 +113,16 @@ namespace AppLife.Update.Controller.Internal.Ipc
 									// A nonzero value means the window registered under the same
 									// name, because RegisterWindowProperty stores a nonzero
 									// handle.
-									if ( GetProp( entry.Handle , this.propertyName ) != IntPtr.Zero )
+									if ( GetWindowProperty( entry.Handle , this.propertyName ) != IntPtr.Zero )
 									{ // matching property
+										if ( !NativeIpcForm.IsWindows )
+										{ // Mono: counted when the window of this process handled it
+											if ( NativeIpcForm.SendLocalCopyData( entry.Handle , this.window.Handle , buffer , length ) )
+											{
+												sent++;
+											}
+											continue;
+										}
 										CopyDataStruct copyData = new CopyDataStruct();
 										copyData.DataLength = length;
 										copyData.ExtraData = IntPtr.Zero;
@@ -152,11 +161,33 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		{
 			// The window's own handle is stored as the value because it is nonzero, which is all
 			// that other senders test for.
-			SetProp( this.window.Handle , this.propertyName , this.window.Handle );
+			if ( NativeIpcForm.IsWindows )
+			{
+				SetProp( this.window.Handle , this.propertyName , this.window.Handle );
+			}
+			else
+			{ // Mono has no user32: the IPC windows of this process keep their properties
+				NativeIpcForm.SetLocalProp( this.window.Handle , this.propertyName , this.window.Handle );
+			}
 		}
 		private void RemoveWindowProperty()
 		{
-			RemoveProp( this.window.Handle , this.propertyName );
+			if ( NativeIpcForm.IsWindows )
+			{
+				RemoveProp( this.window.Handle , this.propertyName );
+			}
+			else
+			{
+				NativeIpcForm.RemoveLocalProp( this.window.Handle , this.propertyName );
+			}
+		}
+		private static IntPtr GetWindowProperty( IntPtr hWnd , string name )
+		{
+			if ( NativeIpcForm.IsWindows )
+			{
+				return GetProp( hWnd , name );
+			}
+			return NativeIpcForm.GetLocalProp( hWnd , name );
 		}
 		/// <summary>
 		/// Other senders skip this window until the property is set again, which the next

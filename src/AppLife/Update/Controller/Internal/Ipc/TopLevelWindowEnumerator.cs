@@ -1,7 +1,8 @@
 /*
  * Lists the handles of all top-level windows by calling EnumWindows with a callback that adds each
  * handle to a new WindowHandleCollection. Windows is null until EnumerateWindows runs, and each
- * run replaces the previous list.
+ * run replaces the previous list. Under Mono, which has no user32, it lists the IPC windows of
+ * this process that NativeIpcForm keeps.
  */
 namespace AppLife.Update.Controller.Internal.Ipc
 {
@@ -23,6 +24,17 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		internal void EnumerateWindows()
 		{
 			this.windows = new WindowHandleCollection();
+			if ( !NativeIpcForm.IsWindows )
+			{ // Mono has no user32: the IPC windows of this process are listed instead
+				foreach ( IntPtr hWnd in NativeIpcForm.GetLocalWindows() )
+				{
+					if ( this.EnumWindowCallback( hWnd , 0 ) == 0 )
+					{
+						break;
+					}
+				}
+				return;
+			}
 			NativeMethods.EnumWindows( new WindowEnumProc( this.EnumWindowCallback ) , IntPtr.Zero );
 		}
 		private delegate int WindowEnumProc( IntPtr hWnd , int lParam );

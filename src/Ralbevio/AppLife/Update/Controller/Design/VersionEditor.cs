@@ -35,7 +35,7 @@ namespace Ralbevio.AppLife.Update.Controller.Design
 
             VersionEditorControl control = new VersionEditorControl((Version)value, existingValue);
             edSvc.DropDownControl(control);
-            return control.BuildVersion();
+            return control.BuildVersion;
         }
     }
 }

@@ -1,0 +1,235 @@
+/*
+ * A hidden native window that receives IPC messages. A SerializedWindowMessenger of another window
+ * sends a binary-serialized SerializedPayload as WM_COPYDATA; WndProc deserializes it and hands the
+ * payload to the registered handlers together with its channel name. The channel manager keeps
+ * this window's messengers, one per channel.
+ * On Windows all of this goes through user32. Mono has no user32, so there the IPC windows of this
+ * process stand in for the top-level windows: they are listed in a table here, their window
+ * properties are kept on them, and a message sent to one runs its WndProc on the window's own
+ * thread through a hidden control created on that thread.
+ */
+namespace AppLife.Update.Controller.Internal.Ipc
+{
+	using System;
+	using System.Collections.Generic;
+	using System.IO;
+	using System.Runtime.InteropServices;
+	using System.Runtime.Serialization.Formatters.Binary;
+	using System.Windows.Forms;
+
+	internal class NativeIpcForm : NativeWindow , IDisposable
+	{
+		private const int WmCopyData = 74;
+
+		internal static readonly bool IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
+
+		/// <summary>
+		/// Mono only: the IPC windows of this process that have a handle.
+		/// </summary>
+		private static readonly List<NativeIpcForm> localWindows = new List<NativeIpcForm>();
+
+		private IpcMessageReceivedEventHandler messageReceived;
+		private IpcChannelManager channelManager;
+		/// <summary>
+		/// Mono only: the window properties, and the control whose Invoke runs sent messages on
+		/// this window's thread.
+		/// </summary>
+		private Dictionary<string , IntPtr> properties = new Dictionary<string , IntPtr>();
+		private Control invoker;
+
+		/// <summary>
+		/// Field order of the native COPYDATASTRUCT, as SerializedWindowMessenger fills it.
+		/// </summary>
+		private struct CopyDataStruct
+		{
+			internal IntPtr ExtraData;
+			internal int DataLength;
+			internal IntPtr DataPointer;
+		}
+
+		internal NativeIpcForm()
+		{
+			this.channelManager = new IpcChannelManager( this );
+		}
+		internal void AddMessageHandler( IpcMessageReceivedEventHandler handler )
+		{
+			lock ( this )
+			{
+				this.messageReceived += handler;
+			}
+		}
+		internal void RemoveMessageHandler( IpcMessageReceivedEventHandler handler )
+		{
+			lock ( this )
+			{
+				this.messageReceived -= handler;
+			}
+		}
+		internal IpcChannelManager GetChannelManager()
+		{
+			return this.channelManager;
+		}
+		public override void CreateHandle( CreateParams cp )
+		{
+			// Mono's X11 driver fails on a window without a caption.
+			if ( cp.Caption == null )
+			{
+				cp.Caption = string.Empty;
+			}
+			base.CreateHandle( cp );
+			if ( !IsWindows )
+			{
+				this.invoker = new Control();
+				this.invoker.Visible = false;
+				IntPtr invokerHandle = this.invoker.Handle;
+				lock ( localWindows )
+				{
+					localWindows.Add( this );
+				}
+			}
+		}
+		protected override void WndProc( ref Message m )
+		{
+			if ( m.Msg == WmCopyData )
+			{
+				CopyDataStruct copyData = ( CopyDataStruct )Marshal.PtrToStructure( m.LParam , typeof( CopyDataStruct ) );
+				byte[] bytes = new byte[ copyData.DataLength ];
+				Marshal.Copy( copyData.DataPointer , bytes , 0 , copyData.DataLength );
+				SerializedPayload payload;
+				using ( MemoryStream stream = new MemoryStream( bytes ) )
+				{
+					payload = ( SerializedPayload )new BinaryFormatter().Deserialize( stream );
+				}
+				IpcMessageReceivedEventHandler handler;
+				lock ( this )
+				{
+					handler = this.messageReceived;
+				}
+				if ( handler != null )
+				{
+					handler( this , new IpcMessageEventArgs( payload.PropertyName , payload.Payload ) );
+				}
+				m.Result = new IntPtr( 1 );
+				return;
+			}
+			base.WndProc( ref m );
+		}
+		public void Dispose()
+		{
+			this.channelManager.Dispose();
+			if ( this.invoker != null )
+			{
+				lock ( localWindows )
+				{
+					localWindows.Remove( this );
+				}
+				this.invoker.Dispose();
+			}
+			this.DestroyHandle();
+		}
+
+		#region Mono stand-ins for user32
+		private static NativeIpcForm FindLocal( IntPtr hWnd )
+		{
+			lock ( localWindows )
+			{
+				foreach ( NativeIpcForm window in localWindows )
+				{
+					if ( window.Handle == hWnd )
+					{
+						return window;
+					}
+				}
+			}
+			return null;
+		}
+		/// <summary>
+		/// The handles of the IPC windows of this process, as EnumWindows would list them.
+		/// </summary>
+		internal static IntPtr[] GetLocalWindows()
+		{
+			lock ( localWindows )
+			{
+				return localWindows.ConvertAll( delegate( NativeIpcForm window ) { return window.Handle; } ).ToArray();
+			}
+		}
+		internal static IntPtr GetLocalProp( IntPtr hWnd , string name )
+		{
+			NativeIpcForm window = FindLocal( hWnd );
+			IntPtr value = IntPtr.Zero;
+			if ( window != null )
+			{
+				lock ( window.properties )
+				{
+					window.properties.TryGetValue( name , out value );
+				}
+			}
+			return value;
+		}
+		internal static void SetLocalProp( IntPtr hWnd , string name , IntPtr value )
+		{
+			NativeIpcForm window = FindLocal( hWnd );
+			if ( window != null )
+			{
+				lock ( window.properties )
+				{
+					window.properties[ name ] = value;
+				}
+			}
+		}
+		internal static void RemoveLocalProp( IntPtr hWnd , string name )
+		{
+			NativeIpcForm window = FindLocal( hWnd );
+			if ( window != null )
+			{
+				lock ( window.properties )
+				{
+					window.properties.Remove( name );
+				}
+			}
+		}
+		/// <summary>
+		/// Runs the window's WndProc on its own thread and returns the message result, or zero when
+		/// no such window is left.
+		/// </summary>
+		internal static IntPtr SendLocal( IntPtr hWnd , int msg , IntPtr wParam , IntPtr lParam )
+		{
+			NativeIpcForm window = FindLocal( hWnd );
+			if ( window == null )
+			{
+				return IntPtr.Zero;
+			}
+			Message m = Message.Create( hWnd , msg , wParam , lParam );
+			MethodInvoker call = delegate { window.WndProc( ref m ); };
+			if ( window.invoker.InvokeRequired )
+			{
+				window.invoker.Invoke( call );
+			}
+			else
+			{
+				call();
+			}
+			return m.Result;
+		}
+		/// <summary>
+		/// Sends WM_COPYDATA with the given buffer; true when the window handled it.
+		/// </summary>
+		internal static bool SendLocalCopyData( IntPtr hWnd , IntPtr sender , IntPtr buffer , int length )
+		{
+			CopyDataStruct copyData = new CopyDataStruct();
+			copyData.DataLength = length;
+			copyData.DataPointer = buffer;
+			IntPtr copyDataPointer = Marshal.AllocCoTaskMem( Marshal.SizeOf( typeof( CopyDataStruct ) ) );
+			try
+			{
+				Marshal.StructureToPtr( copyData , copyDataPointer , false );
+				return SendLocal( hWnd , WmCopyData , sender , copyDataPointer ) != IntPtr.Zero;
+			}
+			finally
+			{
+				Marshal.FreeCoTaskMem( copyDataPointer );
+			}
+		}
+		#endregion
+	}
+}
