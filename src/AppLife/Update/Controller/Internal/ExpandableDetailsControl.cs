@@ -2,8 +2,9 @@
  * A clickable show/hide details toggle that paints one of six state bitmaps next to its caption
  * and raises ExpandedChanged only when Expanded really changes. The mouse and keyboard handlers
  * record hover, button and key state in fields, and SetImage turns those fields into the bitmap to
- * draw. Bitmaps are built only by ScaleControl or a system colour change, at the accumulated
- * scale. Until SetImage has picked one, OnPaint draws nothing, not even the text.
+ * draw. Bitmaps are built at scale 1 by the constructor, then again by ScaleControl or a system
+ * colour change, at the accumulated scale (Mono does not scale a form whose factor is 1). Until
+ * SetImage has picked one, OnPaint draws nothing, not even the text.
  */
 using System;
 using System.ComponentModel;
@@ -55,6 +56,8 @@ namespace AppLife.Update.Controller.Internal
       this.SetStyle(ControlStyles.StandardDoubleClick, false);
       this.scaleDimensions = new SizeF(1f, 1f);
       this.Text = Resources.Form_ShowDetails;
+      this.LoadData();
+      this.SetImage();
     }
 
     protected override void ScaleControl(SizeF ratio, BoundsSpecified specified)

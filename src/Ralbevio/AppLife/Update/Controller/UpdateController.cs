@@ -2425,6 +2425,10 @@ namespace Ralbevio.AppLife.Update.Controller {
 					this.monitorThread = new Thread(new ParameterizedThreadStart(this.IpcThreadProc));
 					this.monitorThread.SetApartmentState(ApartmentState.STA);
 					this.monitorThread.Name = "AppLife Update Controller IPC Monitor Thread";
+					// Under Mono, Application.ExitThread posts its quit message to the thread that
+					// started the X11 driver, so this thread's loop never ends; there it must not
+					// keep the process alive.
+					this.monitorThread.IsBackground = Environment.OSVersion.Platform != PlatformID.Win32NT;
 
 					// The constructor blocks until the message window exists, so messageWindow is
 					// set before any caller can post to it.

@@ -117,15 +117,22 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		public void Dispose()
 		{
 			this.channelManager.Dispose();
+			if ( IsWindows )
+			{
+				this.DestroyHandle();
+				return;
+			}
+			// Mono's X11 driver cannot destroy the handle of a bare NativeWindow (it takes every
+			// window for a control's), so there the hidden window is only released.
+			lock ( localWindows )
+			{
+				localWindows.Remove( this );
+			}
 			if ( this.invoker != null )
 			{
-				lock ( localWindows )
-				{
-					localWindows.Remove( this );
-				}
 				this.invoker.Dispose();
 			}
-			this.DestroyHandle();
+			this.ReleaseHandle();
 		}
 
 		#region Mono stand-ins for user32
@@ -190,12 +197,14 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		}
 		/// <summary>
 		/// Runs the window's WndProc on its own thread and returns the message result, or zero when
-		/// no such window is left.
+		/// no such window is left or the process is exiting.
 		/// </summary>
 		internal static IntPtr SendLocal( IntPtr hWnd , int msg , IntPtr wParam , IntPtr lParam )
 		{
 			NativeIpcForm window = FindLocal( hWnd );
-			if ( window == null )
+			// At process exit (the controller's finalizer) the window's thread pumps no more, so the
+			// message is dropped, as it would be for a destroyed window.
+			if ( window == null || Environment.HasShutdownStarted )
 			{
 				return IntPtr.Zero;
 			}
