@@ -286,8 +286,8 @@ namespace AppLife.Update.Controller.Internal
 
         private void ShowError(Exception exception)
         {
-            // Only at the ShowExceptionMessage level is the expander shown and the formatted exception filled
-            // in.
+            // Only at the ShowExceptionMessage level is the expander shown and the formatted
+            // exception filled in.
             if (this.mErrorDisplayLevel == ErrorDisplayLevel.ShowExceptionMessage)
             {
                 this.detailsControl.Visible = true;
