@@ -23,7 +23,7 @@ namespace leagueScheduler.forms.mdi.reports
     /// <summary> 
     /// Summary description for GameReportViewer. 
     /// </summary> 
-    public class GameReportViewer : Form 
+    public class GameReportViewer : Form, IReportViewer
     { 
         /// <summary>
         /// REBUILD means dataSet_Games must be refilled from the league before the next report;
@@ -42,6 +42,10 @@ namespace leagueScheduler.forms.mdi.reports
         /// Starts as REBUILD, so the first report request always fills the table.
         /// </summary>
         private ReportMode report_state = ReportMode.REBUILD;
+
+        public GameReportViewer() {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// Setting SelectedIndex raises ReportList1_SelectedIndexChanged, which fills the second
@@ -290,6 +294,19 @@ namespace leagueScheduler.forms.mdi.reports
                     this.CrystalReportViewer.ExportReport();
                 }
             }
+        }
+
+        /// <summary>
+        /// PrintReportDialog's way to print and export: the Build button's path, then the Print or Export button's.
+        /// </summary>
+        public void printReport() {
+            this.BuildButton_Click(this, EventArgs.Empty);
+            this.btnPrint_Click(this, EventArgs.Empty);
+        }
+
+        public void exportReport() {
+            this.BuildButton_Click(this, EventArgs.Empty);
+            this.btnExport_Click(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ using leagueScheduler.forms.mdi.reports.teamReports;
 
 namespace leagueScheduler.forms.mdi.reports
 {
-    public class TeamReportViewer : Form
+    public class TeamReportViewer : Form, IReportViewer
     {
         /// <summary>
         /// REBUILD means the games table must be rebuilt before the next report. REFRESH means the
@@ -359,9 +359,9 @@ namespace leagueScheduler.forms.mdi.reports
                 // Unscheduled games pass only when the box is checked.
                 if (UnscheduledFilter.Checked || _game.isScheduled())
                 {
-                    // With "only unplayed" checked, only games whose state is SCHEDULED pass, so
+                    // With "only unplayed" checked, only games whose state is UNPLAYED pass, so
                     // canceled, rained-out and scored games are left out.
-                    if (!HaveScoreFilter.Checked || _game.getGameState() == GAME_STATE.SCHEDULED )
+                    if (!HaveScoreFilter.Checked || _game.getGameState() == GAME_STATE.UNPLAYED )
                     {
                         // The division and team are matched by comparing the selected item's text
                         // with the game's division and team names. Index 0 in either list, or a
@@ -403,10 +403,10 @@ namespace leagueScheduler.forms.mdi.reports
                                     dr[_GameDataTable.HomeTeamColumn] = _game.getHomeTeam().Name;
                                     dr[_GameDataTable.AwayTeamColumn] = _game.getAwayTeam().Name;
 
-                                    // A scheduled game gets blank score lines to fill in by hand.
+                                    // An unplayed game gets blank score lines to fill in by hand.
                                     // Canceled and rained-out games show their state. Any other
                                     // state shows home then away score, such as 5-3.
-                                    if (_game.getGameState() == GAME_STATE.SCHEDULED)
+                                    if (_game.getGameState() == GAME_STATE.UNPLAYED)
                                     {
                                         dr[_GameDataTable.ScoreColumn] = "___-___";
                                     }
@@ -533,7 +533,7 @@ namespace leagueScheduler.forms.mdi.reports
                     dr[_GameDataTable.HomeTeamColumn]     = _game.getHomeTeam().Name;
                     dr[_GameDataTable.AwayTeamColumn]     = _game.getAwayTeam().Name;
 
-                    if (_game.getGameState() == GAME_STATE.SCHEDULED)
+                    if (_game.getGameState() == GAME_STATE.UNPLAYED)
                     {
                         dr[_GameDataTable.ScoreColumn] = "___-___";
                     }
@@ -652,6 +652,21 @@ namespace leagueScheduler.forms.mdi.reports
                 return;
 
             CrystalReportViewer.ExportReport();
+        }
+
+        /// <summary>
+        /// PrintReportDialog's way to print and export: the Build button's path, then the Print or Export button's.
+        /// </summary>
+        public void printReport()
+        {
+            BuildButton_Click(this, EventArgs.Empty);
+            btnPrint_Click(this, EventArgs.Empty);
+        }
+
+        public void exportReport()
+        {
+            BuildButton_Click(this, EventArgs.Empty);
+            btnExport_Click(this, EventArgs.Empty);
         }
 
         #endregion
