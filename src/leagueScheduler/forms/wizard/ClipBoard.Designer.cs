@@ -29,6 +29,11 @@ namespace leagueScheduler.forms.wizard
         private System.Windows.Forms.Button PlaceGameButton;
         private System.Windows.Forms.GroupBox groupBox1;
 
+        public ClipBoard()
+        {
+            InitializeComponent();
+        }
+
         public void refresh()
         {
             ClipboardList.Items.Clear();
@@ -124,7 +129,7 @@ namespace leagueScheduler.forms.wizard
             try{                
                 util.listViewItems.DragDropListItem itemDragged = (classes.utility.listViewItems.DragDropListItem)e.Item;
                 itemDragged.Source = classes.utility.listViewItems.DragDropListItem.ItemSource.Clipboard;
-                this.DoDragDrop(itemDragged, DragDropEffects.Move);
+                this.DoDragDrop(new DataObject(DataFormats.Serializable, itemDragged), DragDropEffects.Move);
 
                 m_pSchedule.processDragItem();
             }

@@ -132,6 +132,31 @@ namespace leagueScheduler.forms.wizard
         /// </summary>
         private Timer label1NextQuote;
 
+        /// <summary>
+        /// The league must be loaded: the filter boxes and the list are filled from it here.
+        /// </summary>
+        public ScheduleInterface()
+        {
+            InitializeComponent();
+
+            quoteList = new List<StatusQuote>();
+            quoteList.Add(new StatusQuote("Drag a game onto an empty time slot to move it", Color.Navy));
+            quoteList.Add(new StatusQuote("Double-click a status icon to lock or unlock a game", Color.DarkGreen));
+            quoteList.Add(new StatusQuote("Double-click a score to enter the game's results", Color.DarkRed));
+            quoteList.Add(new StatusQuote("Right-click the schedule for more options", Color.Purple));
+            quoteList.Add(new StatusQuote("The boxes above the list filter the schedule", Color.DarkOrange));
+            quoteList.Add(new StatusQuote("Games on the Clipboard can be dragged back onto free slots", Color.Teal));
+
+            // DoubleBufferListView calls this on every horizontal scroll without checking it.
+            ScheduleList.HScrollNotify = alignFilterBoxes;
+
+            // Fills the boxes and, through their selection changes, builds the list.
+            setupFilterBoxes();
+
+            // Each 10 s tick scrolls the next quote in.
+            label1NextQuote.Start();
+        }
+
         /********* *********
          * Interface Methods
         ********* *********/
@@ -889,7 +914,7 @@ namespace leagueScheduler.forms.wizard
                 // DoDragDrop blocks until the drop ends, so the calls below run after DragDrop has
                 // decided. This form's processDragItem acts only if its own DragDrop accepted the
                 // move.
-                this.DoDragDrop(Slot, DragDropEffects.Move);
+                this.DoDragDrop(new DataObject(DataFormats.Serializable, Slot), DragDropEffects.Move);
                 processDragItem();
                 myClipboard.processDragItem();
             }
