@@ -49,9 +49,13 @@ namespace leagueScheduler.forms.mdi.reports
                     throw new ArgumentOutOfRangeException("pCode", pCode, "Report codes are 1 to 4.");
             }
 
+            // Mono restores a form that was shown minimized to the size of its minimized bar, so the designed size
+            // is put back after the restore.
+            Size size = viewer.Size;
             Global.AppController.makeMDIChild(viewer);
             viewer.Show();
             viewer.WindowState = FormWindowState.Normal;
+            viewer.Size = size;
 
             return (IReportViewer)viewer;
         }
