@@ -62,6 +62,9 @@ namespace CrystalDecisions.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// The stand-in shows the report in one view; the index is kept as set.
+        /// </summary>
         public int ActiveViewIndex
         {
             get { return ivActiveViewIndex; }

@@ -22,7 +22,7 @@ namespace leagueScheduler.forms.mdi.reports.teamReports
         public override string[] getGroups(DataRow pRow)
         {
             GameDataSet.GamesDataTable games = (GameDataSet.GamesDataTable)getDataSource();
-            DataColumn team = (string)pRow[games.DuplicateFlagColumn] == "1" ? games.AwayTeamColumn : games.HomeTeamColumn;
+            DataColumn team = pRow[games.DuplicateFlagColumn].ToString() == "1" ? games.AwayTeamColumn : games.HomeTeamColumn;
 
             return new string[] { "Team: " + pRow[team] + " (" + pRow[games.DivisionNameColumn] + ")" };
         }
@@ -53,9 +53,9 @@ namespace leagueScheduler.forms.mdi.reports.teamReports
             GameDataSet.GamesDataTable games = (GameDataSet.GamesDataTable)getDataSource();
             DateTime date, time;
 
-            if (!DateTime.TryParseExact((string)pRow[games.GameDateColumn], "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+            if (!DateTime.TryParseExact(pRow[games.GameDateColumn].ToString(), "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
                 return DateTime.MaxValue;
-            if (DateTime.TryParse((string)pRow[games.GameTimeColumn], out time))
+            if (DateTime.TryParse(pRow[games.GameTimeColumn].ToString(), out time))
                 date = date.Add(time.TimeOfDay);
             return date;
         }
