@@ -981,10 +981,10 @@ namespace leagueScheduler.forms.wizard
             Point point = ScheduleList.PointToClient(new Point(e.X, e.Y));
             toListItem = (IScheduleListViewItem)ScheduleList.GetItemAt(point.X, point.Y);
 
-            // Rows that already hold a game refuse the drop. Empty slots accept it and are colored
-            // by how the move would rate there: green Okay, red Fatal, orange Critical, yellow
-            // AdvancedOption.
-            if (toListItem.DragItem != null)
+            // Rows that already hold a game, and the blank area below the rows (no row: null),
+            // refuse the drop. Empty slots accept it and are colored by how the move would rate
+            // there: green Okay, red Fatal, orange Critical, yellow AdvancedOption.
+            if (toListItem == null || toListItem.DragItem != null)
             {
                 e.Effect = DragDropEffects.None;
             }
