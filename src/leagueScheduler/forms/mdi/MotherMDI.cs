@@ -12,7 +12,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using leagueScheduler.forms.mdi.options;
 using leagueScheduler.forms.mdi.reports;
 using leagueScheduler.classes;
 using leagueScheduler.classes.utility;
