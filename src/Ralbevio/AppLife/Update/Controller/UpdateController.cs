@@ -2421,14 +2421,18 @@ namespace Ralbevio.AppLife.Update.Controller {
 
 			internal UpdateIpcMonitor(UpdateController owner, bool createIpcUpdateModeServer) {
 				this.controller = new WeakReference(owner);
-				if (createIpcUpdateModeServer) {
+				if (createIpcUpdateModeServer && Environment.OSVersion.Platform != PlatformID.Win32NT) {
+					// Mono's X11 driver shares one display connection between threads: a second
+					// message loop takes the events another thread waits for (a scrolled list then
+					// hangs the program), so there the window lives on this thread, under its loop.
+					this.messageWindow = new IpcMessageWindow();
+					this.messageWindow.CreateHandle(new CreateParams());
+					this.messageWindow.AddMessageHandler(new IpcMessageReceivedEventHandler(this.ManualUpdateMessageHandler));
+				}
+				else if (createIpcUpdateModeServer) {
 					this.monitorThread = new Thread(new ParameterizedThreadStart(this.IpcThreadProc));
 					this.monitorThread.SetApartmentState(ApartmentState.STA);
 					this.monitorThread.Name = "AppLife Update Controller IPC Monitor Thread";
-					// Under Mono, Application.ExitThread posts its quit message to the thread that
-					// started the X11 driver, so this thread's loop never ends; there it must not
-					// keep the process alive.
-					this.monitorThread.IsBackground = Environment.OSVersion.Platform != PlatformID.Win32NT;
 
 					// The constructor blocks until the message window exists, so messageWindow is
 					// set before any caller can post to it.
@@ -2619,7 +2623,9 @@ namespace Ralbevio.AppLife.Update.Controller {
 			public void Dispose() {
 				if (this.messageWindow != null) {
 					this.messageWindow.RemoveMessageHandler(new IpcMessageReceivedEventHandler(this.ManualUpdateMessageHandler));
-					this.messageWindow.PostCallback(new ParameterizedThreadStart(this.SendExitRequest));
+					if (this.monitorThread != null) {
+						this.messageWindow.PostCallback(new ParameterizedThreadStart(this.SendExitRequest));
+					}
 					this.messageWindow.Dispose();
 				}
 			}
