@@ -537,8 +537,6 @@ namespace leagueScheduler.forms.wizard
                 division.getTeamCollection().addNewTeams(1);
             }
 
-            teamGrid.DataSource = division.getTeamCollection();
-
             // DataGrid applies a table style only when its MappingName matches the bound list's
             // type name. This string therefore has to follow the team collection's class name.
             ts.MappingName = "TeamCollection";
@@ -561,6 +559,9 @@ namespace leagueScheduler.forms.wizard
             c2.Width = teamGrid.Width - ts.RowHeaderWidth - c1.Width - 20;
             ts.GridColumnStyles.Add(c2);
 
+            // Bound once the style holds its columns: Mono's grid takes the columns of a matching
+            // style when the source is set, and shows none added to it later.
+            teamGrid.DataSource = division.getTeamCollection();
             teamGrid.Refresh();
         }
 
