@@ -365,7 +365,6 @@ namespace leagueScheduler.forms.wizard
             this.chkDoubleHeaders.Size = new System.Drawing.Size(200, 16);
             this.chkDoubleHeaders.TabIndex = 7;
             this.chkDoubleHeaders.Text = "Use Double Headers";
-            this.chkDoubleHeaders.Visible = false;
             this.chkDoubleHeaders.CheckedChanged += new System.EventHandler(this.chkDoubleHeaders_CheckedChanged);
             // 
             // chkSplitConferences
