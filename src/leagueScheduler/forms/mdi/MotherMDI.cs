@@ -735,8 +735,8 @@ private System.Windows.Forms.MenuItem iVexportReport;
 		}
 		/// <summary>
 		/// A false result from unloadLeague(true) cancels the close and clears the exiting flag
-		/// that iVexit_Click set. A true result calls Application.Exit, which also closes the
-		/// modeless report windows opened from the menus.
+		/// that iVexit_Click set. A true result calls Application.Exit on Windows, which also
+		/// closes the modeless report windows opened from the menus.
 		/// </summary>
 		private void MotherMDI_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -745,8 +745,10 @@ private System.Windows.Forms.MenuItem iVexportReport;
 				e.Cancel = true;
 				Global.AppController.setIsExiting(false);
 			}
-			else 
+			else if (Environment.OSVersion.Platform == PlatformID.Win32NT)
 			{
+				// Mono's Application.Exit fires this handler again for every open form, endlessly;
+				// there the closing main window ends Application.Run by itself.
 				Application.Exit();
 			}
 		}
