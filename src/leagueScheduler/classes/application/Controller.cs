@@ -157,7 +157,7 @@ namespace leagueScheduler.classes.application
                     // Modal over the main window, so the check below sees whatever state the
                     // registration dialog left behind.
                     registerNow.ShowDialog((IWin32Window)getMom());
-                    if (!ivRegistrar.isFullyRegistered() && !ivRegistrar.isLeased() && (ivRegistrar.getTrialDaysRemaining() > 0))
+                    if (ivRegistrar.isFullyRegistered() || ivRegistrar.isLeased())
                     {
                         // MDI windows shows up
                         // place the splashScreen among mdi childs
