@@ -65,6 +65,38 @@ namespace tests.Files
             }
         }
 
+        [Fact]
+        public void saving_over_a_league_file_keeps_the_old_one_as_bak_and_replaces_its_rows()
+        {
+            TestLeague.build();
+            Global.ivApplicationMode = APPLICATION_MODE.GAME_INTERFACE;
+            string file = Path.Combine(dir, "league.leag"), bak = Path.ChangeExtension(file, ".bak");
+            Assert.True(LeagueFactory.save(file));
+            Dictionary<string, List<string>> rows = dump(file);
+
+            // Saved again in the same session: the tables are emptied and written anew.
+            Global.ivLeague.setName("Renamed");
+            Assert.True(LeagueFactory.save(file));
+            Assert.Equal(rows["GAMES"], dump(file)["GAMES"]);
+            Assert.Contains("LeagueName=Renamed", dump(file)["APPLICATION"].Single());
+            Assert.Contains("LeagueName=Test League", dump(bak)["APPLICATION"].Single());
+
+            // A file of an older version is rebuilt from a new template; the schema cannot be
+            // made over a file that is there.
+            using (SqliteConnection db = new SqliteConnection("Data Source=" + file))
+            {
+                db.Open();
+                new SqliteCommand("CREATE TABLE OLD_TABLE (ID INT)", db).ExecuteNonQuery();
+            }
+            Assert.ThrowsAny<Exception>(() => LeagueFactory.createTemplateDB(file));
+            Global.ivStoredVersion = "0";
+            Assert.True(LeagueFactory.save(file));
+            Assert.False(dump(file).ContainsKey("OLD_TABLE"));
+            Assert.True(dump(bak).ContainsKey("OLD_TABLE"));
+            Assert.True(LeagueFactory.load(bak));
+            Assert.Equal("Renamed", Global.ivLeague.getName());
+        }
+
         /// <summary>
         /// Every table's rows as text, sorted; the time of the save is left out.
         /// </summary>
