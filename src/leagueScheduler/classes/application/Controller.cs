@@ -434,11 +434,15 @@ namespace leagueScheduler.classes.application
             {
                 try
                 {
-                    LeagueFactory.save(fileToSave);
-                    // The path and the clean flag change only after save returns without throwing,
-                    // so a failed write keeps the old path and leaves the dirty state as it was.
-                    Global.ivLeague.setSavedFilePath(fileToSave);
-                    Global.ivLeague.setDirty(false);
+                    // The path and the clean flag change only after save succeeds, so a failed
+                    // write (save has shown why) keeps the old path, leaves the dirty state as it
+                    // was and returns false, which stops an unload.
+                    hasError = !LeagueFactory.save(fileToSave);
+                    if (!hasError)
+                    {
+                        Global.ivLeague.setSavedFilePath(fileToSave);
+                        Global.ivLeague.setDirty(false);
+                    }
                 }
                 catch (Exception e)
                 {
