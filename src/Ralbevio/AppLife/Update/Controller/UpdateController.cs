@@ -2425,10 +2425,6 @@ namespace Ralbevio.AppLife.Update.Controller {
 					this.monitorThread = new Thread(new ParameterizedThreadStart(this.IpcThreadProc));
 					this.monitorThread.SetApartmentState(ApartmentState.STA);
 					this.monitorThread.Name = "AppLife Update Controller IPC Monitor Thread";
-					// Under Mono, Application.ExitThread posts its quit message to the thread that
-					// started the X11 driver, so this thread's loop never ends; there it must not
-					// keep the process alive.
-					this.monitorThread.IsBackground = Environment.OSVersion.Platform != PlatformID.Win32NT;
 
 					// The constructor blocks until the message window exists, so messageWindow is
 					// set before any caller can post to it.
@@ -2602,11 +2598,18 @@ namespace Ralbevio.AppLife.Update.Controller {
 				this.messageWindow.AddMessageHandler(new IpcMessageReceivedEventHandler(this.ManualUpdateMessageHandler));
 
 				handleCreatedEvent.Set();
-				System.Windows.Forms.Application.Run();
+				// Under Mono the IPC windows run sent messages on the sender's thread (NativeIpcForm),
+				// so no message loop runs here: a second X11 loop would take the main thread's events.
+				if (NativeIpcForm.IsWindows) {
+					System.Windows.Forms.Application.Run();
+				}
 			}
 
 			private void SendExitRequest(object arg) {
-				System.Windows.Forms.Application.ExitThread();
+				// Under Mono no loop runs on the monitor thread, and this runs on the disposing one.
+				if (NativeIpcForm.IsWindows) {
+					System.Windows.Forms.Application.ExitThread();
+				}
 			}
 
 			#region IDisposable Members

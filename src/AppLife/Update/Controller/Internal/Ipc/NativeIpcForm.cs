@@ -4,9 +4,10 @@
  * payload to the registered handlers together with its channel name. The channel manager keeps
  * this window's messengers, one per channel.
  * On Windows all of this goes through user32. Mono has no user32, so there the IPC windows of this
- * process stand in for the top-level windows: they are listed in a table here, their window
- * properties are kept on them, and a message sent to one runs its WndProc on the window's own
- * thread through a hidden control created on that thread.
+ * process stand in for the top-level windows: they are listed in a table here under handles of
+ * their own (no X11 window: a second X11 message loop would take the main thread's events), their
+ * window properties are kept on them, and a message sent to one runs its WndProc on the sender's
+ * thread, one message at a time per window, as SendMessage runs them one at a time.
  */
 namespace AppLife.Update.Controller.Internal.Ipc
 {
@@ -31,11 +32,10 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		private IpcMessageReceivedEventHandler messageReceived;
 		private IpcChannelManager channelManager;
 		/// <summary>
-		/// Mono only: the window properties, and the control whose Invoke runs sent messages on
-		/// this window's thread.
+		/// Mono only: the window properties, and the source of the handles.
 		/// </summary>
 		private Dictionary<string , IntPtr> properties = new Dictionary<string , IntPtr>();
-		private Control invoker;
+		private static int lastLocalHandle = 0x10000;
 
 		/// <summary>
 		/// Field order of the native COPYDATASTRUCT, as SerializedWindowMessenger fills it.
@@ -71,21 +71,15 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		}
 		public override void CreateHandle( CreateParams cp )
 		{
-			// Mono's X11 driver fails on a window without a caption.
-			if ( cp.Caption == null )
+			if ( IsWindows )
 			{
-				cp.Caption = string.Empty;
+				base.CreateHandle( cp );
+				return;
 			}
-			base.CreateHandle( cp );
-			if ( !IsWindows )
+			this.AssignHandle( new IntPtr( System.Threading.Interlocked.Increment( ref lastLocalHandle ) ) );
+			lock ( localWindows )
 			{
-				this.invoker = new Control();
-				this.invoker.Visible = false;
-				IntPtr invokerHandle = this.invoker.Handle;
-				lock ( localWindows )
-				{
-					localWindows.Add( this );
-				}
+				localWindows.Add( this );
 			}
 		}
 		protected override void WndProc( ref Message m )
@@ -122,15 +116,10 @@ namespace AppLife.Update.Controller.Internal.Ipc
 				this.DestroyHandle();
 				return;
 			}
-			// Mono's X11 driver cannot destroy the handle of a bare NativeWindow (it takes every
-			// window for a control's), so there the hidden window is only released.
+			// Mono: the handle is this process's own, so it is only released.
 			lock ( localWindows )
 			{
 				localWindows.Remove( this );
-			}
-			if ( this.invoker != null )
-			{
-				this.invoker.Dispose();
 			}
 			this.ReleaseHandle();
 		}
@@ -196,27 +185,22 @@ namespace AppLife.Update.Controller.Internal.Ipc
 			}
 		}
 		/// <summary>
-		/// Runs the window's WndProc on its own thread and returns the message result, or zero when
-		/// no such window is left or the process is exiting.
+		/// Runs the window's WndProc, one message at a time, and returns the message result, or
+		/// zero when no such window is left or the process is exiting.
 		/// </summary>
 		internal static IntPtr SendLocal( IntPtr hWnd , int msg , IntPtr wParam , IntPtr lParam )
 		{
 			NativeIpcForm window = FindLocal( hWnd );
-			// At process exit (the controller's finalizer) the window's thread pumps no more, so the
-			// message is dropped, as it would be for a destroyed window.
+			// At process exit (the controller's finalizer) the message is dropped, as it would be for
+			// a destroyed window.
 			if ( window == null || Environment.HasShutdownStarted )
 			{
 				return IntPtr.Zero;
 			}
 			Message m = Message.Create( hWnd , msg , wParam , lParam );
-			MethodInvoker call = delegate { window.WndProc( ref m ); };
-			if ( window.invoker.InvokeRequired )
+			lock ( window )
 			{
-				window.invoker.Invoke( call );
-			}
-			else
-			{
-				call();
+				window.WndProc( ref m );
 			}
 			return m.Result;
 		}
