@@ -2606,11 +2606,18 @@ namespace Ralbevio.AppLife.Update.Controller {
 				this.messageWindow.AddMessageHandler(new IpcMessageReceivedEventHandler(this.ManualUpdateMessageHandler));
 
 				handleCreatedEvent.Set();
-				System.Windows.Forms.Application.Run();
+				// Under Mono the IPC windows run sent messages on the sender's thread (NativeIpcForm),
+				// so no message loop runs here: a second X11 loop would take the main thread's events.
+				if (NativeIpcForm.IsWindows) {
+					System.Windows.Forms.Application.Run();
+				}
 			}
 
 			private void SendExitRequest(object arg) {
-				System.Windows.Forms.Application.ExitThread();
+				// Under Mono no loop runs on the monitor thread, and this runs on the disposing one.
+				if (NativeIpcForm.IsWindows) {
+					System.Windows.Forms.Application.ExitThread();
+				}
 			}
 
 			#region IDisposable Members
