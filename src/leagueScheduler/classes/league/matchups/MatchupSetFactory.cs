@@ -301,7 +301,13 @@ namespace leagueScheduler.classes.league.matchups
 
                             if (!_addedGame)
                             {
+                                // The clashing games go back into _set too, or they would be
+                                // left in no set at all.
                                 _gameAdd.undo();
+                                for (int k = 0; k < _matchupSetConflicts.Count; k++)
+                                {
+                                    ((MatchupSetMove)_matchupSetConflicts[k]).undo();
+                                }
                             }
                         }
 
