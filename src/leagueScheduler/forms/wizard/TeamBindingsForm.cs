@@ -113,9 +113,9 @@ namespace leagueScheduler.forms.wizard
             }
             Global.ivLeague.setDirty(true);
             ivResult.doAccept();
-            // Hidden, not closed, so the caller can still read the result after ShowDialog
-            // returns.
-            this.Hide();
+            // Closed, not hidden: under Mono a modal dialog ended by Hide leaves its owner
+            // disabled. The result stays readable in the FormResult.
+            this.Close();
         }
 
 
@@ -147,7 +147,7 @@ namespace leagueScheduler.forms.wizard
         private void ButtonCancel_Click(object sender, EventArgs e)
         {
             ivResult.doCancel();
-            this.Hide();
+            this.Close();
         }
 
 

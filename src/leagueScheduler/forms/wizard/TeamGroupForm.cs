@@ -88,16 +88,16 @@ namespace leagueScheduler.forms.wizard
             }
             ivGroup.copyFrom(edited);
             ivResult.doAccept();
-            // Hidden, not closed, so the caller can still read the result after ShowDialog
-            // returns; the caller closes the form.
-            this.Hide();
+            // Closed, not hidden: under Mono a modal dialog ended by Hide leaves its owner
+            // disabled. The result stays readable in the FormResult.
+            this.Close();
         }
 
 
         private void ButtonCancel_Click(object sender, EventArgs e)
         {
             ivResult.doCancel();
-            this.Hide();
+            this.Close();
         }
 
 
