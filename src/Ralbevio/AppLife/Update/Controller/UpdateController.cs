@@ -2606,7 +2606,11 @@ namespace Ralbevio.AppLife.Update.Controller {
 			}
 
 			private void SendExitRequest(object arg) {
-				System.Windows.Forms.Application.ExitThread();
+				// Under Mono ExitThread cannot end this loop (see the constructor), and it waits for
+				// the forms lock that Application.Exit holds while it disposes the main window.
+				if (NativeIpcForm.IsWindows) {
+					System.Windows.Forms.Application.ExitThread();
+				}
 			}
 
 			#region IDisposable Members
