@@ -2606,11 +2606,7 @@ namespace Ralbevio.AppLife.Update.Controller {
 			}
 
 			private void SendExitRequest(object arg) {
-				// Under Mono ExitThread cannot end this loop (see the constructor), and it waits for
-				// the forms lock that Application.Exit holds while it disposes the main window.
-				if (NativeIpcForm.IsWindows) {
-					System.Windows.Forms.Application.ExitThread();
-				}
+				System.Windows.Forms.Application.ExitThread();
 			}
 
 			#region IDisposable Members
