@@ -138,14 +138,22 @@ namespace tests.Start
             }
         }
 
-        private static string standInUpdateFolder(string pOffer)
+        /// <summary>
+        /// The checkout the tests were built in (the folder holding stubs/).
+        /// </summary>
+        internal static string repositoryFolder()
         {
             DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!Directory.Exists(Path.Combine(dir.FullName, "stubs")))
             {
                 dir = dir.Parent;
             }
-            return Path.Combine(dir.FullName, "stubs", "update-server", pOffer, "http:", "www.sportsoft.example", "downloads", "scheduler") + Path.DirectorySeparatorChar;
+            return dir.FullName;
+        }
+
+        private static string standInUpdateFolder(string pOffer)
+        {
+            return Path.Combine(repositoryFolder(), "stubs", "update-server", pOffer, "http:", "www.sportsoft.example", "downloads", "scheduler") + Path.DirectorySeparatorChar;
         }
 
         [Fact]
