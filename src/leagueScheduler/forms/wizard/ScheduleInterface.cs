@@ -630,6 +630,8 @@ namespace leagueScheduler.forms.wizard
                 }
 
                 PlacementValidator.resetCalendarIndex();
+                // The rows leave no list by themselves: the list is rebuilt without the deleted slots.
+                setupScheduleList();
             }
 
             // Both views refresh whether or not the user confirmed.
@@ -649,11 +651,12 @@ namespace leagueScheduler.forms.wizard
                 {
                     foreach (Game game in unlockedGames)
                     {
-                        // Releasing the slot detaches the game; the refreshes then redraw the
-                        // schedule and the clipboard.
+                        // Releasing the slot detaches the game; the list is then rebuilt, so the
+                        // freed slots show as empty rows, and both views redrawn.
                         game.releaseTimeSlot();
                     }
 
+                    setupScheduleList();
                     refresh();
                     myClipboard.refresh();
                 }
@@ -1172,6 +1175,13 @@ namespace leagueScheduler.forms.wizard
             // refreshing it.
             setupScheduleList();
         }
+        private void ScheduleInterface_Load(object sender, EventArgs e)
+        {
+            // Lines the boxes up over their columns once the form is laid out; Mono raises no
+            // ColumnWidthChanged when the list is created.
+            alignFilterBoxes(0);
+        }
+
         private void ScheduleInterface_Leave(object sender, EventArgs e)
         {
             // Leaving the form disables Delete and Game Results; Move All keeps its state.
@@ -1713,6 +1723,7 @@ namespace leagueScheduler.forms.wizard
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.Manual;
             this.Text = "Schedule Interface";
+            this.Load += new EventHandler(this.ScheduleInterface_Load);
             this.Leave += new EventHandler(this.ScheduleInterface_Leave);
             this.Resize += new EventHandler(this.ScheduleInterface_Resize);
             this.splitContainer1.Panel1.ResumeLayout(false);
