@@ -1175,6 +1175,7 @@ namespace leagueScheduler.forms.wizard
             // refreshing it.
             setupScheduleList();
         }
+
         private void ScheduleInterface_Load(object sender, EventArgs e)
         {
             // Lines the boxes up over their columns once the form is laid out; Mono raises no
