@@ -45,7 +45,7 @@ namespace leagueScheduler.forms.mdi.reports
         //***
         //***HASHTABLES***
         //Hold the placement counts for each field/time/day
-        Hashtable ht;
+        Hashtable ht = new Hashtable();
         /// <summary>
         /// Two-int composite key for the shared Hashtable, so one table holds a count per (team,
         /// slot) pair; the meaning of each slot depends on which report filled the table.
@@ -104,6 +104,12 @@ namespace leagueScheduler.forms.mdi.reports
             fieldReportLoaded = false;
             timeReportLoaded = false;
             weekReportLoaded = false;
+
+            // The loaders look the chosen division up by name, so the box lists the names.
+            foreach (Division d in Global.ivLeague.getDivisions())
+            {
+                comboBoxDivisions.Items.Add(d.Name);
+            }
         }
         #endregion
 
@@ -468,8 +474,10 @@ namespace leagueScheduler.forms.mdi.reports
                 teams.Add(t);
             }
 
-            // Only the division's allowed fields get rows and seeded keys.
-            fields = thisDivision.getAllowedFields();
+            // Only the division's allowed fields get rows and seeded keys; a division with none
+            // may use every field (see hasAllowedField).
+            fields = thisDivision.getAllowedFields().Count > 0 ? thisDivision.getAllowedFields()
+                : new ArrayList(Global.ivLeague.getFieldCollection());
 
             //Adding all the field/team keys to the hashtable
             foreach (Field f in fields)
