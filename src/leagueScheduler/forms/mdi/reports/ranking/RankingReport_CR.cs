@@ -2,9 +2,9 @@
  * The division rankings report over the report engine's ReportDocument, filled by RankingReportViewer with a row per
  * team (DivisionName, TeamName, RankingPoints, Wins, Losses, Ties, PointsFor, PointsAgainst). Each division's teams
  * form one group, highest ranking points first; teams level on points are ordered by the tiebreak passed as
- * "TiebreakParam", the index of one of RankingPoints.getTiebreakStrings (most wins, fewest losses, most ties, most
- * points for, fewest points against). The league name passed as "PageHeaderParam" heads the pages; "PageBreakParam"
- * true puts each division on its own page.
+ * "TiebreakParam", the index of one of RankingPoints.getTiebreakStrings (most wins, fewest losses, most points for,
+ * fewest points against, best point differential). The league name passed as "PageHeaderParam" heads the pages;
+ * "PageBreakParam" true puts each division on its own page.
  */
 using System.Collections.Generic;
 using System.Data;
@@ -49,14 +49,19 @@ namespace leagueScheduler.forms.mdi.reports.ranking
                 case 1:
                     return -compareDown(pRow1, pRow2, "Losses");
                 case 2:
-                    return compareDown(pRow1, pRow2, "Ties");
-                case 3:
                     return compareDown(pRow1, pRow2, "PointsFor");
-                case 4:
+                case 3:
                     return -compareDown(pRow1, pRow2, "PointsAgainst");
+                case 4:
+                    return differential(pRow2).CompareTo(differential(pRow1));
                 default:
                     return 0;
             }
+        }
+
+        private static int differential(DataRow pRow)
+        {
+            return (int)pRow["PointsFor"] - (int)pRow["PointsAgainst"];
         }
 
         /// <summary>
