@@ -2424,7 +2424,8 @@ namespace Ralbevio.AppLife.Update.Controller {
 				if (createIpcUpdateModeServer && Environment.OSVersion.Platform != PlatformID.Win32NT) {
 					// Mono's X11 driver shares one display connection between threads: a second
 					// message loop takes the events another thread waits for (a scrolled list then
-					// hangs the program), so there the window lives on this thread, under its loop.
+					// hangs the program), so there no monitor thread runs; NativeIpcForm runs the
+					// messages sent to this window on the sender's thread.
 					this.messageWindow = new IpcMessageWindow();
 					this.messageWindow.CreateHandle(new CreateParams());
 					this.messageWindow.AddMessageHandler(new IpcMessageReceivedEventHandler(this.ManualUpdateMessageHandler));
@@ -2606,18 +2607,11 @@ namespace Ralbevio.AppLife.Update.Controller {
 				this.messageWindow.AddMessageHandler(new IpcMessageReceivedEventHandler(this.ManualUpdateMessageHandler));
 
 				handleCreatedEvent.Set();
-				// Under Mono the IPC windows run sent messages on the sender's thread (NativeIpcForm),
-				// so no message loop runs here: a second X11 loop would take the main thread's events.
-				if (NativeIpcForm.IsWindows) {
-					System.Windows.Forms.Application.Run();
-				}
+				System.Windows.Forms.Application.Run();
 			}
 
 			private void SendExitRequest(object arg) {
-				// Under Mono no loop runs on the monitor thread, and this runs on the disposing one.
-				if (NativeIpcForm.IsWindows) {
-					System.Windows.Forms.Application.ExitThread();
-				}
+				System.Windows.Forms.Application.ExitThread();
 			}
 
 			#region IDisposable Members
