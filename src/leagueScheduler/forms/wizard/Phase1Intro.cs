@@ -41,6 +41,18 @@ namespace leagueScheduler.forms.wizard
             InitializeComponent();
         }
 
+        /// <summary>
+        /// For the other phase intros, which show the same screen with their own title, text and
+        /// caption.
+        /// </summary>
+        protected Phase1Intro(string pTitle, string pInfo, string pCaption)
+        {
+            InitializeComponent();
+            label1.Text = pTitle;
+            infoLabel.Text = pInfo;
+            Text = pCaption;
+        }
+
         // setFormResult
         public void setFormResult(FormResult pResult)
         {
