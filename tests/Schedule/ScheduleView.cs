@@ -27,7 +27,8 @@ namespace tests.Schedule
             Global.AppController.switchToMode(APPLICATION_MODE.GAME_INTERFACE);
             Schedule = Global.AppController.getMom().MdiChildren.OfType<ScheduleInterface>().Single();
             Clipboard = Global.AppController.getMom().MdiChildren.OfType<ClipBoard>().Single();
-            // The main window is not shown here; the lists keep a selection once they have handles.
+            // The main window is not shown here (its Load looks for updates), so the windows it
+            // holds get no handles; the lists keep a selection once they have them.
             Schedule.getScheduleList().Handle.ToString();
             Clipboard.getClipboardList().Handle.ToString();
         }
