@@ -119,14 +119,22 @@ namespace tests.Program
         }
 
         /// <summary>
-        /// What PlacementValidator.getConflicts (internal to the program) finds against pGame in
-        /// pSlot.
+        /// The names of the checks PlacementValidator.getConflicts (internal to the program) finds
+        /// failing for pGame in pSlot, its calendar index rebuilt first.
         /// </summary>
-        public static System.Collections.ArrayList conflicts(Game pGame, TimeSlot pSlot)
+        public static string[] conflicts(Game pGame, TimeSlot pSlot)
         {
-            return (System.Collections.ArrayList)typeof(GamePlacementEngine).Assembly
-                .GetType("leagueScheduler.classes.placement.PlacementValidator")
+            Type validator = typeof(GamePlacementEngine).Assembly
+                .GetType("leagueScheduler.classes.placement.PlacementValidator");
+            validator.GetMethod("resetCalendarIndex").Invoke(null, null);
+            System.Collections.ArrayList found = (System.Collections.ArrayList)validator
                 .GetMethod("getConflicts").Invoke(null, new object[] { pGame, pSlot });
+            string[] names = new string[found.Count];
+            for (int i = 0; i < found.Count; i++)
+            {
+                names[i] = found[i].ToString();
+            }
+            return names;
         }
 
         /// <summary>
