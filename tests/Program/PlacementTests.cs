@@ -1,7 +1,8 @@
 /*
  * The wizard's last screens: a league set up as the wizard sets it up, its matchups from
- * GameGenerator and their placement by GamePlacementEngine, checked with PlacementValidator; a
- * game assigned by hand (ManualAssignmentDetail) staying put; the validator's refusals; and the
+ * GameGenerator and their placement by GamePlacementEngine, checked with PlacementValidator; the
+ * engine's times of day; a game assigned by hand (ManualAssignmentDetail) staying put; the
+ * validator's refusals, its double header rules and its weeks at the end of a year; and the
  * GamePlacement screen's Start, Pause and Continue.
  */
 using System;
@@ -30,20 +31,51 @@ namespace tests.Program
             return (TimeSlot)field.getFieldOpenings().Item(pOpening).getTimeSlots()[pSlot];
         }
 
+        /// <summary>
+        /// The divisions name no allowed fields, which means every field; the first plays its games
+        /// as double headers, two a week, so the placement also keeps each bound pair to its rules.
+        /// </summary>
         [Fact]
         public void engine_places_every_generated_game_on_a_valid_slot()
         {
-            TestLeague.build();
+            League league = TestLeague.build(2, 4, 4, 6);
+            Division doubles = (Division)league.getDivisions()[0];
+            TestLeague.playDoubleHeaders(doubles);
             ArrayList games = TestLeague.games();
-            Assert.Equal(12, games.Count);
+            Assert.Equal(16, games.Count);
+            Assert.NotEmpty(doubles.getGameBindings());
 
             GamePlacementStats stats = TestLeague.place();
 
-            Assert.Equal(12, stats.getNumPlacedGames());
+            Assert.Equal(16, stats.getNumPlacedGames());
             foreach (Game game in games)
             {
                 Assert.True(game.isScheduled());
                 Assert.Empty(TestLeague.conflicts(game, game.getTimeSlot()));
+            }
+            foreach (GameBinding binding in doubles.getGameBindings())
+            {
+                Game[] pair = (Game[])binding.getBoundGames().ToArray(typeof(Game));
+                Assert.Equal(pair[0].getTimeSlot().getTime().Date, pair[1].getTimeSlot().getTime().Date);
+            }
+        }
+
+        /// <summary>
+        /// The engine's times of day, from which it takes each team's share of early and late
+        /// games: each of the four start times holds one slot per field and week.
+        /// </summary>
+        [Fact]
+        public void each_time_of_day_holds_one_slot_per_field_and_week()
+        {
+            League league = TestLeague.build();
+
+            GameTimeOfDayController controller = new GameTimeOfDayController(new CalendarIndex());
+
+            ArrayList times = controller.getGTODs((Timeshare)league.getTimeshares()[0]);
+            Assert.Equal(4, times.Count);
+            foreach (GameTimeOfDay time in times)
+            {
+                Assert.Equal(8, time.getSlotCnt());
             }
         }
 
@@ -85,13 +117,57 @@ namespace tests.Program
         }
 
         /// <summary>
+        /// A double header with no rest allowed between its games: the partner of a placed game
+        /// may follow it straight on, but not later that day nor in another week.
+        /// </summary>
+        [Fact]
+        public void validator_keeps_a_double_header_on_one_day_back_to_back()
+        {
+            League league = TestLeague.build(2, 4, 4, 6);
+            Division doubles = (Division)league.getDivisions()[0];
+            TestLeague.playDoubleHeaders(doubles);
+            IEnumerator bindings = doubles.getGameBindings().GetEnumerator();
+            bindings.MoveNext();
+            ArrayList pair = ((GameBinding)bindings.Current).getBoundGames();
+            ((Game)pair[0]).setTimeSlot(slot(league, 0, 0, 1));
+
+            Assert.DoesNotContain("DoubleHeaderRules", TestLeague.conflicts((Game)pair[1], slot(league, 0, 0, 2)));
+            Assert.Contains("DoubleHeaderRules", TestLeague.conflicts((Game)pair[1], slot(league, 0, 0, 3)));
+            Assert.Contains("DoubleHeaderRules", TestLeague.conflicts((Game)pair[1], slot(league, 0, 1, 2)));
+        }
+
+        /// <summary>
+        /// The last Sunday of 2028 falls in the year's 54th week (53rd under other week rules): a
+        /// second game that week, with going over the ideal allowed once, is counted against it.
+        /// </summary>
+        [Fact]
+        public void a_late_december_game_is_counted_in_its_week()
+        {
+            League league = TestLeague.build();
+            Division division = (Division)league.getDivisions()[0];
+            division.getPlacementConstraints().setCanExceedIdealGPW(true);
+            division.getPlacementConstraints().setMaxInfractions(1);
+            FieldOpening opening = TestLeague.addOpening(league.getFieldCollection()[0],
+                (Timeshare)league.getTimeshares()[0], new DateTime(2028, 12, 31, 9, 0, 0), 4);
+            ArrayList games = division.getGames().getGames(division.getTeamCollection().index(0));
+            ((Game)games[0]).setTimeSlot((TimeSlot)opening.getTimeSlots()[0]);
+
+            string[] found = TestLeague.conflicts((Game)games[1], (TimeSlot)opening.getTimeSlots()[2]);
+
+            Assert.Contains(found, name => name.StartsWith("GamesPerDay_"));
+            Assert.DoesNotContain(found, name => name.StartsWith("GamesPerWeek_"));
+        }
+
+        /// <summary>
         /// Start, then Pause as soon as the engine runs: the engine thread is held with the games
-        /// still to place and takes no step while held; Continue lets it finish.
+        /// still to place and takes no step while held; Continue lets it finish, double headers
+        /// and all.
         /// </summary>
         [Fact]
         public void placement_screen_pauses_and_resumes_the_engine()
         {
-            TestLeague.build(2, 4, 3, 4);
+            League league = TestLeague.build(2, 4, 4, 6);
+            TestLeague.playDoubleHeaders((Division)league.getDivisions()[0]);
             using (GamePlacement form = new GamePlacement())
             {
                 form.setFormResult(new FormResult());

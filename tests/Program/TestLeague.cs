@@ -85,6 +85,17 @@ namespace tests.Program
         }
 
         /// <summary>
+        /// Makes pDivision play its games as double headers (NORMAL, two games), two games a week,
+        /// and generates them again, as DivisionGameSettings and DivisionGames do.
+        /// </summary>
+        public static void playDoubleHeaders(Division pDivision)
+        {
+            pDivision.getGameSettings().setDoDoubleHeaders(true);
+            pDivision.getPlacementConstraints().setIdealGamesPerWeek(2);
+            GameGenerator.generateGamesAndMatchupSets(pDivision);
+        }
+
+        /// <summary>
         /// An opening of pSlots slots of the timeshare's length from pBegin, made as
         /// FieldOpeningDetail makes one.
         /// </summary>

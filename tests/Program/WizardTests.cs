@@ -1,9 +1,10 @@
 /*
  * The rules the wizard's matchup and advanced-option screens rest on: GameGenerator gives every
- * team the games its division's settings ask for (double headers bound in pairs, conference
- * divisions split inside and outside), a game added on the review screen (NewGameDetail) takes a
- * matchup set without taking another game's, and the Team Bindings dialog writes its choices to
- * the league on OK only.
+ * team the games its division's settings ask for (double headers bound in pairs for each reason,
+ * conference divisions split inside and outside), a bound game removed on the review screen leaves
+ * its double header, a game added there (NewGameDetail) takes a matchup set without taking another
+ * game's, the Location Availability screen takes every field for divisions that name none, and
+ * the Team Bindings dialog writes its choices to the league on OK only.
  */
 using System.Reflection;
 using System.Windows.Forms;
@@ -18,14 +19,86 @@ namespace tests.Program
 {
     public class WizardTests
     {
+        /// <summary>
+        /// Each double header reason takes its own path through GameGenerator: rounds against the
+        /// same opponents (NORMAL), the one trip a team may make to the field Team 2 hosts on
+        /// (FAR_TRAVEL, Team 3) and paired sets of an odd division (ODD_TEAMS). Every team gets its
+        /// four games, and every binding holds two games of one team, each in a matchup set.
+        /// </summary>
+        [Theory]
+        [InlineData(DH_REASON.NORMAL, 4)]
+        [InlineData(DH_REASON.FAR_TRAVEL, 4)]
+        [InlineData(DH_REASON.ODD_TEAMS, 5)]
+        public void each_double_header_reason_gives_every_team_its_games_in_bound_pairs(DH_REASON pReason, int pTeams)
+        {
+            League league = TestLeague.build(2, pTeams, 4, 6);
+            Division division = (Division)league.getDivisions()[0];
+            division.getGameSettings().setDoDoubleHeaders(true);
+            division.getGameSettings().getDoubleHeaderSettings().setReason(pReason);
+            Team traveller = division.getTeamCollection().index(2);
+            if (pReason == DH_REASON.FAR_TRAVEL)
+            {
+                division.getAllowedFields().AddRange(league.getFieldCollection());
+                division.getTeamCollection().index(1).getHomeFields().Add(league.getFieldCollection()[1]);
+                traveller.getTravelFields().Add(league.getFieldCollection()[1]);
+                division.getGameSettings().getDoubleHeaderSettings().setDoubleHeadersPerTeam(1);
+            }
+            GameGenerator.generateGamesAndMatchupSets(division);
+
+            foreach (Team team in division.getTeamCollection())
+            {
+                Assert.Equal(4, team.getGames().Count);
+            }
+            Assert.NotEmpty(division.getGameBindings());
+            if (pReason == DH_REASON.FAR_TRAVEL)
+            {
+                Assert.Single(division.getGameBindings());
+            }
+            foreach (GameBinding binding in division.getGameBindings())
+            {
+                Game[] pair = (Game[])binding.getBoundGames().ToArray(typeof(Game));
+                Assert.Equal(2, pair.Length);
+                Assert.True(pair[1].hasTeam(pair[0].getHomeTeam()) || pair[1].hasTeam(pair[0].getAwayTeam()));
+                Assert.NotNull(pair[0].getMatchupSet());
+                Assert.NotNull(pair[1].getMatchupSet());
+                if (pReason == DH_REASON.FAR_TRAVEL)
+                {
+                    Assert.Equal(2, binding.getBoundGames(traveller).Count);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Removing a bound game, as the review screen's Remove does, takes it out of its binding
+        /// and leaves the other game of the double header.
+        /// </summary>
         [Fact]
-        public void generator_gives_each_team_its_games_with_double_headers_bound_and_conferences_split()
+        public void removing_a_bound_game_takes_it_out_of_its_double_header()
+        {
+            League league = TestLeague.build();
+            Division division = (Division)league.getDivisions()[0];
+            TestLeague.playDoubleHeaders(division);
+            GameBinding binding = null;
+            foreach (GameBinding each in division.getGameBindings())
+            {
+                binding = each;
+            }
+            Game game = (Game)binding.getBoundGames()[0];
+            Game other = (Game)binding.getBoundGames()[1];
+
+            division.removeGame(game);
+
+            Assert.False(division.getGames().hasGame(game));
+            Assert.False(game.getHomeTeam().getGames().hasGame(game));
+            Assert.False(binding.hasGame(game));
+            Assert.Empty(game.getBindings());
+            Assert.True(binding.hasGame(other));
+        }
+
+        [Fact]
+        public void generator_splits_a_conference_divisions_games_inside_and_outside()
         {
             League league = TestLeague.build(2, 4, 4, 6);
-            Division doubles = (Division)league.getDivisions()[0];
-            doubles.getGameSettings().setDoDoubleHeaders(true);
-            doubles.getGameSettings().getDoubleHeaderSettings().setReason(DH_REASON.NORMAL);
-            GameGenerator.generateGamesAndMatchupSets(doubles);
             Division conferences = (Division)league.getDivisions()[1];
             conferences.getTeamCollection().addNewTeams(2);
             conferences.getGameSettings().setGamesPerTeam(5);
@@ -39,22 +112,6 @@ namespace tests.Program
             }
             GameGenerator.generateGamesAndMatchupSets(conferences);
 
-            int bound = 0;
-            foreach (Team team in doubles.getTeamCollection())
-            {
-                Assert.Equal(4, team.getGames().Count);
-            }
-            foreach (Game game in doubles.getGames())
-            {
-                foreach (GameBinding binding in game.getBindings())
-                {
-                    Game[] pair = (Game[])binding.getBoundGames().ToArray(typeof(Game));
-                    Assert.Equal(2, pair.Length);
-                    Assert.True(pair[1].hasTeam(pair[0].getHomeTeam()) || pair[1].hasTeam(pair[0].getAwayTeam()));
-                    bound++;
-                }
-            }
-            Assert.True(bound > 0);
             foreach (Team team in conferences.getTeamCollection())
             {
                 int inside = 0;
@@ -97,6 +154,32 @@ namespace tests.Program
             foreach (Game each in division.getGames())
             {
                 Assert.NotNull(each.getMatchupSet());
+            }
+        }
+
+        /// <summary>
+        /// Divisions that name no allowed fields may use every field: the Location Availability
+        /// screen lists their timeshare under each field and lets the wizard go on.
+        /// </summary>
+        [Fact]
+        public void location_availability_takes_every_field_for_divisions_that_name_none()
+        {
+            League league = TestLeague.build();
+            using (TimeAssignment form = new TimeAssignment())
+            {
+                FormResult result = new FormResult();
+                form.setFormResult(result);
+                form.Show();
+                TreeView tree = (TreeView)field(form, "locationTree");
+
+                Assert.Equal(2, tree.Nodes.Count);
+                foreach (TreeNode fieldNode in tree.Nodes)
+                {
+                    Assert.Single(fieldNode.Nodes);
+                }
+                form.GetType().GetMethod("btnNext_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { null, null });
+                Assert.True(result.isAccepted());
             }
         }
 
