@@ -5,8 +5,10 @@
  * getAllowedFieldIndex. Choosing a team loads its home fields into the checks. Checking a row by
  * hand adds or removes that field on myTeam and marks the division dirty. The doingBatch flag
  * makes the ItemCheck handler ignore checks set by code while a whole list is rewritten.
+ * TravelFields is this dialog for the teams' travel fields, through getTeamFields.
  */
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using leagueScheduler.classes.league.division;
@@ -28,7 +30,7 @@ namespace leagueScheduler.forms.wizard
 		private Button ClearAllButton;
 		private Button SelectAllButton;
 		private ListView TeamList;
-		private ColumnHeader TeamHomeFieldCntHeader;
+		protected ColumnHeader TeamHomeFieldCntHeader;
 		private ColumnHeader TeamNameHeader;
 		private ColumnHeader TeamIDHeader;
 		private Button DoneButton;
@@ -43,7 +45,7 @@ namespace leagueScheduler.forms.wizard
 		/// </summary>
 		private TeamFieldCntListItem mySelectedTeamItem;
 		private Button ToggleCheckButton;
-		private Label MainLabel;
+		protected Label MainLabel;
 		private Label DivisionLabel;
 		/// <summary>
 		/// True while code sets many checks at once, so FieldList_ItemCheck leaves the team's field
@@ -73,6 +75,14 @@ namespace leagueScheduler.forms.wizard
 			createFieldItems();
 		}
 		#endregion Public Methods
+
+		/// <summary>
+		/// The list of a team's fields that the dialog edits: its home fields. TravelFields edits
+		/// the travel fields instead.
+		/// </summary>
+		protected virtual ArrayList getTeamFields(Team pTeam) {
+			return pTeam.getHomeFields();
+		}
 
 		#region Private Methods
 		//used for dispose
@@ -275,7 +285,7 @@ namespace leagueScheduler.forms.wizard
 			}
 
 			//select the fields already there
-			foreach(Field f in myTeam.getHomeFields()) {
+			foreach(Field f in getTeamFields(myTeam)) {
 				// Rows match allowed fields by position, so a field's position in getAllowedFields
 				// is its row.
 				FieldList.SetItemChecked(getAllowedFieldIndex(f),true);
@@ -356,7 +366,7 @@ namespace leagueScheduler.forms.wizard
 
 			TeamList.Items.Clear ();
 			foreach(Team x in myDivision.getTeamCollection()) {
-				t = new TeamFieldCntListItem(x); 
+				t = new TeamFieldCntListItem(x, getTeamFields(x));
 				TeamList.Items.Add (t);
 			}
 			
@@ -375,9 +385,9 @@ namespace leagueScheduler.forms.wizard
 
 				//remove/add the field
 				if(e.NewValue == CheckState.Checked) {
-					myTeam.getHomeFields().Add(myField);
+					getTeamFields(myTeam).Add(myField);
 				} else {
-					myTeam.getHomeFields().Remove(myField);
+					getTeamFields(myTeam).Remove(myField);
 				}
 				myDivision.setDirty(true);
 				// Game settings are marked changed here only when double headers are on; Select
@@ -406,9 +416,9 @@ namespace leagueScheduler.forms.wizard
 			}
 
 			//add all fields to collection
-			myTeam.getHomeFields().Clear();
+			getTeamFields(myTeam).Clear();
 			foreach(Field f in myDivision.getAllowedFields()) {
-				myTeam.getHomeFields().Add(f);
+				getTeamFields(myTeam).Add(f);
 			}
 
 			updateTeamCount();
@@ -433,7 +443,7 @@ namespace leagueScheduler.forms.wizard
 			}
 
 			//remove all fields from collection
-			myTeam.getHomeFields().Clear();
+			getTeamFields(myTeam).Clear();
 
 			updateTeamCount();
 			FieldList.Enabled = true;
