@@ -54,6 +54,22 @@ namespace tests.Schedule
             return pView.List.Items.Cast<ListViewItem>().First(r => ScheduleView.get(r, "Game") == null && slot(r).getTime() == pTime);
         }
 
+        /// <summary>
+        /// Each of the league's slots has one row, a game row while it holds a game and an empty
+        /// slot row while it does not.
+        /// </summary>
+        private static void assertRowsMatchSlots(ScheduleView pView)
+        {
+            foreach (Field field in Global.ivLeague.getFieldCollection())
+            {
+                foreach (TimeSlot t in field.getFieldOpenings().Cast<FieldOpening>().SelectMany(o => o.getTimeSlots().Cast<TimeSlot>()))
+                {
+                    ListViewItem row = pView.List.Items.Cast<ListViewItem>().Single(r => slot(r) == t);
+                    Assert.Equal(t.isAssigned() ? "DragDropListItem" : "TimeSlotListItem", row.GetType().Name);
+                }
+            }
+        }
+
         [Fact]
         public void a_dragged_game_moves_to_a_free_valid_slot_and_not_to_a_conflicting_one()
         {
@@ -68,10 +84,14 @@ namespace tests.Schedule
                 Assert.Same(from, game.getTimeSlot());
                 Global.ivLeague.setDirty(false);
 
-                ListViewItem free = freeRowAt(view, from.getTime());
+                // A free slot on a day neither team plays, so the sorted list can move rows.
+                ListViewItem free = view.List.Items.Cast<ListViewItem>().First(r => ScheduleView.get(r, "Game") == null
+                    && !game.getHomeTeam().getGames().Cast<Game>().Concat(game.getAwayTeam().getGames().Cast<Game>())
+                        .Any(g => g.getTimeSlot().getTime().Date == slot(r).getTime().Date));
                 Assert.Equal("Okay", drop(view, view.rowOf(game), free, "Schedule"));
                 Assert.Same(slot(free), game.getTimeSlot());
                 Assert.Null(ScheduleView.get(view.List.Items.Cast<ListViewItem>().Single(r => slot(r) == from), "Game"));
+                assertRowsMatchSlots(view);
                 Assert.True(Global.ivLeague.isDirty());
             }
         }
@@ -130,6 +150,7 @@ namespace tests.Schedule
                 Assert.Equal("Okay", drop(view, clipped, freeRowAt(view, from.getTime()), "Clipboard"));
                 Assert.True(game.isScheduled());
                 Assert.Empty(view.Clipboard.getClipboardList().Items);
+                assertRowsMatchSlots(view);
 
                 ListViewItem free = view.List.Items.Cast<ListViewItem>().First(r => ScheduleView.get(r, "Game") == null);
                 TimeSlot deleted = slot(free);

@@ -213,11 +213,11 @@ namespace leagueScheduler.forms.wizard
                 TimeSlotListItem toItem = (TimeSlotListItem) toListItem;
                 TimeSlot toTimeSlot     = toItem.getTimeSlot();
             
-                // Both indexes are taken before any row is replaced, because a replaced row is a
-                // new object that IndexOf would no longer find. For a clipboard source, fromIndex
-                // is -1 and is not used.
+                // Each index is taken just before its row is replaced: a replaced row is a new
+                // object that IndexOf would no longer find, and replacing a row of the sorted list
+                // can sort it again, moving the other rows. For a clipboard source, fromIndex is
+                // -1 and is not used.
                 int fromIndex = ScheduleList.Items.IndexOf((ListViewItem) fromListItem);
-                int toIndex   = ScheduleList.Items.IndexOf((ListViewItem) toListItem);
             
                 // A game moved within the schedule leaves an empty row for its old time slot. A
                 // game dragged from the clipboard is removed from the clipboard list instead.
@@ -226,6 +226,7 @@ namespace leagueScheduler.forms.wizard
                 else
                     myClipboard.getClipboardList().Items.Remove((ListViewItem) fromListItem);
                 
+                int toIndex   = ScheduleList.Items.IndexOf((ListViewItem) toListItem);
                 ScheduleList.Items[toIndex] = new DragDropListItem(fromListItem.Game);
                 
                 // This runs only after the rows are swapped, because the empty row left behind is
