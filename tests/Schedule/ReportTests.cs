@@ -1,7 +1,7 @@
 /*
  * My Schedule > Report Builder: the Games, Teams, Timeslots and Rankings viewers as ReportLoader
  * opens them, and Balancing; Division Rankings (RankingPointsOptions) changes the points and the
- * tiebreak the Rankings report orders by.
+ * tiebreak the Rankings report orders by, and marks the league changed on OK only.
  */
 using System.Data;
 using System.Linq;
@@ -84,7 +84,17 @@ namespace tests.Schedule
                 small.setHomeScore(1);
                 small.setGameState(GAME_STATE.HOME_WIN);
 
-                // As My Schedule > Division Rankings: the dialog edits a copy, kept when accepted.
+                // As My Schedule > Division Rankings: the dialog edits a copy, kept when accepted;
+                // Cancel leaves the league unchanged and OK marks it changed.
+                Global.ivLeague.setDirty(false);
+                Global.ivLeague.getFieldCollection().setDirty(false);
+                using (RankingPointsOptions cancelled = new RankingPointsOptions())
+                {
+                    cancelled.initForm((RankingPoints)Global.ivLeague.getRankingPoints().Clone());
+                    cancelled.setFormResult(new FormResult());
+                    ScheduleView.click(cancelled, "CancButton_Click");
+                }
+                Assert.False(Global.ivLeague.isDirty());
                 FormResult result = new FormResult();
                 using (RankingPointsOptions options = new RankingPointsOptions())
                 {
@@ -94,6 +104,7 @@ namespace tests.Schedule
                     ((ComboBox)ScheduleView.get(options, "TiebreakList")).SelectedItem = "Most Points For";
                     ScheduleView.click(options, "OKButton_Click");
                     Assert.True(result.isAccepted());
+                    Assert.True(Global.ivLeague.isDirty());
                     Global.ivLeague.setRankingPoints(options.getRankingPoints());
                 }
 

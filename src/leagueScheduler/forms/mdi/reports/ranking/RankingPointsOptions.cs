@@ -1,12 +1,13 @@
 /*
  * Division Rankings: edits the ranking points a team earns for a win, a loss and a tie, and the tiebreak, on the
- * RankingPoints copy handed in through initForm. OK writes the values into that copy and accepts the shared
- * FormResult; Cancel and the window's X leave the copy as it was and the result not accepted. The caller reads the
- * copy back through getRankingPoints and stores it in the league only when the result is accepted.
+ * RankingPoints copy handed in through initForm. OK writes the values into that copy, marks the league changed and
+ * accepts the shared FormResult; Cancel and the window's X leave the copy as it was and the result not accepted. The
+ * caller reads the copy back through getRankingPoints and stores it in the league only when the result is accepted.
  */
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using leagueScheduler.classes;
 using leagueScheduler.classes.league;
 using leagueScheduler.classes.utility;
 
@@ -55,6 +56,7 @@ namespace leagueScheduler.forms.mdi.reports.ranking
             if (TiebreakList.SelectedIndex >= 0)
                 ivPoints.TiebreakIndex = TiebreakList.SelectedIndex;
 
+            Global.ivLeague.setDirty(true);
             ivResult.doAccept();
             Close();
         }
