@@ -147,12 +147,14 @@ namespace tests.Calendar
 		}
 
 		[Fact]
-		public void FreeDaysAreKnownAtDayResolution()
+		public void FreeDaysAreKnownAtHourResolutionsOnly()
 		{
 			ResourceScheduler scheduler = new ResourceScheduler();
-			scheduler.HoursResolution = HoursResolutions.OneDay;
+			scheduler.HoursResolution = HoursResolutions.Twelve;
 			Assert.True(new GetDayInfoEventArgs(scheduler, new DateTime(2026, 3, 7)).FreeDay);
 			Assert.False(new GetDayInfoEventArgs(scheduler, day).FreeDay);
+			scheduler.HoursResolution = HoursResolutions.OneDay;
+			Assert.False(new GetDayInfoEventArgs(scheduler, new DateTime(2026, 3, 7)).FreeDay);
 		}
 
 		[Fact]

@@ -40,9 +40,9 @@ namespace PrivoTra.Calendars
             workHourBegin = cal.WorkHourBegin;
             workHourEnd = cal.WorkHourEnd;
 
-            // The free-day flag is worked out only when a cell is one day or shorter (OneDay or
-            // finer); at week resolutions it stays false unless a handler sets it.
-            if (cal.HoursResolution >= HoursResolutions.OneDay)
+            // The free-day flag is worked out only when the resolution is Hours or finer; at
+            // coarser resolutions it stays false unless a handler sets it.
+            if (cal.HoursResolution >= HoursResolutions.Twelve)
             {
                 DayOfWeek dayOfWeek = date.DayOfWeek;
                 // Only Sunday and Weekend are handled; any other FreeDays value leaves freeDay
