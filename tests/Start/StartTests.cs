@@ -1,10 +1,10 @@
 /*
- * Start, Help, updates and Exit (jobs 1, 14, 15, 16), through a Controller and its main window as
- * Controller.Main joins them: the registrar's checks on a machine in its trial, the splash, the Help
- * menu by registration state, the main window's update controller against the stand-in update
- * server's folders, and the exit prompts. The registry values the program writes on its first run
- * are deleted again afterwards (nothing is written by the tests), so the test user's registry is
- * left as a new machine has it.
+ * Start, Help, updates and Exit, through a Controller and its main window as Controller.Main joins
+ * them: the registrar's first run and checks in the trial, the splash, the Help menu by
+ * registration state, the main window's update controller against the stand-in update server's
+ * folders, and the exit prompts. Each test starts from a registry without the registrar's values
+ * (those found are kept aside) and puts back afterwards what it found, so the test user's registry
+ * is left as it was before the test.
  */
 using System;
 using System.Collections.Generic;
@@ -27,11 +27,11 @@ namespace tests.Start
         private const string LEAGUE_KEY = @"SOFTWARE\SolleTra\League\";
 
         /// <summary>
-        /// The keys the registrar writes under, children first, with the value names each held
-        /// before the test (null: the key was not there). The paths are spelt as the registrar
-        /// spells them: Mono caches a key's values under the path as given, trailing "\" included.
+        /// The keys the registrar writes under, children first, with the values each held before
+        /// the test (null: the key was not there). The paths are spelt as the registrar spells
+        /// them: Mono caches a key's values under the path as given, trailing "\" included.
         /// </summary>
-        private readonly List<KeyValuePair<string, string[]>> ivRegistryBefore = new List<KeyValuePair<string, string[]>>();
+        private readonly List<KeyValuePair<string, Dictionary<string, object>>> ivRegistryBefore = new List<KeyValuePair<string, Dictionary<string, object>>>();
         private readonly Controller ivSavedController = Global.AppController;
         private readonly Controller ivController = new Controller();
         private readonly MotherMDI ivMom = new MotherMDI();
@@ -40,9 +40,17 @@ namespace tests.Start
         {
             foreach (string path in new[] { LEAGUE_KEY, @"SOFTWARE\SolleTra", @"SOFTWARE\Configsch\directories\", @"SOFTWARE\Configsch" })
             {
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path))
+                // Each test starts as on a new machine: the values found (an earlier test's trial)
+                // are kept aside and removed.
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(path, true))
                 {
-                    ivRegistryBefore.Add(new KeyValuePair<string, string[]>(path, key == null ? null : key.GetValueNames()));
+                    Dictionary<string, object> values = key == null ? null : new Dictionary<string, object>();
+                    foreach (string name in key == null ? new string[0] : key.GetValueNames())
+                    {
+                        values[name] = key.GetValue(name);
+                        key.DeleteValue(name);
+                    }
+                    ivRegistryBefore.Add(new KeyValuePair<string, Dictionary<string, object>>(path, values));
                 }
             }
             ivController.setMom(ivMom);
@@ -55,7 +63,7 @@ namespace tests.Start
             Global.AppController = ivSavedController;
             Global.ivLeague = null;
             Global.ivApplicationMode = APPLICATION_MODE.NO_SCHEDULE;
-            foreach (KeyValuePair<string, string[]> before in ivRegistryBefore)
+            foreach (KeyValuePair<string, Dictionary<string, object>> before in ivRegistryBefore)
             {
                 if (before.Value == null)
                 {
@@ -66,10 +74,11 @@ namespace tests.Start
                 {
                     foreach (string name in key.GetValueNames())
                     {
-                        if (Array.IndexOf(before.Value, name) < 0)
-                        {
-                            key.DeleteValue(name);
-                        }
+                        key.DeleteValue(name);
+                    }
+                    foreach (KeyValuePair<string, object> value in before.Value)
+                    {
+                        key.SetValue(value.Key, value.Value);
                     }
                 }
             }
@@ -86,19 +95,15 @@ namespace tests.Start
         [Fact]
         public void firstRunStartsTheTrialAndShowsTheSplash()
         {
-            bool newMachine = installedOn() == null;
+            Assert.Null(installedOn());
 
             ivController.startApplication();
 
             Registrar registrar = ivController.getRegistrar();
             Assert.False(registrar.isTampered());
-            if (newMachine)
-            {
-                // No trial date yet: the first run writes one and the trial has all its days.
-                Assert.Equal(30, registrar.getTrialDaysRemaining());
-                Assert.NotNull(installedOn());
-            }
-            Assert.InRange(registrar.getTrialDaysRemaining(), 0, 30);
+            // No trial date yet: the first run writes one and the trial has all its days.
+            Assert.Equal(30, registrar.getTrialDaysRemaining());
+            Assert.NotNull(installedOn());
             Assert.Equal(Registrar.Edition.Light, registrar.getEdition());
             Assert.Equal(30, registrar.getTeamLimit());
             Assert.False(registrar.checkEnabled(false));
