@@ -128,8 +128,8 @@ namespace tests.Program
         }
 
         /// <summary>
-        /// Majors of the walk: four teams, three games each, double headers for far travel. Team 1
-        /// v Team 2 fits no set, and the games it would bump fit nowhere else.
+        /// A division of four teams, three games each, double headers for far travel. Team 1 v
+        /// Team 2 fits no set, and the games it would bump fit nowhere else.
         /// </summary>
         [Fact]
         public void a_game_added_on_the_review_screen_leaves_every_game_in_a_matchup_set()

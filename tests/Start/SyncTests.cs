@@ -1,5 +1,5 @@
 /*
- * Web sync (job 13): each scheduled game of a placed league becomes a SyncGameItem, as
+ * Web sync: each scheduled game of a placed league becomes a SyncGameItem, as
  * SyncGameFactory.syncGames makes them; the season is posted to the stand-in site
  * (stubs/sync-site, started here on a free loopback port) the way the SyncGames dialog posts it,
  * and its answers are read back by processSyncWebResponse. A result set on the site comes back
