@@ -67,11 +67,6 @@ namespace AccountManagerLibrary
             this.loadAccounts();
         }
 
-        public string getAccountsFilePath()
-        {
-            return this.ivAccountsFilePath;
-        }
-
         public ArrayList getAccounts()
         {
             return this.ivAccounts;

@@ -100,11 +100,14 @@ namespace tests.Online
         [Fact]
         public void PathIsRememberedBetweenControllersWhileTheFileExists()
         {
-            new AccountController().setNewAccountsFilePath(ivFile);
+            AccountController first = new AccountController();
+            first.setNewAccountsFilePath(ivFile);
+            Account account = makeAccount("remembered", Service.ServiceType.ThirdPartyWebsite, ConflictAction.ActionType.ServiceWins, false);
+            first.addAccount(account);
 
             AccountController second = new AccountController();
             Assert.True(second.accountsRegistryValueFound());
-            Assert.Equal(ivFile, second.getAccountsFilePath());
+            assertSame(account, (Account)Assert.Single(second.getAccounts()));
 
             // A remembered file that is gone sends AccountFactory back to asking for one.
             File.Delete(ivFile);
