@@ -127,7 +127,7 @@ namespace AccountManagerLibrary
             saveDialog.FilterIndex = 1;
             saveDialog.CheckFileExists = false;
             saveDialog.CheckPathExists = false;
-            saveDialog.InitialDirectory = sDefaultAccountsFilePath;
+            saveDialog.InitialDirectory = Path.GetDirectoryName(sDefaultAccountsFilePath);
             saveDialog.FileName = sDefaultAccountsFileName;
             saveDialog.OverwritePrompt = false;
 
