@@ -300,6 +300,7 @@ namespace AppLife.Update.Controller.Internal
             // arrives.
             this.progressBarTimer.Enabled = false;
             this.btnCancel.Text = Ralbevio.AppLife.Update.Controller.Properties.Resources.Form_Close;
+            this.btnCancel.Enabled = true;
         }
     }
 }
