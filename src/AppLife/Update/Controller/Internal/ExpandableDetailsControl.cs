@@ -73,6 +73,12 @@ namespace AppLife.Update.Controller.Internal
 
     private void LoadData()
     {
+      if (_collapsedImage != null) _collapsedImage.Dispose();
+      if (_collapsedButtonPressedImage != null) _collapsedButtonPressedImage.Dispose();
+      if (_collapsedButtonHotImage != null) _collapsedButtonHotImage.Dispose();
+      if (_expandedImage != null) _expandedImage.Dispose();
+      if (_expandedButtonPressedImage != null) _expandedButtonPressedImage.Dispose();
+      if (_expandedButtonHotImage != null) _expandedButtonHotImage.Dispose();
       ThemeIcons.CreateStateBitmaps(
         out this._collapsedImage,
         out this._expandedImage,
@@ -145,6 +151,7 @@ namespace AppLife.Update.Controller.Internal
     {
       base.OnSystemColorsChanged(e);
       LoadData();
+      this.SetImage();
     }
 
     protected override void OnClick(EventArgs e)
