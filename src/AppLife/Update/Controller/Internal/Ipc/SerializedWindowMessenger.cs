@@ -45,7 +45,7 @@ namespace AppLife.Update.Controller.Internal.Ipc
 		[ DllImport( "user32" , CharSet=CharSet.Auto ) ]
 		[ System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Design" , "CA1060:MovePInvokesToNativeMethodsClass" ) ]
 		private static extern IntPtr RemoveProp( IntPtr hWnd , string lpString );
-		[ DllImport( "user32" , CharSet=CharSet.Auto ) ]
+		[ DllImport( "user32" , CharSet=CharSet.Auto , SetLastError=true ) ]
 		[ System.Diagnostics.CodeAnalysis.SuppressMessage( "Microsoft.Design" , "CA1060:MovePInvokesToNativeMethodsClass" ) ]
 		private static extern IntPtr SendMessage( IntPtr hWnd , int msg , IntPtr wParam , ref CopyDataStruct lParam );
 		/// <summary>
