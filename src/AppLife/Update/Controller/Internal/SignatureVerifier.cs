@@ -33,7 +33,7 @@ namespace AppLife.Update.Controller.Internal
 					byte[] rgbSignature = Convert.FromBase64String(expectedSignature);
 
 					byte[] rgbHash;
-					using (var fs = File.Open(localFilePath, FileMode.Open))
+					using (var fs = File.Open(localFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
 					{
 						using (var sha = new SHA1CryptoServiceProvider())
 						{
