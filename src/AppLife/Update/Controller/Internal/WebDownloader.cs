@@ -23,9 +23,10 @@ namespace AppLife.Update.Controller.Internal
                 }
                 req.Proxy = proxy;
 
-                WebResponse res = req.GetResponse();
-
-                return true;
+                using (WebResponse res = req.GetResponse())
+                {
+                    return true;
+                }
             }
             catch (WebException)
             {
