@@ -998,7 +998,7 @@ namespace PrivoTra.Calendars
         /// <summary>Makes a calendar show the range an appointment is located in.</summary>
         public void EnsureVisible()
         {
-            if (coll.calendar == null) throw new InvalidOperationException();
+            if (coll == null || coll.calendar == null) throw new InvalidOperationException();
             // Uses the normalised bounds, so an all-day entry asks for its whole days to be shown,
             // not just its start time.
             coll.calendar.EnsureVisible(dateStart, dateStop, ResourceIndex);
@@ -1007,7 +1007,7 @@ namespace PrivoTra.Calendars
         /// <summary>Switches a calendar to appointment EditMode.</summary>
         public void Edit()
         {
-            if (coll.calendar == null) throw new InvalidOperationException();
+            if (coll == null || coll.calendar == null) throw new InvalidOperationException();
             // Everything is unselected before this entry is selected, so this entry ends up as the
             // only selection when editing starts; the Selected setter raises the selection event
             // on the way.
@@ -1237,9 +1237,11 @@ namespace PrivoTra.Calendars
 
         private static string replaceIcs(string s)
         {
-            // Each line feed becomes the two characters backslash and n, the iCalendar text
-            // escape, so a multi-line text keeps its breaks inside one property value.
-            return s.Replace("\n", "\\n");
+            // Backslashes, semicolons and commas get a backslash, and each line break becomes the
+            // two characters backslash and n, the iCalendar text escapes, so a multi-line text
+            // keeps its breaks inside one property value. Null gives an empty value.
+            if (s == null) return "";
+            return s.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "\\n");
         }
 
         /// <summary>
@@ -1260,10 +1262,10 @@ namespace PrivoTra.Calendars
 
             if (AllDayEvent)
             {
-                // All-day entries write whole days: DTSTART at 000000 on Start's date and DTEND at
-                // 235959 on End's date, so End's day is included, matching dateStop.
-                ics.WriteLine("DTSTART;VALUE=DATE:{0:yyyyMMdd}T000000", Start);
-                ics.WriteLine("DTEND;VALUE=DATE:{0:yyyyMMdd}T235959", End);
+                // All-day entries write whole days: DTSTART on Start's date and an exclusive DTEND
+                // on the day after End's date, so End's day is included, matching dateStop.
+                ics.WriteLine("DTSTART;VALUE=DATE:{0:yyyyMMdd}", dateStart);
+                ics.WriteLine("DTEND;VALUE=DATE:{0:yyyyMMdd}", dateStop);
             }
             else
             {
