@@ -2001,7 +2001,7 @@ namespace PrivoTra.Calendars
                                 TimeSpan ts = Appointment.Start - prevAp.End;
                                 if (dt < prevAp.Start + step + ts)
                                 {
-                                    dt = prevAp.Start + step;
+                                    dt = prevAp.Start + step + ts;
                                 }
                                 // In ProjectWithSpaceIncreasable, a start before the previous
                                 // part's end is refused. In other modes the previous part's end
@@ -3238,6 +3238,12 @@ namespace PrivoTra.Calendars
                         // then refers to the exception's appointment that receives the text.
                         if (!CheckReccurenceException(ap.Start, ref ap, AppointmentChangeReason.EditEnd))
                         {
+                            if (args.Control.ContainsFocus)
+                            {
+                                Focus();
+                            }
+                            Controls.Remove(args.Control);
+                            args.Control.Dispose();
                             return false;
                         }
                         ap.Text = args.Control.Text;
