@@ -139,13 +139,13 @@ public static class CalendarTools {
             s = s.Substring(0, s.Length - GetAMPM(false).Length);
         s = s.Trim();
         bool ok = TimeSpan.TryParse(s, out ts);
-        // Twelve o'clock is the special case of the 12-hour clock: "12:00 am" becomes zero and
-        // "12:00 pm" stays at 12 hours, while every other PM time gets 12 hours added. This
+        // The twelve o'clock hour is the special case of the 12-hour clock: "12:30 am" becomes
+        // 0:30 and "12:30 pm" stays at 12:30, while every other PM time gets 12 hours added. This
         // adjustment also runs after a failed parse, when ts is zero, so ts is only meaningful
         // when true is returned.
-        if (ts == TimeSpan.FromHours(12)) {
+        if (ts >= TimeSpan.FromHours(12) && ts < TimeSpan.FromHours(13)) {
             if (am)
-                ts = TimeSpan.Zero;
+                ts = ts.Subtract(TimeSpan.FromHours(12));
         }
         else {
             if (pm)
