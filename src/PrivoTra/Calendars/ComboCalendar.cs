@@ -603,9 +603,10 @@ namespace PrivoTra.Calendars
 			}
 			set 
 			{
-				// Only the ToolStrip's visibility changes here; the child's bounds follow the new
-				// toolbar height the next time resizeCalendar runs.
+				// The ToolStrip's visibility changes, and the child's bounds then follow the new
+				// toolbar height.
 				ToolStrip.Visible = value;
+				resizeCalendar();
 		
 				OnToolbarVisibleChanged(EventArgs.Empty);
 			}
