@@ -128,6 +128,16 @@ namespace tests.Calendar
 		}
 
 		[Fact]
+		public void DayStartingAtSixScrollsIntoTheHoursAfterMidnight()
+		{
+			ComboCalendar calendar = dayWith();
+			calendar.DailyCalendar.HoursResolution = HoursResolutions.Quart;
+			calendar.DailyCalendar.FirstHourOfDay = TimeSpan.FromHours(6);
+			calendar.DailyCalendar.FirstHour = TimeSpan.FromHours(1);
+			Assert.InRange(calendar.DailyCalendar.FirstHour, TimeSpan.Zero, TimeSpan.FromHours(1));
+		}
+
+		[Fact]
 		public void SchedulerPutsAnAppointmentInItsResourcesRow()
 		{
 			ResourceScheduler scheduler = new ResourceScheduler();

@@ -1273,13 +1273,18 @@ namespace PrivoTra.Calendars {
 					// step is one cell.
 					int fh = (int)FirstHourOfDay.TotalSeconds, il = hourItemCount, iw = (int)CellTimeSpan.TotalSeconds;
 					int xp = iw * il;
+					// FirstHour earlier than FirstHourOfDay lies after midnight, at the end of the
+					// logical day.
+					int fhr = (int)FirstHour.TotalSeconds - fh;
+					if (fhr < 0)
+						fhr += 86400;
 					// The bar is needed only when the visible rows cover less than a day. For
 					// example, 15 rows × 1800 s is 27000 s, which is less than 86400 s.
 					vScroll.Enabled = xp < 86400;
 					if (vScroll.Enabled) {
 						vScroll.Minimum = 0;
 						vScroll.Maximum = 86400;
-						vScroll.Value = (int)FirstHour.TotalSeconds - fh;
+						vScroll.Value = fhr;
 						vScroll.SmallChange = iw;
 						vScroll.LargeChange = xp;
 						vScroll.Enabled = il > 0 && GetRegionRectangle(Regions.HoursWorkspace).Width > 0;
@@ -1287,7 +1292,7 @@ namespace PrivoTra.Calendars {
 					// Keeps the last row inside the logical day. For example, with FirstHourOfDay
 					// 0 and FirstHour 20:00, 72000+27000 exceeds 86400, so FirstHour becomes 59400
 					// s, which is 16:30. The setter then calls this method again.
-					if ((int)FirstHour.TotalSeconds + xp > 86400 + fh)
+					if (fhr + xp > 86400)
 						FirstHour = System.TimeSpan.FromSeconds(86400 + fh - xp);
 				}
 
@@ -2152,6 +2157,12 @@ namespace PrivoTra.Calendars {
 										Appointment tmp = ap1;
 										ap1 = ap2;
 										ap2 = tmp;
+										int tmpI = vri1;
+										vri1 = vri2;
+										vri2 = tmpI;
+										tmpI = top1;
+										top1 = top2;
+										top2 = tmpI;
 									}
 									// The first can be to the left of restrictRt, in such a case we have to draw in
 									int left = int.MinValue, c = GetColumn(ap1.dateStop.Date, vri1);
