@@ -4,8 +4,8 @@
  * declaration order from zero. That means the first member is what an unset field holds, and
  * inserting a member in the middle renumbers every member after it. RecurrenceState instead pins
  * each number explicitly. VisibleButtons is a Flags enum whose members are single bits, meant to
- * be combined with bitwise OR. Its All value is 0x1FFF, which sets every bit from Today (0x01)
- * through Category (0x1000); for example, Today | Delete | AddNew gives 0x01 + 0x04 + 0x08 = 0x0D.
+ * be combined with bitwise OR. Its All value is 0x3FFF, which sets every bit from Today (0x01)
+ * through LowImportance (0x2000); for example, Today | Delete | AddNew gives 0x01 + 0x04 + 0x08 = 0x0D.
  */
 using System;
 
@@ -225,7 +225,7 @@ namespace PrivoTra.Calendars
 		HighImportance   = 0x400,
 		/// <summary>	Allows for turning on and off a low importance state by changing a Appointment.Importance property.</summary>
 		[System.ComponentModel.Description("Allows for turning on and off a low importance state by changing a Appointment.Importance property.")]
-		LowImportance    = 0x400,
+		LowImportance    = 0x2000,
 		/// <summary>	Allows to change a value of an appointment object by changing a Appointment.BusyColor property.
 		/// Available colors and their names available after pressing an appropriate button can be set using a ComboCalendar.BusyStates collection.</summary>
 		[System.ComponentModel.Description("Allows to change a value of an appointment object by changing a Appointment.BusyColor property. Available colors and their names available after pressing an appropriate button can be set using a ComboCalendar.BusyStates collection.")]
@@ -236,7 +236,7 @@ namespace PrivoTra.Calendars
 		Category         = 0x1000,
 		/// <summary>	All buttons.</summary>
 		[System.ComponentModel.Description("All buttons.")]
-		All              = 0x1FFF
+		All              = 0x3FFF
 
 	} // VisibleButtons
 
