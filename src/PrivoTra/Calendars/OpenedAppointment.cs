@@ -1,6 +1,6 @@
 /*
- * Pairs an appointment with a recurrence exception. Unless Accept is called first, disposing or
- * finalizing removes that exception from the appointment's recurrence exception list if it is
+ * Pairs an appointment with a recurrence exception. Unless Accept is called first, disposing
+ * removes that exception from the appointment's recurrence exception list if it is
  * still there, and does so only once.
  */
 using System;
@@ -36,7 +36,7 @@ namespace PrivoTra.Calendars {
         }
 
         protected virtual void Dispose(bool disposing) {
-            if (this.exception != null) {
+            if (disposing && this.exception != null) {
                 var index = ap.Recurrence.Exceptions.IndexOf(this.exception);
                 if (index >= 0)
                     ap.Recurrence.Exceptions.RemoveAt(index);
