@@ -743,6 +743,15 @@ namespace PrivoTra.Calendars
             NoEndDateRadio.Checked = RecurrencePattern.Range == RecurrenceRange.None;
             EndAfterRadio.Checked = RecurrencePattern.Range == RecurrenceRange.NumberOfOccurrences;
             EndByRadio.Checked = RecurrencePattern.Range == RecurrenceRange.ToDate;
+            // The stored count and end date are shown, except values the inputs cannot hold (none
+            // generated, or over 1000 occurrences). The end date is not refilled while it is being
+            // edited, since regeneration moves it back to the last occurrence.
+            if (RecurrencePattern.Range == RecurrenceRange.NumberOfOccurrences &&
+                RecurrencePattern.Occurrences >= OccurrencesEdit.Minimum && RecurrencePattern.Occurrences <= OccurrencesEdit.Maximum)
+                OccurrencesEdit.Value = RecurrencePattern.Occurrences;
+            if (RecurrencePattern.Range == RecurrenceRange.ToDate && ActiveControl != PatternEndEdit &&
+                RecurrencePattern.PatternEndDate >= PatternEndEdit.MinDate)
+                PatternEndEdit.Value = RecurrencePattern.PatternEndDate;
         }
 
         private void PatternStartEdit_Validating(object sender, CancelEventArgs e)
