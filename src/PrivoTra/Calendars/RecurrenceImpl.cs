@@ -301,6 +301,7 @@ namespace PrivoTra.Calendars {
         public IEnumerable<DateTime> Generator(DateTime start, DateTime end, bool limit, RecurrencePattern pattern) {
             TimeSpan duration = pattern.PatternEndTime;
             int maxOccurList = Int32.MaxValue;
+            DateTime? emitStart = null;
 
             // Moves start back by the whole days of PatternEndTime, so dates that many days before
             // the requested start still pass the filter below; skipped for MinValue, where AddDays
@@ -313,10 +314,10 @@ namespace PrivoTra.Calendars {
                 if (start < pattern.PatternStartDate) {
                     start = pattern.PatternStartDate;
                 }
-                // An occurrence count replaces the caller's start with the pattern start, so the
+                // An occurrence count makes Emit begin at the pattern start, so the
                 // count always runs from the pattern's beginning whatever window is requested.
                 if (pattern.Range == RecurrenceRange.NumberOfOccurrences) {
-                    start = pattern.PatternStartDate;
+                    emitStart = pattern.PatternStartDate;
                     maxOccurList = pattern.Occurrences;
                 }
                 if (pattern.Range == RecurrenceRange.ToDate) {
@@ -326,7 +327,7 @@ namespace PrivoTra.Calendars {
                 }
             }
 
-            foreach (DateTime dt in Emit(start, end, pattern)) {
+            foreach (DateTime dt in Emit(emitStart ?? start, end, pattern)) {
                 // Checked before the start filter, so an Emit that never ends still stops here.
                 if (dt > end) {
                     break;
