@@ -961,9 +961,15 @@ namespace PrivoTra.Calendars
 			int c = this.HitColumnTest(x);
 			if (c < 0) return;
 			string text = "";
-			// The text is read from SubItems at the column index.
-			if (c < resource.SubItems.Count && noFittedRes.Contains(GetNoFitIndex(r, c)))
-				text = resource.SubItems[c].Text;
+			// The text is read through the column's DataIndex, as painting does.
+			int d = Columns[c].DataIndex;
+			if (noFittedRes.Contains(GetNoFitIndex(r, c)))
+			{
+				if (d == 0)
+					text = resource.Text;
+				else if (0 < d && d < resource.SubItems.Count)
+					text = resource.SubItems[d].Text;
+			}
 			Rectangle rect = this.GetResourceRectangle(r);
 			rect.Intersect(this.GetColumnRectangle(c));
 			if (string.IsNullOrEmpty(text))
