@@ -44,7 +44,7 @@ namespace PrivoTra.Calendars {
             //ensure VisibleIndex is OK
 
             if (collection.Count == 0) {
-                list = collection.parent.AllowNoResources ? emptyResourceTable : singleResourceTable;
+                list = collection.parent != null && collection.parent.AllowNoResources ? emptyResourceTable : singleResourceTable;
                 return;
             }
 
