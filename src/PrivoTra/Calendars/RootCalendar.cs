@@ -1427,7 +1427,7 @@ namespace PrivoTra.Calendars
 		{
 			ics.WriteLine("BEGIN:VCALENDAR");
 			ics.WriteLine("PRODID:-//www.privotra.example//calendar");
-			ics.WriteLine("VERSION:1.0");
+			ics.WriteLine("VERSION:2.0");
 			ics.WriteLine("METHOD:PUBLISH");
 
 			if (selected)
