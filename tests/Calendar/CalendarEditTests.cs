@@ -1,7 +1,8 @@
 /*
  * Tests of the calendar views and of editing appointments in them: switching views, a move that
  * fits against one that overlaps, adding, deleting plain appointments and single occurrences, the
- * hours resolutions a day view takes, the resource scheduler's rows, and printing.
+ * hours resolutions a day view takes, the resource scheduler's rows, the month view's paging, and
+ * printing.
  */
 using System;
 using System.Collections.Generic;
@@ -165,6 +166,15 @@ namespace tests.Calendar
 			Assert.False(new GetDayInfoEventArgs(scheduler, day).FreeDay);
 			scheduler.HoursResolution = HoursResolutions.OneDay;
 			Assert.False(new GetDayInfoEventArgs(scheduler, new DateTime(2026, 3, 7)).FreeDay);
+		}
+
+		[Fact]
+		public void MonthViewPagesByItsVisibleWeeks()
+		{
+			ComboCalendar calendar = dayWith();
+			calendar.CurrentView = CalendarView.Monthly;
+			calendar.MonthlyCalendar.VisibleWeeks = 2;
+			Assert.Equal(14, calendar.MonthlyCalendar.Controls.OfType<System.Windows.Forms.VScrollBar>().Single().LargeChange);
 		}
 
 		[Fact]

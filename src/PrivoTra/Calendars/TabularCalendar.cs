@@ -256,6 +256,7 @@ namespace PrivoTra.Calendars {
                 visibleWeeks = value;
                 OnVisibleWeeksChanged(EventArgs.Empty);
                 Resync(true);
+                initScrollBars();
             }
         }
         public bool ShouldSerializeVisibleWeeks() {
@@ -660,6 +661,11 @@ namespace PrivoTra.Calendars {
             items = new Dictionary<Appointment, int>[ResVisibleCount][];
             sortedItems = new List<Appointment>();
             maxIndexes = new int[7 * VisibleWeeks, ResVisibleCount];
+            for (int i = 0; i < 7 * VisibleWeeks; i++) {
+                for (int j = 0; j < ResVisibleCount; j++) {
+                    maxIndexes[i, j] = -1;
+                }
+            }
             foreach (Appointment ap in AppointmentOccurrences) {
                 if (ap.AllDayEvent) {
                     addAp(ap);
