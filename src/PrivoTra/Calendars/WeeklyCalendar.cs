@@ -328,6 +328,8 @@ namespace PrivoTra.Calendars
                 throw new ArgumentException(PrivoTra.Properties.Resources.ExRegionNotSupported, "region");
 
             Rectangle rect = GetDayRectangle(date);
+            if (rect.IsEmpty)
+                return rect;
             // The label is the top labelHeight strip of the day box, and the workspace is what
             // remains below it.
             if (region == Regions.DaysLabel)
