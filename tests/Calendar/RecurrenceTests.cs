@@ -1,7 +1,7 @@
 /*
  * Tests of recurring appointments through a ComboCalendar: the occurrences a weekly and a monthly
  * pattern put in the visible month, an exception of recurrence taking the place of its occurrence,
- * and the recurrence dialog applying its pattern.
+ * the weekly pattern control loading a pattern, and the recurrence dialog applying its pattern.
  */
 using System;
 using System.Linq;
@@ -92,6 +92,29 @@ namespace tests.Calendar
 			Assert.Equal(new[] { new DateTime(2026, 3, 2, 10, 0, 0), new DateTime(2026, 3, 10, 15, 0, 0), new DateTime(2026, 3, 23, 10, 0, 0), new DateTime(2026, 3, 30, 10, 0, 0) },
 				startsIn(calendar, 3));
 			Assert.Equal(RecurrenceState.Exception, calendar.AppointmentOccurrences.Single(a => a.Start.Day == 10).RecurrenceState);
+		}
+
+		[Fact]
+		public void WeeklyPatternLoadedWhileADayBoxIsActiveKeepsItsDays()
+		{
+			Appointment shown = new Appointment(new DateTime(2026, 3, 2, 10, 0, 0), new DateTime(2026, 3, 2, 11, 0, 0), false, "A", 0);
+			Appointment loaded = new Appointment(new DateTime(2026, 3, 2, 10, 0, 0), new DateTime(2026, 3, 2, 11, 0, 0), false, "B", 0);
+			shown.IsRecurring = loaded.IsRecurring = true;
+			shown.Recurrence.RecurrenceType = loaded.Recurrence.RecurrenceType = RecurrenceType.Weekly;
+			shown.Recurrence.DaysOfWeekMask = DaysOfWeek.Monday | DaysOfWeek.Wednesday;
+			loaded.Recurrence.DaysOfWeekMask = DaysOfWeek.Monday | DaysOfWeek.Tuesday;
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				WeeklyPatternControl weekly = new WeeklyPatternControl();
+				form.Controls.Add(weekly);
+				form.Show();
+				weekly.RecurrencePattern = shown.Recurrence;
+				weekly.ActiveControl = weekly.Controls.OfType<System.Windows.Forms.CheckBox>().First(c => c.Checked);
+
+				weekly.RecurrencePattern = loaded.Recurrence;
+			}
+
+			Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Tuesday, loaded.Recurrence.DaysOfWeekMask);
 		}
 
 		private class TestRecurrenceForm : RecurrenceForm
