@@ -68,11 +68,13 @@ namespace PrivoTra.Core {
                     if (key.Equals(itemKey)) {
                         if (count < optimalSize)
                             return item;
-                        found = item;
+                        if (!isFound)
+                            found = item;
                         isFound = true;
                     }
                     if (count > optimalSize) {
-                        map[itemKey] = item;
+                        if (!map.ContainsKey(itemKey))
+                            map[itemKey] = item;
                     }
                     else if (count < optimalSize) {
                         keys[count] = itemKey;
@@ -85,7 +87,8 @@ namespace PrivoTra.Core {
                         // keys repeat.
                         for (int i = optimalSize - 1; i >= 0; i--)
                             map[keys[i]] = values[i];
-                        map[itemKey] = item;
+                        if (!map.ContainsKey(itemKey))
+                            map[itemKey] = item;
                     }
                 }
                 if (isFound)
