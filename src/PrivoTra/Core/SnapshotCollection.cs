@@ -230,7 +230,7 @@ public abstract class SnapshotCollection<TValue>: IList, ICollection, IList<TVal
 
     bool ICollection.IsSynchronized {
         get {
-            return true;
+            return false;
         }
     }
 
