@@ -61,6 +61,16 @@ namespace tests.Update
 		}
 
 		[Fact]
+		public void ABlockingCheckWithALocationWithoutSchemeThrows()
+		{
+			using (var controller = Controller("1.0.0.0"))
+			{
+				controller.UpdateLocation = "www.sportsoft.example/downloads/scheduler/";
+				Assert.Throws<ArgumentException>(() => controller.CheckForUpdate());
+			}
+		}
+
+		[Fact]
 		public void APackageSignedWithAnotherKeyIsRefused()
 		{
 			byte[] package = UpdatePackage.Build(UpdatePackage.Entry("update.txt", "1.1"));

@@ -1014,6 +1014,9 @@ namespace Ralbevio.AppLife.Update.Controller {
 
 			UpdateCheckWorker state = new UpdateCheckWorker(this);
 			state.RunDocumentCheck();
+			if (state.error != null) {
+				throw state.error;
+			}
 
 			Exception error = null;
 			// backgroundCheck is false here, so a document whose UpdateType is Installing is
@@ -1842,12 +1845,12 @@ namespace Ralbevio.AppLife.Update.Controller {
 				throw new UpdateException(Resources.UpdateException_CannotStartLauncher, ex);
 			}
 
-			// UI-mode arguments: process name, entry assembly location, package path, the two
+			// UI-mode arguments: process name, process assembly location, package path, the two
 			// channel GUIDs unquoted, the service result, the options and the escaped arguments.
 			ProcessStartInfo startInfo = new ProcessStartInfo(workingFolder);
 			startInfo.Arguments = string.Format(CultureInfo.InvariantCulture,
 				"UI \"{0}\" \"{1}\" \"{2}\" {3} {4} \"{5}\" \"{6}\" \"{7}\"",
-				ProcessName, System.Reflection.Assembly.GetEntryAssembly().Location, packagePath, channelName, messageName,
+				ProcessName, ProcessAssemblyLocation, packagePath, channelName, messageName,
 				serviceResult.ToString(CultureInfo.InvariantCulture), (Int32)(options), arguments);
 			startInfo.UseShellExecute = false;
 
@@ -2557,6 +2560,7 @@ namespace Ralbevio.AppLife.Update.Controller {
 					// Blocks the monitor thread until the UI thread has run the handler and set
 					// the event.
 					request.completedEvent.WaitOne();
+					request.Dispose();
 				}
 
 				bool cancelled = cancelEventArgs.Cancel;
