@@ -55,7 +55,7 @@ namespace leagueScheduler.classes.field
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return myID.GetHashCode ();
 		}
 
 		public bool isUndefinedLocation()
