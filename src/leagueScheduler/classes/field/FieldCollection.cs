@@ -328,6 +328,8 @@ namespace leagueScheduler.classes.field
 		public void import(String pFilePath)
 		{		
 			XmlTextReader lReader = new XmlTextReader(pFilePath);
+			try
+			{
 			lReader.WhitespaceHandling = WhitespaceHandling.None;
 			// External references in the file are not resolved.
 			lReader.XmlResolver = null;
@@ -353,6 +355,11 @@ namespace leagueScheduler.classes.field
 				// When no FIELD follows, the reader's Name changes and the loop ends.
 				lReader.ReadToFollowing("FIELD");
 				this.addExisting(lField);
+			}
+			}
+			finally
+			{
+				lReader.Close();
 			}
 		}
 
