@@ -42,8 +42,14 @@ namespace leagueScheduler.classes.league
             ivValidates = true;
             // The body is empty because reading the document through to the end is what makes the
             // validation callbacks fire.
-            while (vr.Read()) {}
-            vr.Close();
+            try
+            {
+                while (vr.Read()) {}
+            }
+            finally
+            {
+                vr.Close();
+            }
 
             return ivValidates; 
         }
