@@ -404,6 +404,7 @@ namespace leagueScheduler.classes.league
             this.ivFieldCollection.load(pOleConnection);
 
             lTs = null;
+            this.ivDivision.Clear();
             //Load Divisions
             lCmd.CommandText = "SELECT * FROM DIVISIONS";
             lReader = lCmd.ExecuteReader();
@@ -475,6 +476,8 @@ namespace leagueScheduler.classes.league
             // that follows it. The order PARTICIPANTS, DIVISIONS, TIMEBLOCKS therefore has to
             // match the file.
             XmlTextReader lReader = new XmlTextReader(pFilePath);
+            try
+            {
             // With no resolver, external resources named in the document are not fetched.
             lReader.XmlResolver = null;
             //remove whitespace.                        
@@ -534,6 +537,11 @@ namespace leagueScheduler.classes.league
             //this will read into the first timeblock
             lReader.ReadToDescendant("TIMEBLOCK");
             this.ivTimeBlockController.import(lReader);
+            }
+            finally
+            {
+                lReader.Close();
+            }
         }
 
         
