@@ -38,7 +38,8 @@ namespace leagueScheduler.classes.league
                     if (obValid)
                     {
                         // Create the XmlReader object.
-                        XmlReader reader = XmlReader.Create(pFilePath);
+                        using (XmlReader reader = XmlReader.Create(pFilePath))
+                        {
 
                         // Parse the file and push default settings from
                         // SOURCE node.
@@ -63,6 +64,7 @@ namespace leagueScheduler.classes.league
                         reader.ReadToFollowing("LEAGUE");
                         reader.ReadToDescendant("NAME");
                         Global.ivLeague.setName(reader.ReadString());
+                        }
 
                         Global.ivLeague.import(pFilePath);
 
