@@ -335,7 +335,8 @@ namespace leagueScheduler.classes.league.division
 
             lvOleCommand.CommandText = "INSERT INTO CONFERENCES (ID,DivisionID,Name,NumInside,NumOutside, IsInterleague, Dirty)";
             lvOleCommand.CommandText += " VALUES (" + ivID + "," + getDivision().getID()  + ",'" + StringUtils.prepareForDB(ivName) +"'," + ivRequiredGamesInside + "," + ivRequiredGamesOutside + "," + ivInterleague + "," + ivIsDirty + ")";
-            lvOleCommand.ExecuteNonQuery();
+            try { lvOleCommand.ExecuteNonQuery(); }
+            catch { lvOleCommand.Dispose(); throw; }
 
             // Each map has its own try: a failure shows a message and moves on to the next map,
             // leaving rows already inserted for that map in place, while a failure of the
@@ -406,7 +407,7 @@ namespace leagueScheduler.classes.league.division
         {
             OleDbCommand lvOleCommand = new OleDbCommand();
             lvOleCommand.Connection = pOleConnection;
-            OleDbDataReader lvOleReader;
+            OleDbDataReader lvOleReader = null;
             // add marks the conference dirty for every team, so the flag is saved here and
             // restored after the loop so that loading does not count as a change.
             bool lvIsDirty = isDirty();
@@ -422,6 +423,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch ( Exception ive )
             { MessageBox.Show( "Problem loading " + ivParent.Name + "->" + Name + "'s Team Map. Please contact customer support" + Environment.NewLine + "and report the following error:" + Environment.NewLine + ive.Message, "Error" ); }
+            finally { if ( lvOleReader != null ) lvOleReader.Close(); }
 
             // reset the dirty bit
             setDirty( lvIsDirty );
@@ -437,7 +439,7 @@ namespace leagueScheduler.classes.league.division
         {
             OleDbCommand lvOleCommand = new OleDbCommand();
             lvOleCommand.Connection = pOleConnection;
-            OleDbDataReader lvOleReader;
+            OleDbDataReader lvOleReader = null;
             try // all games
             {
                 lvOleCommand.CommandText = "SELECT * FROM CONFERENCE_ALLGAME_MAP WHERE ConfID = " + ivID;
@@ -449,6 +451,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch ( Exception ive )
             { MessageBox.Show( "Problem loading " + ivParent.Name + "->" + Name + "'s Game Map. Please contact customer support" + Environment.NewLine + "and report the following error:" + Environment.NewLine + ive.Message, "Error" ); }
+            finally { if ( lvOleReader != null ) lvOleReader.Close(); }
             try // cross-conf games
             {
                 lvOleCommand.CommandText = "SELECT * FROM CONFERENCE_CROSSGAME_MAP WHERE ConfID = " + ivID;
@@ -460,6 +463,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch ( Exception ive )
             { MessageBox.Show( "Problem loading " + ivParent.Name + "->" + Name + "'s Cross Map. Please contact customer support" + Environment.NewLine + "and report the following error:" + Environment.NewLine + ive.Message, "Error" ); }
+            finally { if ( lvOleReader != null ) lvOleReader.Close(); }
             try // inner-conf games
             {
                 lvOleCommand.CommandText = "SELECT * FROM CONFERENCE_INNERGAME_MAP WHERE ConfID = " + ivID;
@@ -471,6 +475,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch ( Exception ive )
             { MessageBox.Show( "Problem loading " + ivParent.Name + "->" + Name + "'s Inner Map. Please contact customer support" + Environment.NewLine + "and report the following error:" + Environment.NewLine + ive.Message, "Error" ); }
+            finally { if ( lvOleReader != null ) lvOleReader.Close(); }
             try // no crossplay conferences
             {
                 lvOleCommand.CommandText = "SELECT * FROM CONFERENCE_NOPLAY_MAP WHERE ConfID = " + ivID;
@@ -486,6 +491,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch ( Exception ive )
             { MessageBox.Show( "Problem loading " + ivParent.Name + "->" + Name + "'s No Play Map. Please contact customer support" + Environment.NewLine + "and report the following error:" + Environment.NewLine + ive.Message, "Error" ); }
+            finally { if ( lvOleReader != null ) lvOleReader.Close(); }
 
             // Runs last so the stored flag replaces whatever the adds above set; with several
             // matching rows the last wins, and with none the flag stays as the adds left it.
