@@ -188,11 +188,12 @@ namespace leagueScheduler.classes.league.division
         {
             OleDbCommand lCmd = new OleDbCommand();
             lCmd.Connection = pOleConnection;
+            OleDbDataReader lReader = null;
             try
             {
                 lCmd.CommandText = "SELECT * FROM ROSTER WHERE TeamID=?";
                 lCmd.Parameters.AddWithValue("@TeamID", this.getID());
-                OleDbDataReader lReader = lCmd.ExecuteReader();                
+                lReader = lCmd.ExecuteReader();
 
                 while (lReader.Read())
                 {                    
@@ -202,6 +203,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch (Exception e)
             {
+                if (lReader != null) lReader.Close();
                 MessageBox.Show("Problem loading " + this.Name + "'s Roster. Please contact customer support" + Environment.NewLine +
                                 "and report the following error:" + Environment.NewLine + e.Message, "Error");
             }
@@ -237,7 +239,7 @@ namespace leagueScheduler.classes.league.division
         {
             OleDbCommand lCmd = new OleDbCommand();
             lCmd.Connection = pOleConnection;
-            OleDbDataReader lReader;
+            OleDbDataReader lReader = null;
             // Home and travel fields are read in separate try blocks, so a failure in one list
             // still lets the other load.
             try
@@ -258,6 +260,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch (Exception e)
             {
+                if (lReader != null) lReader.Close();
                 MessageBox.Show("Problem loading " + this.Name + "'s Home Fields. Please contact customer support" + Environment.NewLine +
                                 "and report the following error:" + Environment.NewLine + e.Message, "Error");
             }
@@ -278,6 +281,7 @@ namespace leagueScheduler.classes.league.division
             }
             catch (Exception e)
             {
+                if (lReader != null) lReader.Close();
                 MessageBox.Show("Problem loading " + this.Name + "'s Travel Fields. Please contact customer support" + Environment.NewLine +
                                 "and report the following error:" + Environment.NewLine + e.Message, "Error");
             }
