@@ -103,7 +103,7 @@ namespace leagueScheduler.classes.league.division
             Team oTemp = null;
             int j = 0;
 
-            for (int i = 0; i <= (this.List.Count - 1) / 2; i++)
+            for (int i = 0; this.List.Count > 0 && i <= (this.List.Count - 1) / 2; i++)
             {
                 j = this.List.Count - 1 - i;
 
