@@ -488,7 +488,7 @@ namespace leagueScheduler.classes.league.division
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.id.GetHashCode();
         }
 
         /// <summary>
