@@ -4,9 +4,10 @@
  * There is no ADOX or Jet here, so the catalog makes an SQLite file through Mono.Data.Sqlite,
  * which the OleDb stand-in then reads and writes. Only what the program calls: Catalog.Create,
  * Catalog.Tables.Append, Table.Name, Table.Columns.Append(name, type, size) and the DataTypeEnum
- * members used. Column types are declared so SQLite hands back the types Jet gives: adInteger as
- * INT (Int32), adBoolean as BIT NOT NULL DEFAULT 0 (Boolean, never null like a Jet Yes/No column),
- * adDate as DATETIME (DateTime), adVarWChar and adLongVarWChar as text (String).
+ * members used, and Catalog.ActiveConnection, whose Close closes the catalog. Column types
+ * are declared so SQLite hands back the types Jet gives: adInteger as INT (Int32), adBoolean
+ * as BIT NOT NULL DEFAULT 0 (Boolean, never null like a Jet Yes/No column), adDate as
+ * DATETIME (DateTime), adVarWChar and adLongVarWChar as text (String).
  */
 using System;
 using System.Collections.Generic;
@@ -36,6 +37,14 @@ namespace ADOX
         }
 
         /// <summary>
+        /// The catalog's connection to the file Create made; once it is closed, Append refuses.
+        /// </summary>
+        public object ActiveConnection
+        {
+            get { return new Connection(ivTables); }
+        }
+
+        /// <summary>
         /// Makes the database file named by the connection string's Data Source; as Jet does, an
         /// existing file is refused rather than overwritten.
         /// </summary>
@@ -48,6 +57,21 @@ namespace ADOX
             }
             JetFile.open(lPath, false).Close();
             ivTables.ivDataSource = lPath;
+        }
+    }
+
+    public class Connection
+    {
+        private Tables ivTables;
+
+        internal Connection(Tables pTables)
+        {
+            ivTables = pTables;
+        }
+
+        public void Close()
+        {
+            ivTables.ivDataSource = null;
         }
     }
 

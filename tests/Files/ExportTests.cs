@@ -54,6 +54,13 @@ namespace tests.Files
             }
             Assert.Equal("Format LUSA1.4", File.ReadLines(lusa14).First());
             Assert.Equal(12, File.ReadLines(csv).ElementAt(2).Split(',').Length);
+            // Under a culture with a decimal comma the standings rows keep their fields.
+            string csvDe = Path.Combine(dir, "de.csv");
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { LeagueFactory.exportAsCSV(csvDe); } finally { CultureInfo.CurrentCulture = culture; }
+            Func<string, string[]> standings = f => File.ReadLines(f).SkipWhile(l => l != "*DIV_RECORDS*").ToArray();
+            Assert.Equal(standings(csv), standings(csvDe));
 
             string lusa20 = Path.Combine(dir, "a20.xml"), lusa21 = Path.Combine(dir, "a21.xml");
             LeagueFactory.exportAsLUSA20(lusa20);

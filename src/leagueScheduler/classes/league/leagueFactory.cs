@@ -27,6 +27,7 @@ using leagueScheduler.forms.mdi;
 using System.Collections;
 using System.Data.SqlClient;
 using System.Globalization;
+using System.Reflection;
 using ADOX;
 
 namespace leagueScheduler.classes.league {
@@ -40,6 +41,9 @@ namespace leagueScheduler.classes.league {
         /// </summary>
         public static Boolean load(String pFile) {
             Boolean lRetVal;
+            OleDbConnection lOleConnection = null;
+            League lPreviousLeague = Global.ivLeague;
+            APPLICATION_MODE lPreviousMode = Global.ivApplicationMode;
             try {
                 Global.AppController.mousePointerToHourGlass();
                 if (SystemUtils.doesFileExist(pFile, true)) {
@@ -47,7 +51,7 @@ namespace leagueScheduler.classes.league {
                     // Uses the Jet provider with empty credentials and Mode=Share Deny None, so
                     // the file is opened without denying other readers or writers; save opens the
                     // same way.
-                    OleDbConnection lOleConnection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Password=;User ID=; "+
+                    lOleConnection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Password=;User ID=; "+
                     "Data Source=" + pFile + ";Mode=Share Deny None");
 
                     lOleConnection.Open();
@@ -85,8 +89,8 @@ namespace leagueScheduler.classes.league {
                     // save time.
                     Int32 lWizardScreen = (Int32)(lReader["WizScreen"]);
                     // The current league is replaced here, before its remaining data has been
-                    // read; if League.load throws, Global.ivLeague keeps this partly filled object
-                    // while load returns false.
+                    // read; if League.load throws, the previous league and mode are put back and
+                    // load returns false.
                     Global.ivLeague = new League();
                     Global.ivLeague.setName(lReader["LeagueName"].ToString().Trim());
                     Global.ivLeague.getFieldCollection().setFieldType(lReader["FieldType"].ToString().Trim());
@@ -107,6 +111,7 @@ namespace leagueScheduler.classes.league {
                     }
 
                     if (lTeamCnt > Global.AppController.getRegistrar().getTeamLimit()) {
+                        Global.ivLeague = lPreviousLeague;
                         // Both answers end the same way: the mode becomes NO_SCHEDULE and load
                         // returns false. Yes only adds the Upgrade dialog, shown modally over the
                         // window returned by getMom. The finally block below still restores the
@@ -160,6 +165,8 @@ namespace leagueScheduler.classes.league {
                     lRetVal = false;
                 }
             } catch (Exception x) {
+                Global.ivLeague = lPreviousLeague;
+                Global.ivApplicationMode = lPreviousMode;
                 // Any exception while opening, reading or loading shows the file path with the
                 // exception message and returns false; exceptions are never passed on to the
                 // caller.
@@ -171,6 +178,9 @@ namespace leagueScheduler.classes.league {
             } finally {
                 // Runs on every exit, including the early returns after the team-limit dialog, so
                 // the hourglass pointer set at the top is always put back.
+                if (lOleConnection != null) {
+                    lOleConnection.Dispose();
+                }
                 Global.AppController.mousePointerToNormal();
             }
             return (lRetVal);
@@ -184,7 +194,7 @@ namespace leagueScheduler.classes.league {
         /// the stored rows completely instead of merging with them.
         /// </summary>
         public static Boolean save(String pFile) {
-            OleDbConnection lOleConnection;
+            OleDbConnection lOleConnection = null;
             OleDbCommand lOleCommand = new OleDbCommand();
             String lSql;
             DateTime lDateTime;
@@ -305,6 +315,9 @@ namespace leagueScheduler.classes.league {
                 String lExceptionString = "";
                 lExceptionString = "Problem saving " + pFile + System.Environment.NewLine +
                                     lSqlException.Message + System.Environment.NewLine;
+                if (lOleConnection != null) {
+                    lOleConnection.Close();
+                }
                 if (SystemUtils.doesFileExist(lBackupFile, false)) {
                     File.Copy(lBackupFile, pFile, true);
                     lExceptionString += "Backup file has been restored.";
@@ -319,6 +332,9 @@ namespace leagueScheduler.classes.league {
                 String lExceptionString = "";
                 lExceptionString = "Problem saving " + pFile + System.Environment.NewLine +
                                     x.Message + System.Environment.NewLine;
+                if (lOleConnection != null) {
+                    lOleConnection.Close();
+                }
                 if (SystemUtils.doesFileExist(lBackupFile,false)) {
                     File.Copy(lBackupFile, pFile, true);
                     lExceptionString += "Backup file has been restored.";
@@ -799,6 +815,7 @@ namespace leagueScheduler.classes.league {
             #endregion
 
             // Reached only when every Append succeeded; any ADOX failure throws before this point.
+            cat.ActiveConnection.GetType().InvokeMember("Close", BindingFlags.InvokeMethod, null, cat.ActiveConnection, null);
             return (true);
         }
 
@@ -2051,7 +2068,7 @@ namespace leagueScheduler.classes.league {
                                     pct /= (s.Wins + s.Losses + s.Ties);
                                     pct *= 100;
                                 }
-                                pTextWriter.Write(String.Format("{0:.0}", pct) + ",");
+                                pTextWriter.Write(String.Format(CultureInfo.InvariantCulture, "{0:.0}", pct) + ",");
                                 pTextWriter.Write(s.PointsFor + ",");
                                 pTextWriter.Write(s.PointsAgainst);
                                 pTextWriter.Write(pTextWriter.NewLine);
@@ -2077,7 +2094,7 @@ namespace leagueScheduler.classes.league {
                                 pct /= (s.Wins + s.Losses + s.Ties);
                                 pct *= 100;
                             }
-                            pTextWriter.Write(String.Format("{0:.0}", pct) + ",");
+                            pTextWriter.Write(String.Format(CultureInfo.InvariantCulture, "{0:.0}", pct) + ",");
                             pTextWriter.Write(s.PointsFor + ",");
                             pTextWriter.Write(s.PointsAgainst);
                             pTextWriter.Write(pTextWriter.NewLine);
