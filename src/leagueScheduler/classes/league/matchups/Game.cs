@@ -155,7 +155,7 @@ namespace leagueScheduler.classes.league.matchups
         /// </summary>
         public void setTimeSlot(TimeSlot pTimeSlot)
         {
-            if (ivTimeSlot != null && ivTimeSlot.getGame().getID() == getID())
+            if (ivTimeSlot != null && ivTimeSlot.getGame() != null && ivTimeSlot.getGame().getID() == getID())
             {
                 ivTimeSlot.setSelfGameRef(null);
             }
@@ -374,8 +374,14 @@ namespace leagueScheduler.classes.league.matchups
             // The raw flag is saved, not the Moveable property, so a finished game whose flag is
             // set is written as true.
             ivInsertCommand.Parameters.AddWithValue("@Moveable", ivMoveable);
-            ivInsertCommand.ExecuteNonQuery();
-            ivInsertCommand.Dispose();
+            try
+            {
+                ivInsertCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                ivInsertCommand.Dispose();
+            }
         }
     }
 }
