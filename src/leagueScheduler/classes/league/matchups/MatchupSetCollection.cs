@@ -97,8 +97,8 @@ namespace leagueScheduler.classes.league.matchups
 						// recommended game between the two extra teams is added to the division
 						// and to the set and bound to the set's games for that team, and the extra
 						// team is cleared; otherwise the merged set takes over the incoming set's
-						// extra team.
-						if(changeSet.hasExtraTeam())
+						// extra team, if it has one.
+						if(changeSet.hasExtraTeam() && set.hasExtraTeam())
 						{
 							bindingGames = new ArrayList();
 							bindingGames.Add(set.getExtraTeam());
@@ -112,7 +112,7 @@ namespace leagueScheduler.classes.league.matchups
 							changeSet.bindGames(recGame, setsFields);
 							changeSet.setExtraTeam(null);
 						}
-						else
+						else if(set.hasExtraTeam())
 						{
 							changeSet.setExtraTeam(set.getExtraTeam());
 						}
