@@ -199,10 +199,16 @@ namespace leagueScheduler.classes.league.participants
             cmd.Parameters.AddWithValue("?", Address2State ?? "");
             cmd.Parameters.AddWithValue("?", Address2Country ?? "");
             cmd.Parameters.AddWithValue("?", Address2PostalCode ?? "");
-            // The command is disposed only after a successful execute; the connection stays open
+            // The command is disposed whether or not the execute succeeds; the connection stays open
             // for the caller's next insert.
-            cmd.ExecuteNonQuery();
-            cmd.Dispose();
+            try
+            {
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cmd.Dispose();
+            }
         }
 
         /// <summary>
