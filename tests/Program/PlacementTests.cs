@@ -159,6 +159,23 @@ namespace tests.Program
         }
 
         /// <summary>
+        /// An opening 52 weeks after the first has the same week number in the next year: the
+        /// placement's weeks keep it in a week of its own.
+        /// </summary>
+        [Fact]
+        public void an_opening_a_year_later_gets_a_week_of_its_own()
+        {
+            League league = TestLeague.build();
+            FieldOpening late = TestLeague.addOpening(league.getFieldCollection()[0],
+                (Timeshare)league.getTimeshares()[0], TestLeague.FIRST_DAY.AddDays(364).AddHours(9), 4);
+
+            CalendarIndex index = new CalendarIndex();
+
+            Assert.Equal(5, index.getTimeSlotWeeks().Count);
+            Assert.Equal(late.getTimeSlots(), index.findWeekFor((TimeSlot)late.getTimeSlots()[0]).getTimeSlots());
+        }
+
+        /// <summary>
         /// Start, then Pause as soon as the engine runs: the engine thread is held with the games
         /// still to place and takes no step while held; Continue lets it finish, double headers
         /// and all.

@@ -3,9 +3,8 @@
  * The week and day numbers come from a configurable calendar, week rule and first day of week.
  * build clears both lists, sorts each field's openings by date and feeds every slot through
  * insertTimeslot, then orders the weeks by year and week number. insertTimeslot finds or creates
- * the matching week and day, so each day keeps a link to the week that was current when it was
- * first seen. The three calendar fields must be set before build runs, because every number is
- * derived from them.
+ * the matching week and day by number and year, so each day keeps a link to its own week. The
+ * three calendar fields must be set before build runs, because every number is derived from them.
  */
 using System;
 using System.Collections;
@@ -39,9 +38,11 @@ namespace leagueScheduler.classes.league.schedule
 		/// </summary>
 		private ArrayList ivWeeks;
 		/// <summary>
-		/// Day buckets keyed by day of year only, kept in the order they were first seen.
+		/// Day buckets keyed by day of year and year (in ivDayYears), kept in the order they were
+		/// first seen.
 		/// </summary>
 		private ArrayList ivDays;
+		private Dictionary<TimeSlotDay, int> ivDayYears;
 
 		/// <summary>
 		/// Numbers weeks and days the way the current culture does, then indexes the league's slots
@@ -67,6 +68,7 @@ namespace leagueScheduler.classes.league.schedule
 			// slots removed since.
 			ivWeeks = new ArrayList();
 			ivDays = new ArrayList();
+			ivDayYears = new Dictionary<TimeSlotDay, int>();
 
 			Field lField;
 			FieldOpening lOpening;
@@ -148,6 +150,7 @@ namespace leagueScheduler.classes.league.schedule
 				// A new day is linked to the week bucket found or created just above.
 				lDay = new TimeSlotDay(lWeek, getDayNumber(pSlot), pSlot.getTime().DayOfWeek);
 				ivDays.Add(lDay);
+				ivDayYears[lDay] = getYear(pSlot);
 			}
 			lDay.addTimeSlot(pSlot);
 		}
@@ -282,12 +285,26 @@ namespace leagueScheduler.classes.league.schedule
 		/// <returns></returns>
 		public TimeSlotWeek findWeekFor(TimeSlot pSlot)
 		{
-			return getWeek(getWeekNumber(pSlot));
+			foreach (TimeSlotWeek lWeek in ivWeeks)
+			{
+				if (lWeek.getWeekNum() == getWeekNumber(pSlot) && lWeek.getWeekYear() == getYear(pSlot))
+				{
+					return lWeek;
+				}
+			}
+			return null;
 		}
 
 		public TimeSlotDay findDayFor(TimeSlot pSlot)
 		{
-			return getDay(getDayNumber(pSlot));
+			foreach (TimeSlotDay lDay in ivDays)
+			{
+				if (lDay.getDayNumber() == getDayNumber(pSlot) && ivDayYears[lDay] == getYear(pSlot))
+				{
+					return lDay;
+				}
+			}
+			return null;
 		}
 
 		public ArrayList getTimeSlotWeeks()
