@@ -60,6 +60,10 @@ namespace leagueScheduler.classes.league.schedule {
             return matchupSets;
         }
         public void removeMatchupSet(MatchupSet pSet) {
+            // Leaving a week is not leaving the division, so the games keep their bindings.
+            foreach(Game z in pSet) {
+                List.Remove(z);
+            }
             matchupSets.Remove(pSet);
         }
     }
