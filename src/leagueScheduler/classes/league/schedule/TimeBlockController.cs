@@ -122,7 +122,13 @@ namespace leagueScheduler.classes.league.schedule
         /// </summary>
         public void removeAll()
         {
+            foreach (TimeBlock lvBlock in new ArrayList(this.ivAllBlocks))
+            {
+                this.remove(lvBlock);
+            }
+
             this.ivAllBlocks.Clear();
+            this.ivGlobalBlocks.Clear();
         }
 
         /// <summary>
