@@ -146,8 +146,14 @@ namespace leagueScheduler.classes.league.schedule
             // which drops seconds.
             ivInsertCommand.Parameters.AddWithValue("@StartTime", getTime().ToString("g"));
             ivInsertCommand.Parameters.AddWithValue("@GameID", nGameID);
-            ivInsertCommand.ExecuteNonQuery();
-            ivInsertCommand.Dispose();
+            try
+            {
+                ivInsertCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                ivInsertCommand.Dispose();
+            }
         }
     }
 }
