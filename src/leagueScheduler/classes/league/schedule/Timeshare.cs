@@ -223,7 +223,7 @@ namespace leagueScheduler.classes.league.schedule
 		 * Getting the hashcode
 		 */           
         public override int GetHashCode() {
-		    return base.GetHashCode();
+		    return ivID.GetHashCode();
 	    }
 
 	    /**
@@ -257,8 +257,14 @@ namespace leagueScheduler.classes.league.schedule
             // Length is saved as a tick-count string: 90 minutes is 54,000,000,000 ticks, stored
             // as "54000000000".
             vOleDbCommand.Parameters.AddWithValue("@GameLength", this.getLength().Ticks.ToString());
-            vOleDbCommand.ExecuteNonQuery();
-            vOleDbCommand.Dispose();
+            try
+            {
+                vOleDbCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                vOleDbCommand.Dispose();
+            }
         }
     } // End - Class Timeshare
 } // End - Namespace leagueScheduler.classes.league.schedule
