@@ -135,7 +135,10 @@ namespace tests.Start
                 // The site asks before it creates the games; the dialog then posts with updateSeason.
                 Assert.Contains("UPDATESEASON", post(account, false));
                 bool askUpdateSeason = false;
-                SyncGameFactory.processSyncWebResponse(post(account, true), items, false, ref askUpdateSeason);
+                Global.ivLeague.getGameByID(items[0].getGameId()).getHomeTeam().Name = "Reds+Blues";
+                string stored = post(account, true);
+                Assert.Contains(">Reds+Blues<", stored);
+                SyncGameFactory.processSyncWebResponse(stored, items, false, ref askUpdateSeason);
                 foreach (SyncGameItem item in items)
                 {
                     Assert.True(item.isSynced());

@@ -91,7 +91,7 @@ namespace leagueScheduler.classes.league.sync {
                     }
 
                     // Replace 'utf-16' in the xml encoding line so the server doesn't choke!
-                    string syncData = "syncData=" + makeURLSafe(exportAsXMLString().Replace("utf-16", "utf-8"));
+                    string syncData = "syncData=" + HttpUtility.UrlEncode(makeURLSafe(exportAsXMLString().Replace("utf-16", "utf-8")));
 
                     // Append the username and password
                     syncData += "&username=" + HttpUtility.UrlEncode(pAccount.Username);
@@ -180,6 +180,7 @@ namespace leagueScheduler.classes.league.sync {
                         else {
                             error = "There was an error syncing with the service.  Please contact customer service with the following:\n" + webException.Message;
                         }
+                        webException.Response.Close();
                         break;
                     default:
                         error = "There was an error syncing with the service.  Please contact customer service with the following:\n" + webException.Message;
@@ -257,8 +258,10 @@ namespace leagueScheduler.classes.league.sync {
                             xmlReader.Read();
                             foreignKey = xmlReader.ReadElementContentAsInt(); // Read the foreign key
 
-                            // Read the attributes
-                            while (xmlReader.Read() && xmlReader.Name != "GAME") {
+                            // Read the attributes (the reader already sits on the node after the foreign key)
+                            bool advanced = true;
+                            while ((advanced || xmlReader.Read()) && xmlReader.Name != "GAME") {
+                                advanced = false;
 
                                 if (xmlReader.Name == "RESULT" && xmlReader.IsStartElement()) {
                                     xmlReader.MoveToFirstAttribute();
