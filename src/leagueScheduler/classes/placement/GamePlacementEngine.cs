@@ -81,14 +81,14 @@ namespace leagueScheduler.classes.placement
 		/// </summary>
 		public void run()
 		{
-			// Set here and never cleared by this class, so isRunning stays true after completion
-			// or a kill.
+			// Set here and cleared once the run loop ends, after completion, a pause or a kill.
 			mvRunning = true;
 			mvPaused = false;
 			mvComplete = false;
 			
 			// Phase 1: Build the game weeks for each division.
-			getPlacementStats().incrementPhaseMajor();
+			if( getPlacementStats().phase_major < 1 )
+				getPlacementStats().incrementPhaseMajor();
 			
 			// isComplete is tested first, so a league whose game and placed counts are already
 			// equal, even 0 and 0, runs no phase at all.
@@ -96,6 +96,8 @@ namespace leagueScheduler.classes.placement
 			{
 				doPlacement();
 			}
+
+			mvRunning = false;
 		}
 
 		private void doPlacement()
