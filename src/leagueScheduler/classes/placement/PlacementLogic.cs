@@ -471,6 +471,7 @@ namespace leagueScheduler.classes.placement
 									if(move.perform())
 									{
 										gamesPlaced++;
+										break;
 									}
 								}
 							}
