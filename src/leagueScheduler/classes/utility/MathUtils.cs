@@ -6,7 +6,7 @@ using System;
 namespace leagueScheduler.classes.utility {
     public class MathUtils {
         public static bool isOdd(int pNumber) {
-            int i = Convert.ToInt16(pNumber / 2);
+            int i = Convert.ToInt32(pNumber / 2);
             i *= 2;
             return i != pNumber;
 
