@@ -53,6 +53,10 @@ namespace leagueScheduler.classes.utility
                 // false return.
                 isOkay = false;
             }
+            finally
+            {
+                if (sk != null) { sk.Close(); }
+            }
             return isOkay;
         }
 
@@ -79,6 +83,10 @@ namespace leagueScheduler.classes.utility
             catch (Exception e)
             {
                 System.Windows.Forms.MessageBox.Show("Problem reading from registry. Please contact tect support. \n" + e.ToString());
+            }
+            finally
+            {
+                if (sk != null) { sk.Close(); }
             }
             return outStr;
         }
