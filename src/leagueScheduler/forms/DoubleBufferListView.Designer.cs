@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.InteropServices;
 
 namespace leagueScheduler.forms
 {
@@ -12,6 +13,9 @@ namespace leagueScheduler.forms
 
         private int nHScrollPos = 0;
         private wizard.ListViewHScrollNotify m_pScrollNotify;
+
+        [DllImport("user32.dll")]
+        private static extern int GetScrollPos(IntPtr hWnd, int nBar);
 
 
 
@@ -43,7 +47,7 @@ namespace leagueScheduler.forms
             //the wparam value is the scroll request (low-order word) and the scroll position (high-order word)
             System.Windows.Forms.Message m = new  System.Windows.Forms.Message();
             m.Msg = 0x0114;//276
-            m.WParam = (IntPtr)5; //WScrollBottom = 5 (low order word)
+            m.WParam = (IntPtr)((GetScrollPos(this.Handle, 0) << 16) | 5); //WScrollBottom = 5 (low order word), current horizontal position (high order word)
     
             this.WndProc(ref m);
         }
