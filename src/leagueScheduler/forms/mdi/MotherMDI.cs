@@ -916,8 +916,10 @@ private System.Windows.Forms.MenuItem iVexportReport;
 
 		private void iVReportBuilder_Address_Book_Click(object sender, System.EventArgs e)
 		{
-			AddressBook2 addressBook = new AddressBook2();
-			addressBook.ShowDialog();
+			using (AddressBook2 addressBook = new AddressBook2())
+			{
+				addressBook.ShowDialog();
+			}
 		}
 		/// <summary>
 		/// Also called with null arguments by iVnewUpdateAvailable_Click and by the
