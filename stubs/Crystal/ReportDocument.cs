@@ -29,6 +29,15 @@ namespace CrystalDecisions.CrystalReports.Engine
             ivParameters[pName] = pValue;
         }
 
+        /// <summary>
+        /// Lets go of the data table and parameter values; the report shows nothing after this.
+        /// </summary>
+        public void Close()
+        {
+            ivData = null;
+            ivParameters.Clear();
+        }
+
         public DataTable getDataSource()
         {
             return ivData;

@@ -225,7 +225,12 @@ namespace leagueScheduler.forms.mdi.reports
             report_cr.SetParameterValue("PageHeaderParam", Global.ivLeague.getName());
             report_cr.SetParameterValue("pageBreak", this.pageBreakChecker.Checked);
 
+            CrystalDecisions.CrystalReports.Engine.ReportDocument old_cr = this.CrystalReportViewer.ReportSource as CrystalDecisions.CrystalReports.Engine.ReportDocument;
             this.CrystalReportViewer.ReportSource = report_cr;
+            if (old_cr != null) {
+                old_cr.Close();
+                old_cr.Dispose();
+            }
             setReportState(ReportMode.REFRESH);
             this.ReportStatusLabel.Text = "Ready";
             Global.AppController.getMom().Cursor = Cursors.Default;
@@ -355,6 +360,12 @@ namespace leagueScheduler.forms.mdi.reports
             // path.
             if (disposing && (components != null)) {
                 components.Dispose();
+            }
+            if (disposing && this.CrystalReportViewer != null && this.CrystalReportViewer.ReportSource is CrystalDecisions.CrystalReports.Engine.ReportDocument) {
+                CrystalDecisions.CrystalReports.Engine.ReportDocument shown_cr = (CrystalDecisions.CrystalReports.Engine.ReportDocument)this.CrystalReportViewer.ReportSource;
+                this.CrystalReportViewer.ReportSource = null;
+                shown_cr.Close();
+                shown_cr.Dispose();
             }
 
             base.Dispose(disposing);
