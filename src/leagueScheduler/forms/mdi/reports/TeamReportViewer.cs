@@ -65,6 +65,13 @@ namespace leagueScheduler.forms.mdi.reports
             {
                 components.Dispose();
             }
+            if (disposing && CrystalReportViewer != null && CrystalReportViewer.ReportSource is ReportDocument)
+            {
+                ReportDocument shownReport = (ReportDocument)CrystalReportViewer.ReportSource;
+                CrystalReportViewer.ReportSource = null;
+                shownReport.Close();
+                shownReport.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -572,12 +579,18 @@ namespace leagueScheduler.forms.mdi.reports
             ReportStatusLabel.Text = "Generating report...";
             leagueScheduler.classes.Global.AppController.getMom().Cursor = Cursors.WaitCursor;
 
+            ReportDocument oldReport = CrystalReportViewer.ReportSource as ReportDocument;
             ReportDocument report = new TeamReport_CR();
             report.SetDataSource(_GameDataTable);
             report.SetParameterValue("PageHeaderParam", leagueScheduler.classes.Global.ivLeague.getName());
             report.SetParameterValue("PageBreakParam", chBoxPageBreak.Checked);
 
             CrystalReportViewer.ReportSource = report;
+            if (oldReport != null)
+            {
+                oldReport.Close();
+                oldReport.Dispose();
+            }
 
             // Marks the table as current, so the next click only makes a new report unless a
             // setting changes first.
