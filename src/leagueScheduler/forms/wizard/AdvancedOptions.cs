@@ -213,6 +213,7 @@ namespace leagueScheduler.forms.wizard
             FormResult formResult = new FormResult();
             form.setResult(formResult);
             form.ShowDialog();
+            form.Dispose();
             if (formResult.isAccepted())
             {
                 Global.ivLeague.setDirty(true);
@@ -255,6 +256,7 @@ namespace leagueScheduler.forms.wizard
             leagueScheduler.forms.wizard.ExceptionTimes times = new leagueScheduler.forms.wizard.ExceptionTimes();
             // No result is read from this dialog, so nothing here marks the league dirty.
             times.ShowDialog();
+            times.Dispose();
         }
 
         private void preAssignmentButton_Click(object sender, EventArgs e)
@@ -263,6 +265,7 @@ namespace leagueScheduler.forms.wizard
             // initForm runs before ShowDialog so that the dialog is set up before it is shown.
             assignment.initForm();
             assignment.ShowDialog();
+            assignment.Dispose();
         }
 
         private void exitMenuItem_Click(object sender, EventArgs e)
