@@ -133,8 +133,9 @@ namespace leagueScheduler.forms.wizard
 
                 m_pSchedule.processDragItem();
             }
-            catch(Exception){
-                //eat exception
+            catch(Exception ex){
+                //report the failure to the user
+                MessageBox.Show(ex.Message, "Clip Board");
             }
          }
 
@@ -142,7 +143,7 @@ namespace leagueScheduler.forms.wizard
         {
             if (e.Button == MouseButtons.Right)
             {
-                Point p = this.PointToClient(new Point(this.Location.X + e.X,this.Location.Y + e.Y));
+                Point p = new Point(e.X, e.Y);
 
                 ContextMenu2.Show(ClipboardList, p);
             }
