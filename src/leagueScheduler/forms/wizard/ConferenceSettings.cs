@@ -277,10 +277,12 @@ namespace leagueScheduler.forms.wizard
 				this.InsideGamesList.Visible = false;
 				this.SuggestButton.Enabled = false;
 				this.InterleagueCheckBox.Checked = true;
-				// A stored outside count below 1 falls back to the first item (1 game); otherwise
-				// 3 games selects index 2.
+				// A stored outside count below 1 falls back to the first item (1 game), one longer
+				// than the list falls back to the last item; otherwise 3 games selects index 2.
 				if (this.m_Conf.getRequiredGamesOutside() < 1) {
 					this.OutsideGamesList.SelectedIndex = 0;
+				} else if (this.m_Conf.getRequiredGamesOutside() > this.OutsideGamesList.Items.Count) {
+					this.OutsideGamesList.SelectedIndex = this.OutsideGamesList.Items.Count - 1;
 				} else {
 					this.OutsideGamesList.SelectedIndex = this.m_Conf.getRequiredGamesOutside() - 1;
 				}
