@@ -675,6 +675,7 @@ namespace leagueScheduler.forms.wizard
 			ConferenceSettings form = new ConferenceSettings();
 			form.setConference(newConference);
 			form.ShowDialog(this);
+			form.Dispose();
 			populateConferenceList();
 			updateSelectedDivision();
 			selectConference(newConference);
@@ -691,6 +692,7 @@ namespace leagueScheduler.forms.wizard
 			ConferenceSettings form = new ConferenceSettings();
 			form.setConference(conference);
 			form.ShowDialog(this);
+			form.Dispose();
 			updateSelectedConference();
 			updateSelectedDivision();
 			selectConference(conference);
@@ -737,6 +739,7 @@ namespace leagueScheduler.forms.wizard
 			ConferenceCrossplay form = new ConferenceCrossplay();
 			form.setConference(this.selectedConferenceItem.getConference());
 			form.ShowDialog(this);
+			form.Dispose();
 		}
 
 		/// <summary>
