@@ -100,8 +100,8 @@ namespace leagueScheduler.forms.wizard
 		private RadioButton rbRoundOff;
 		private RadioButton rbDHOnTravel;
 		private GroupBox grDHReasons;
-		private bool _WarnMinDays;
-		private bool _WarnAwayStreak;
+		private bool _WarnMinDays = true;
+		private bool _WarnAwayStreak = true;
 		private NumericUpDown udDHDelta;
 		private NumericUpDown nudGPW;
 		private Label lblAutoMax;
@@ -1034,7 +1034,7 @@ namespace leagueScheduler.forms.wizard
 				oldIndex = _CurrentDivision.getTeamCollection().Count - 1;
 				label17.Text = "(" + Convert.ToString(oldIndex) + " games = 1 full round of team vs. team)";
 				udIdealGPT.Value = 1;
-				nudGPT.Value = oldIndex;
+				nudGPT.Value = Math.Max(nudGPT.Minimum, oldIndex);
 			}
 			else
 			{
@@ -1074,8 +1074,8 @@ namespace leagueScheduler.forms.wizard
 				// Runs after the reason is set so that a reason no longer allowed, such as
 				// ODD_TEAMS with conferences, can be reset.
 				updateDoubleHeaderReasons();
-				chbDHBreaks();
 				nudGPW.Value = _CurrentDivision.getPlacementConstraints().getIdealGamesPerWeek();
+				chbDHBreaks();
 				chkCanExceedIdealGPW.Checked = _CurrentDivision.getPlacementConstraints().getCanExceedIdealGPW();
 				// Index maps directly to the list: 0 is "lots" and n is "n" infractions.
 				ddlInfractions.SelectedIndex = _CurrentDivision.getPlacementConstraints().getMaxInfractions();
@@ -1566,10 +1566,10 @@ namespace leagueScheduler.forms.wizard
 					chkCanExceedIdealGPW.Checked = true;
 					label7.Enabled = false;
 					ddlInfractions.Enabled = false;
-					// Traced: 10 games and 5 teams give 10/5 = 2; 2*10 = 20 > 5 raises it to 3,
-					// and index 4 selects "4".
+					// Traced: 10 games and 5 teams give 10/5 = 2; 2*5 = 10 is not below 10, so it
+					// stays 2, and index 3 selects "3".
 					int infractions = _CurrentDivision.getGameSettings().getGamesPerTeam() / _CurrentDivision.getTeamCollection().Count;
-					if(infractions * _CurrentDivision.getGameSettings().getGamesPerTeam() > _CurrentDivision.getTeamCollection().Count)
+					if(infractions * _CurrentDivision.getTeamCollection().Count < _CurrentDivision.getGameSettings().getGamesPerTeam())
 					{
 						infractions++;
 					}
