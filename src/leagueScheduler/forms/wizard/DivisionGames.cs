@@ -632,6 +632,7 @@ namespace leagueScheduler.forms.wizard
 								NewGameDetail ngd = new NewGameDetail();
 								ngd.doRecommend(pDivision, thisTeam);
 								ngd.ShowDialog();
+								ngd.Dispose();
 							}
 						}
 					}
@@ -673,6 +674,7 @@ namespace leagueScheduler.forms.wizard
 									NewGameDetail ngd = new NewGameDetail();
 									ngd.doRecommend(pDivision, thisTeam);
 									ngd.ShowDialog();
+									ngd.Dispose();
 								}
 							}
 						}
@@ -958,8 +960,8 @@ namespace leagueScheduler.forms.wizard
 				DivisionGameNode thisDivisionGameNode = (DivisionGameNode)(e.Node);
 				if(thisDivisionGameNode != null){
 					myDivisionGameNode = thisDivisionGameNode;
-					// The selection fields are set from the node; myTeam and the list change only
-					// when the node has a division.
+					// The selection fields are set from the node; the list is redrawn only when
+					// the node has a division, and is cleared otherwise.
 					myDivision = thisDivisionGameNode.getDivision();
 					if(myDivision != null)
 					{
@@ -970,6 +972,8 @@ namespace leagueScheduler.forms.wizard
 
 				if(myDivision == null)
 				{
+					myTeam = null;
+					GameList.Items.Clear();
 					AutoGroupBox.Enabled = false;
 					ManualGroupBox.Enabled = false;
 					CurrDivLabel.Text = "Select A Division";
