@@ -766,6 +766,7 @@ namespace leagueScheduler.forms.wizard
 			TravelFields _tf = new TravelFields();
 			_tf.setDivision(_chosenDivision);
 			_tf.ShowDialog(this);
+			_tf.Dispose();
 			updateDivisionItem();
 		}
 		void onSameFieldCheckedChanged (object sender, EventArgs e)
