@@ -4,14 +4,17 @@
  * conference divisions split inside and outside), a bound game removed on the review screen leaves
  * its double header, a game added there (NewGameDetail) takes a matchup set without taking another
  * game's, the Location Availability screen takes every field for divisions that name none, and
- * the Team Bindings dialog writes its choices to the league on OK only.
+ * the Team Bindings dialog writes its choices to the league on OK only, and the exceptions dialog
+ * opens an edited block on the block's own division and team.
  */
 using System.Reflection;
 using System.Windows.Forms;
 using leagueScheduler.classes.league;
 using leagueScheduler.classes.league.division;
 using leagueScheduler.classes.league.matchups;
+using leagueScheduler.classes.league.schedule;
 using leagueScheduler.classes.utility;
+using leagueScheduler.classes.utility.listViewItems;
 using leagueScheduler.forms.wizard;
 using Xunit;
 
@@ -201,6 +204,34 @@ namespace tests.Program
                 Assert.True(result.isAccepted());
                 Assert.True(league.getTeamBindings().AllowDiffField);
                 Assert.Equal(1, league.getTeamBindings().MinTimeDiffField.Hours);
+            }
+        }
+
+        /// <summary>
+        /// Division "U1" is listed after "U10", whose name begins with its own: editing a block of
+        /// U1 opens on U1 and its team, which Apply saves.
+        /// </summary>
+        [Fact]
+        public void exception_dialog_opens_a_block_on_its_own_division_when_an_earlier_name_begins_with_it()
+        {
+            League league = TestLeague.build();
+            Division first = (Division)league.getDivisions()[0];
+            Division second = (Division)league.getDivisions()[1];
+            first.Name = "U10";
+            second.Name = "U1";
+            TimeBlock block = new TimeBlock();
+            block.setStartBlock(TestLeague.FIRST_DAY.AddHours(12));
+            block.setEndBlock(TestLeague.FIRST_DAY.AddHours(13));
+            block.setDivision(second);
+            block.setTeam(second.getTeamCollection().index(0));
+
+            using (ExceptionDetail form = new ExceptionDetail())
+            {
+                form.setResult(new FormResult());
+                form.setTimeBlock(block);
+                form.initForm();
+                Assert.Same(second, ((DivisionListItem)((ComboBox)field(form, "DivisionList")).SelectedItem).getDivision());
+                Assert.Same(block.getTeam(), ((TeamListItem)((ComboBox)field(form, "TeamList")).SelectedItem).getTeam());
             }
         }
 

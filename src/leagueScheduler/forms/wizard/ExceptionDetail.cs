@@ -410,12 +410,12 @@ namespace leagueScheduler.forms.wizard {
 			}
 			
 			if( rvTimeBlock != null ) {
-				// FindString is a case-insensitive prefix match that starts after index 0, so it
+				// FindStringExact is a case-insensitive whole-name match that starts after index 0, so it
 				// skips the null entry. It returns the first match, or -1 when no name matches.
 				if( rvTimeBlock.getDivision() == null )
 					DivisionList.SelectedIndex = 0;
 				else
-					DivisionList.SelectedIndex = DivisionList.FindString(rvTimeBlock.getDivision().Name, 0 );
+					DivisionList.SelectedIndex = DivisionList.FindStringExact(rvTimeBlock.getDivision().Name, 0 );
 			} else
 				DivisionList.SelectedIndex = 0;
 		}
@@ -512,18 +512,18 @@ namespace leagueScheduler.forms.wizard {
 			} else {
 				// The division that follows was already selected in initDivisionList. Re-selecting
 				// the same index raises no event, so this team choice is kept.
-				TeamList.SelectedIndex = TeamList.FindString(rvTimeBlock.getTeam().Name, 0 );
+				TeamList.SelectedIndex = TeamList.FindStringExact(rvTimeBlock.getTeam().Name, 0 );
 			}
 			
 			//match division
 			if( rvTimeBlock.getDivision() != null )
-				DivisionList.SelectedIndex = DivisionList.FindString(rvTimeBlock.getDivision().Name, 0 );
+				DivisionList.SelectedIndex = DivisionList.FindStringExact(rvTimeBlock.getDivision().Name, 0 );
 			
 			//match field
 			if( rvTimeBlock.getField() == null ) {
 				LocationList.SelectedIndex = 0;
 			} else {
-				LocationList.SelectedIndex = LocationList.FindString(rvTimeBlock.getField().Name, 0 );
+				LocationList.SelectedIndex = LocationList.FindStringExact(rvTimeBlock.getField().Name, 0 );
 			}
 
             // Overrides the remembered radio choice with the block's own repeat mode.
@@ -664,14 +664,14 @@ namespace leagueScheduler.forms.wizard {
 		public void initFromSelectedNode( TimeBlockNode pTimeBlockNode ) {
 			switch( pTimeBlockNode.getType() ) {
 				case TimeBlockNode.TimeBlockNodeType.FIELD:
-					LocationList.SelectedIndex = LocationList.FindString(pTimeBlockNode.getField().Name, 0 );
+					LocationList.SelectedIndex = LocationList.FindStringExact(pTimeBlockNode.getField().Name, 0 );
 					break;
 				case TimeBlockNode.TimeBlockNodeType.DIVISIONTEAM:
-					DivisionList.SelectedIndex = DivisionList.FindString(pTimeBlockNode.getDivision().Name, 0 );
-					TeamList.SelectedIndex = TeamList.FindString(pTimeBlockNode.getTeam().Name, 0 );
+					DivisionList.SelectedIndex = DivisionList.FindStringExact(pTimeBlockNode.getDivision().Name, 0 );
+					TeamList.SelectedIndex = TeamList.FindStringExact(pTimeBlockNode.getTeam().Name, 0 );
 					break;
 				case TimeBlockNode.TimeBlockNodeType.DIVISION:
-					DivisionList.SelectedIndex = DivisionList.FindString(pTimeBlockNode.getDivision().Name, 0 );
+					DivisionList.SelectedIndex = DivisionList.FindStringExact(pTimeBlockNode.getDivision().Name, 0 );
 					break;
 			}
 		}
