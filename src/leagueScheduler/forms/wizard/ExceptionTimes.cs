@@ -370,7 +370,7 @@ namespace leagueScheduler.forms.wizard
         {
             ListView.SelectedListViewItemCollection selected = TimeBlockList.SelectedItems;
             // Only the first selected row becomes currSelected, but Remove still acts on every
-            // selected row. An emptied selection runs refreshForm, which disables both buttons.
+            // selected row. An emptied selection clears currSelected and disables both buttons.
             if (selected != null && selected.Count > 0)
             {
                 currSelected = (TimeBlockListItem)selected[0];
@@ -379,7 +379,9 @@ namespace leagueScheduler.forms.wizard
             }
             else
             {
-                refreshForm();
+                currSelected = null;
+                EditButton.Enabled = false;
+                RemoveButton.Enabled = false;
             }
         }
 
