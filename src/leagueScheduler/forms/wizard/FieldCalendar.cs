@@ -184,9 +184,11 @@ namespace leagueScheduler.forms.wizard
 		private void AddOpeningButtonClick(object sender, System.EventArgs e)
 		{
 			// Launch Field Availability Add Detail
-			FieldOpeningDetail dialog = new FieldOpeningDetail();
-			// Modal, with this form as owner, so the calendar waits until the dialog closes.
-			dialog.ShowDialog(this);
+			using (FieldOpeningDetail dialog = new FieldOpeningDetail())
+			{
+				// Modal, with this form as owner, so the calendar waits until the dialog closes.
+				dialog.ShowDialog(this);
+			}
 			LoadResources();
 		}
 
