@@ -653,9 +653,13 @@ namespace leagueScheduler.forms.wizard
                 ts_in_range >= 0 && ts_in_range < SlotCntList.Items.Count)
             {
                 // Changing the index fires SlotCntList_SelectedIndexChanged, which rewrites the
-                // end time. That change runs setSlotCnt again, which finds the same index, so no
-                // further event is raised.
-                SlotCntList.SelectedIndex = ts_in_range;
+                // end time; an unchanged index raises no event, so the handler is called here. The
+                // rewritten end time runs setSlotCnt again, which finds the same index and sets the
+                // same end time, so no further event is raised.
+                if (SlotCntList.SelectedIndex == ts_in_range)
+                    SlotCntList_SelectedIndexChanged(SlotCntList, EventArgs.Empty);
+                else
+                    SlotCntList.SelectedIndex = ts_in_range;
             }
             else if (SlotCntList.Items.Count > 0)
             {
@@ -753,7 +757,7 @@ namespace leagueScheduler.forms.wizard
             if (ret_value)
             {
                 //You must have enough time open to construct at least one time slot...if so, deny and inform user..
-                if (SlotCntList.SelectedIndex == 0)
+                if (SlotCntList.SelectedIndex <= 0)
                 {
                     // Index 0 is "--", meaning the range holds no whole timeslot.
                     str = "You must open enough time to create at least 1 Time Slot." +
