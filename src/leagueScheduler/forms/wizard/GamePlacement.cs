@@ -1072,7 +1072,7 @@ namespace leagueScheduler.forms.wizard
         /// </summary>
         private void ProgressTabs_Selecting(object sender, System.Windows.Forms.TabControlCancelEventArgs e)
         {
-            updateInterface();
+            BeginInvoke(new MethodInvoker(updateInterface));
         }
         #region Help_Menu
         /// <summary>
