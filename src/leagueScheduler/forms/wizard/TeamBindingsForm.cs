@@ -88,9 +88,12 @@ namespace leagueScheduler.forms.wizard
             if (result.isAccepted())
             {
                 ivBindings.addGroup(group);
+                ivBindings.MaxTimeSameField = new TimeSpan(Convert.ToInt16(MaxHoursUpDown.Value), Convert.ToInt16(MaxMinutesUpDown.Value), 0);
+                ivBindings.MinTimeDiffField = new TimeSpan(Convert.ToInt16(MinHoursUpDown.Value), Convert.ToInt16(MinMinutesUpDown.Value), 0);
                 populateForm();
             }
             form.Close();
+            form.Dispose();
         }
 
 
@@ -190,9 +193,12 @@ namespace leagueScheduler.forms.wizard
                 form.ShowDialog(this);
                 if (result.isAccepted())
                 {
+                    ivBindings.MaxTimeSameField = new TimeSpan(Convert.ToInt16(MaxHoursUpDown.Value), Convert.ToInt16(MaxMinutesUpDown.Value), 0);
+                    ivBindings.MinTimeDiffField = new TimeSpan(Convert.ToInt16(MinHoursUpDown.Value), Convert.ToInt16(MinMinutesUpDown.Value), 0);
                     populateForm();
                 }
                 form.Close();
+                form.Dispose();
                 GroupsListBox.Refresh();
             }
         }
