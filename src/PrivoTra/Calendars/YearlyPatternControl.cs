@@ -1,8 +1,9 @@
 /*
  * Keeps the yearly part of a shared recurrence pattern and this panel's controls in step, in both
  * directions. InvokePatternChanged copies the pattern into the controls. Each value, index or
- * checked change calls ValidateControls, and that runs the Validating or Validated handlers. Those
- * handlers write the edit back into RecurrencePattern and then call OnPatternChanged. The
+ * checked change calls ValidateControls, and that runs the Validating or Validated handlers (not
+ * while InvokePatternChanged copies). Those handlers write the edit back into RecurrencePattern and
+ * then call OnPatternChanged. The
  * day-of-week and month combos hold raw values (DaysOfWeek members and ints 1 to 12), so the
  * handlers cast SelectedItem straight back, and the Format handlers supply the display text.
  */
@@ -19,6 +20,8 @@ namespace PrivoTra.Calendars
     /// </summary>
     public partial class YearlyPatternControl : PatternControl
     {
+        private bool loadingPattern;
+
         public YearlyPatternControl() : base()
         {
             InitializeComponent();
@@ -43,6 +46,7 @@ namespace PrivoTra.Calendars
 
         internal override void InvokePatternChanged(EventArgs args)
         {
+            loadingPattern = true;
             IntervalEdit.Value = RecurrencePattern.Interval;
 
             NthOfMonth nthOfMonth = RecurrencePattern.NthOfMonth;
@@ -122,6 +126,7 @@ namespace PrivoTra.Calendars
             }
 
             NthDayEdit.Maximum = LastNthDayEdit.Maximum = maxDaysOfMonth;
+            loadingPattern = false;
         }
 
         /// <summary>
@@ -130,7 +135,10 @@ namespace PrivoTra.Calendars
         /// </summary>
         private void ValidateControls(object sender, EventArgs e)
         {
-            Validate();
+            if (!loadingPattern)
+            {
+                Validate();
+            }
         }
 
         private void IntervalEdit_Validated(object sender, EventArgs e)
