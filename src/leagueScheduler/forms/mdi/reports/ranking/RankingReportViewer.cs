@@ -34,6 +34,13 @@ namespace leagueScheduler.forms.mdi.reports.ranking
             {
                 components.Dispose();
             }
+            if (disposing && CrystalReportViewer != null && CrystalReportViewer.ReportSource is ReportDocument)
+            {
+                ReportDocument shownReport = (ReportDocument)CrystalReportViewer.ReportSource;
+                CrystalReportViewer.ReportSource = null;
+                shownReport.Close();
+                shownReport.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -237,6 +244,7 @@ namespace leagueScheduler.forms.mdi.reports.ranking
             ReportStatusLabel.Text = "Generating report...";
             Global.AppController.getMom().Cursor = Cursors.WaitCursor;
 
+            ReportDocument oldReport = CrystalReportViewer.ReportSource as ReportDocument;
             ReportDocument report = new RankingReport_CR();
             report.SetDataSource(_RankingTable);
             report.SetParameterValue("PageHeaderParam", Global.ivLeague.getName());
@@ -244,6 +252,11 @@ namespace leagueScheduler.forms.mdi.reports.ranking
             report.SetParameterValue("TiebreakParam", Global.ivLeague.getRankingPoints().TiebreakIndex);
 
             CrystalReportViewer.ReportSource = report;
+            if (oldReport != null)
+            {
+                oldReport.Close();
+                oldReport.Dispose();
+            }
 
             ReportStatusLabel.Text = "Ready";
             Global.AppController.getMom().Cursor = Cursors.Default;
