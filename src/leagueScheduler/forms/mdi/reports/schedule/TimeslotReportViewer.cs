@@ -35,6 +35,13 @@ namespace leagueScheduler.forms.mdi.reports.schedule
             {
                 components.Dispose();
             }
+            if (disposing && CrystalReportViewer != null && CrystalReportViewer.ReportSource is ReportDocument)
+            {
+                ReportDocument shownReport = (ReportDocument)CrystalReportViewer.ReportSource;
+                CrystalReportViewer.ReportSource = null;
+                shownReport.Close();
+                shownReport.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -268,12 +275,18 @@ namespace leagueScheduler.forms.mdi.reports.schedule
             ReportStatusLabel.Text = "Generating report...";
             Global.AppController.getMom().Cursor = Cursors.WaitCursor;
 
+            ReportDocument oldReport = CrystalReportViewer.ReportSource as ReportDocument;
             ReportDocument report = new TimeslotReport_CR();
             report.SetDataSource(_TimeslotTable);
             report.SetParameterValue("PageHeaderParam", Global.ivLeague.getName());
             report.SetParameterValue("PageBreakParam", chBoxPageBreak.Checked);
 
             CrystalReportViewer.ReportSource = report;
+            if (oldReport != null)
+            {
+                oldReport.Close();
+                oldReport.Dispose();
+            }
 
             ReportStatusLabel.Text = "Ready";
             Global.AppController.getMom().Cursor = Cursors.Default;
