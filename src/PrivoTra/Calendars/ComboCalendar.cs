@@ -838,7 +838,7 @@ namespace PrivoTra.Calendars
 			buttonToday.Visible = (VisibleButtons & VisibleButtons.Today) != 0;
 			buttonOutlook.Visible = (VisibleButtons & VisibleButtons.Organizer) != 0;
 			buttonPrivate.Visible = (VisibleButtons & VisibleButtons.Private) != 0;
-			buttonLowImportance.Visible = (VisibleButtons & VisibleButtons.HighImportance) != 0;
+			buttonLowImportance.Visible = (VisibleButtons & VisibleButtons.LowImportance) != 0;
 			buttonHighImportance.Visible = (VisibleButtons & VisibleButtons.HighImportance) != 0;
 			buttonCategory.Visible = (VisibleButtons & VisibleButtons.Category) != 0;
 			buttonBusy.Visible = (VisibleButtons & VisibleButtons.Busy) != 0;
