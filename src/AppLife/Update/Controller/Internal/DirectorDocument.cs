@@ -68,7 +68,7 @@ namespace AppLife.Update.Controller.Internal
 				fileMissing = loader.HandleError();
 				error = loader.GetError();
 			}
-			else if (loader.IsComplete())
+			else if (loader.IsCancelled())
 				fileMissing = true;
 			else
 				this.LoadXmlDocument_ThreadSafe(loader.GetDownloadedStream());
@@ -82,7 +82,7 @@ namespace AppLife.Update.Controller.Internal
 
 		/// <summary>
 		/// Set only in Initialize: from HandleError on a failed download, or true when the loader
-		/// reports it is already complete.
+		/// reports the download was cancelled.
 		/// </summary>
 		private bool fileMissing;
 

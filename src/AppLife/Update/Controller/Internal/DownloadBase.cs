@@ -177,7 +177,7 @@ namespace AppLife.Update.Controller.Internal
 		protected void SetTotalLength(long value) => this.totalLength = value;
 
 		/// <summary>Indicates whether or not the download was cancelled.</summary>
-		public bool IsComplete() => this.cancelled;
+		public bool IsCancelled() => this.cancelled;
 
 		/// <summary>
 		/// Indicates whether or not the download was aborted due to an exception.
@@ -304,7 +304,7 @@ namespace AppLife.Update.Controller.Internal
 									}
 								}
 
-								if (this.IsComplete())
+								if (this.IsCancelled())
 									return;
 
 								if (tryAppend && SignatureVerifier.VerifySignature(this.GetTempFilePath(), this.signature, this.publicKeyToken))

@@ -32,7 +32,7 @@ namespace AppLife.Update.Controller.Internal
 					int bytesInCopyBuffer;
 					while ((bytesInCopyBuffer = inputStream.Read(data, 0, copyBufferSize)) > 0)
 					{
-						if (this.IsComplete())
+						if (this.IsCancelled())
 						{
 							break;
 						}

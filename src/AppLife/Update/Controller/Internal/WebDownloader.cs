@@ -66,7 +66,7 @@ namespace AppLife.Update.Controller.Internal
                     throw new DownloadException(Ralbevio.AppLife.Update.Controller.Properties.Resources.DownloadException_ReadHttpLength, x);
                 }
 
-                if (this.GetTotalLength() != -2 && !this.IsComplete())
+                if (this.GetTotalLength() != -2 && !this.IsCancelled())
                 {
                     try
                     {
@@ -219,7 +219,7 @@ namespace AppLife.Update.Controller.Internal
                     int readed;
                     do
                     {
-                        if (this.IsComplete()) { break; }
+                        if (this.IsCancelled()) { break; }
 
                         readed = stream.Read(buffer, 0, size);
 

@@ -1587,12 +1587,12 @@ namespace Ralbevio.AppLife.Update.Controller {
 					this.formClosing = null;
 
 					// A cancel reaches the downloader only when the wait ended through CancelAsync
-					// and the transfer had not finished.
-					if (this.updatesCancelled && !this.downloader.IsComplete()) {
+					// and the downloader was not cancelled already.
+					if (this.updatesCancelled && !this.downloader.IsCancelled()) {
 						this.downloader.Cancel();
 					}
 
-					if (this.downloader.IsComplete()) {
+					if (this.downloader.IsCancelled()) {
 						cancelled = true;
 					}
 					else if (this.downloader.GetError() != null) {
