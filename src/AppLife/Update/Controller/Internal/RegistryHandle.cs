@@ -1,6 +1,6 @@
 /*
  * A native registry key handle. Keys opened by RegOpenKeyEx are owned and closed when released; a
- * predefined root key wrapped by a is never closed.
+ * predefined root key wrapped by FromPredefinedKey is never closed.
  */
 using System;
 using Microsoft.Win32.SafeHandles;
@@ -23,7 +23,7 @@ namespace AppLife.Update.Controller.Internal
 		/// <summary>
 		/// Wraps a predefined key such as HKEY_LOCAL_MACHINE without taking ownership of it.
 		/// </summary>
-		internal static RegistryHandle a(IntPtr predefinedKey)
+		internal static RegistryHandle FromPredefinedKey(IntPtr predefinedKey)
 		{
 			return new RegistryHandle(predefinedKey, false);
 		}

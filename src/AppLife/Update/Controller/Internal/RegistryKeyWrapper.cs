@@ -22,7 +22,7 @@ namespace AppLife.Update.Controller.Internal {
         /// Root key shared by all callers. It uses the 32-bit view and does not own its handle, so
         /// Close leaves it open and it stays usable.
         /// </summary>
-        internal static readonly RegistryKeyWrapper LocalMachine = new RegistryKeyWrapper(RegistryHandle.a(NativeMethods.k),
+        internal static readonly RegistryKeyWrapper LocalMachine = new RegistryKeyWrapper(RegistryHandle.FromPredefinedKey(NativeMethods.HKEY_LOCAL_MACHINE),
             "HKEY_LOCAL_MACHINE",
             true,
             false);
@@ -86,7 +86,7 @@ namespace AppLife.Update.Controller.Internal {
             // permission for this value's path.
             new RegistryPermission(RegistryPermissionAccess.Read, fullName + "\\" + name).Demand();
             uint size = 0, type;
-            int result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, IntPtr.Zero, ref size);
+            int result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, IntPtr.Zero, ref size);
 
             if (result != 0 || type == 0 || !Enum.IsDefined(typeof(RegistryValueKind), (int)type))
                 return defaultValue;
@@ -95,7 +95,7 @@ namespace AppLife.Update.Controller.Internal {
                 case RegistryValueKind.String: {
                         // size counts bytes, so the number of UTF-16 chars is half of it.
                         char[] chars = new char[size / 2];
-                        result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, chars, ref size);
+                        result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, chars, ref size);
                         // The type is checked again, so a value rewritten as another kind between
                         // the two calls yields defaultValue.
                         if (result != 0 || type != (uint)RegistryValueKind.String)
@@ -112,7 +112,7 @@ namespace AppLife.Update.Controller.Internal {
                     }
                 case RegistryValueKind.ExpandString: {
                         char[] chars = new char[size / 2];
-                        result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, chars, ref size);
+                        result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, chars, ref size);
                         if (result != 0 || type != (uint)RegistryValueKind.ExpandString)
                             return defaultValue;
 
@@ -131,7 +131,7 @@ namespace AppLife.Update.Controller.Internal {
                     }
                 case RegistryValueKind.Binary: {
                         byte[] data = new byte[size];
-                        result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, data, ref size);
+                        result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, data, ref size);
                         if (result != 0 || type != (uint)RegistryValueKind.Binary)
                             return defaultValue;
 
@@ -142,7 +142,7 @@ namespace AppLife.Update.Controller.Internal {
                         // The size is reset to exactly the 4 bytes of an int, so the second call
                         // is bounded by dword rather than by the size reported first.
                         size = (uint)Marshal.SizeOf(dword);
-                        result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, ref dword, ref size);
+                        result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, ref dword, ref size);
                         if (result != 0 || type != (uint)RegistryValueKind.DWord)
                             return defaultValue;
 
@@ -150,7 +150,7 @@ namespace AppLife.Update.Controller.Internal {
                     }
                 case RegistryValueKind.MultiString: {
                         char[] chars = new char[size / 2];
-                        result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, chars, ref size);
+                        result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, chars, ref size);
                         if (result != 0 || type != (uint)RegistryValueKind.MultiString)
                             return defaultValue;
 
@@ -201,7 +201,7 @@ namespace AppLife.Update.Controller.Internal {
                         long qword = 0L;
                         // Same fixed-size read as the DWord case, using the 8 bytes of a long.
                         size = (uint)Marshal.SizeOf(qword);
-                        result = NativeMethods.a(this.handle, name, IntPtr.Zero, out type, ref qword, ref size);
+                        result = NativeMethods.RegQueryValueEx(this.handle, name, IntPtr.Zero, out type, ref qword, ref size);
                         if (result != 0 || type != (uint)RegistryValueKind.QWord)
                             return defaultValue;
 
@@ -224,7 +224,7 @@ namespace AppLife.Update.Controller.Internal {
 
             uint unused = 0, maxNameLength, subKeyCount;
 
-            int result = NativeMethods.a(this.handle,
+            int result = NativeMethods.RegQueryInfoKey(this.handle,
                 null,
                 ref unused,
                 IntPtr.Zero,
@@ -245,7 +245,7 @@ namespace AppLife.Update.Controller.Internal {
             var buffer = new StringBuilder((int)maxNameLength + 1);
             uint index = 0;
 
-            while ((result = NativeMethods.a(
+            while ((result = NativeMethods.RegEnumKeyEx(
                 this.handle,
                 index,
                 buffer,
@@ -292,7 +292,7 @@ namespace AppLife.Update.Controller.Internal {
             if (this.use32BitView && IntPtr.Size == 8)
                 access |= KeyWow6432Key;
 
-            int result = NativeMethods.a(this.handle, name, 0u, access, out subKeyHandle);
+            int result = NativeMethods.RegOpenKeyEx(this.handle, name, 0u, access, out subKeyHandle);
             if (result == ErrorFileNotFound) return null;
             if (result != 0 || subKeyHandle.IsInvalid) throw new Win32Exception(result);
 
