@@ -31,7 +31,7 @@ namespace AppLife.Update.Controller.Internal
 		/// <summary>
 		/// Its only use is as the argument to BeginCheckForUpdate.
 		/// </summary>
-		private bool ud;
+		private bool useLargerFonts;
 
 		public BasicUpdateInfoForm(UpdateController controller,
 			ErrorDisplayLevel errorDisplayLevel, bool useLargerFonts)
@@ -41,7 +41,7 @@ namespace AppLife.Update.Controller.Internal
 
 			InitializeComponent();
 
-			this.ud = useLargerFonts;
+			this.useLargerFonts = useLargerFonts;
 
 			this.lblCurrentVersion.Text = this.lblUpdateVersion.Text = this.lblPublishDate.Text = String.Empty;
 			this.AcceptButton = this.btnGetUpdate;
@@ -80,7 +80,7 @@ namespace AppLife.Update.Controller.Internal
 
 			// The check starts only once the form is visible, so the progress display is on screen
 			// while it runs.
-			mController.BeginCheckForUpdate(this.ud);
+			mController.BeginCheckForUpdate(this.useLargerFonts);
 
 			this.SetButtons_Theme();
 		}
