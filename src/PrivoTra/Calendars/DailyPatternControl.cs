@@ -1,8 +1,8 @@
 /*
  * Edits the daily part of RecurrencePattern: either every N days, on all days of the week, or
  * every weekday, Monday to Friday. InvokePatternChanged sets the radios and the interval from the
- * pattern. Any check or value change made outside it calls Validate, and the Validated handlers
- * write the choice back and raise OnPatternChanged.
+ * pattern. Any check or value change calls Validate, and the Validated handlers write the choice
+ * back and raise OnPatternChanged.
  */
 using System;
 using System.Windows.Forms;
@@ -16,7 +16,6 @@ namespace PrivoTra.Calendars
         protected RadioButton EveryWeekdayRadio;
         protected NumericUpDown IntervalEdit;
         protected Label DaysLabel;
-        private bool loadingPattern;
 
         public DailyPatternControl()
         {
@@ -29,21 +28,16 @@ namespace PrivoTra.Calendars
         /// </summary>
         internal override void InvokePatternChanged(EventArgs args)
         {
-            loadingPattern = true;
             bool weekday = RecurrencePattern.DaysOfWeekMask == DaysOfWeek.WorkWeek;
             IntervalEdit.Value = RecurrencePattern.Interval;
             EveryWeekdayRadio.Checked = weekday;
             EveryDayRadio.Checked = !weekday;
             IntervalEdit.Enabled = !weekday;
-            loadingPattern = false;
         }
 
         private void ValidateControls(object sender, EventArgs e)
         {
-            if (!loadingPattern)
-            {
-                Validate();
-            }
+            Validate();
         }
 
         /// <summary>

@@ -1,9 +1,8 @@
 /*
  * Edits the monthly part of RecurrencePattern using three mode radios, spin boxes and two combos.
  * InvokePatternChanged copies the pattern into the controls. In the other direction, every value,
- * check or selection change made outside it calls Validate. The per-control Validating and
- * Validated handlers then write the new value back to RecurrencePattern and raise
- * OnPatternChanged. The radios choose the
+ * check or selection change calls Validate. The per-control Validating and Validated handlers then
+ * write the new value back to RecurrencePattern and raise OnPatternChanged. The radios choose the
  * NthOfMonth mode: a day number, a day counted from the month's end, or a week picked in
  * WeekCombo. Each mode is paired with the controls it shows or enables. DaysOfWeekCombo holds
  * DaysOfWeek values and displays them as culture day names or resource strings.
@@ -23,7 +22,6 @@ namespace PrivoTra.Calendars
   public class MonthlyPatternControl : PatternControl
   {
     System.ComponentModel.IContainer components;
-    private bool loadingPattern;
     protected Label EverySufixLabel;
     protected Label EveryLabel;
     protected ComboBox WeekCombo;
@@ -308,7 +306,6 @@ namespace PrivoTra.Calendars
     /// </summary>
     internal override void InvokePatternChanged(EventArgs args)
     {
-      loadingPattern = true;
       IntervalEdit.Value = RecurrencePattern.Interval;
 
       var nthOfMonth = RecurrencePattern.NthOfMonth;
@@ -354,7 +351,6 @@ namespace PrivoTra.Calendars
       // The item is found by equality with the ten listed DaysOfWeek values. A mask equal to none
       // of them, such as Monday combined with Wednesday, has no entry to select.
       DaysOfWeekCombo.SelectedItem = RecurrencePattern.DaysOfWeekMask;
-      loadingPattern = false;
     }
 
     /// <summary>
@@ -363,10 +359,7 @@ namespace PrivoTra.Calendars
     /// </summary>
     private void ValidateControls(object sender, EventArgs e)
     {
-      if (!loadingPattern)
-      {
-        Validate();
-      }
+      Validate();
     }
 
     private void IntervalEdit_Validated(object sender, EventArgs e)

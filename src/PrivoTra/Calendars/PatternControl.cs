@@ -3,8 +3,9 @@
  * pattern to InvokePatternChanged, which each control overrides to copy the pattern into its
  * inputs; it raises no PatternChanged. A control that has written an edit into the pattern calls
  * OnPatternChanged, which first refreshes the inputs through InvokePatternChanged with the same
- * arguments and then raises PatternChanged. TimeToString and StringToTime convert durations to and
- * from text such as "1 hour 30 minutes".
+ * arguments and then raises PatternChanged. While InvokePatternChanged runs from either, Validate
+ * does nothing, so the inputs it sets do not write their old choices back into the pattern.
+ * TimeToString and StringToTime convert durations to and from text such as "1 hour 30 minutes".
  */
 using System;
 using System.ComponentModel;
@@ -32,7 +33,7 @@ namespace PrivoTra.Calendars
             set
             {
                 recurrencePattern = value;
-                InvokePatternChanged(EventArgs.Empty);
+                loadPattern(EventArgs.Empty);
             }
         }
 
@@ -43,9 +44,27 @@ namespace PrivoTra.Calendars
         {
         }
 
+        /// <summary>
+        /// Set while InvokePatternChanged copies the pattern into the inputs.
+        /// </summary>
+        private bool loadingPattern;
+
+        private void loadPattern(EventArgs args)
+        {
+            loadingPattern = true;
+            try
+            {
+                InvokePatternChanged(args);
+            }
+            finally
+            {
+                loadingPattern = false;
+            }
+        }
+
         protected virtual void OnPatternChanged(EventArgs args)
         {
-            InvokePatternChanged(args);
+            loadPattern(args);
             if (PatternChanged != null)
                 PatternChanged(this, args);
         }
@@ -63,6 +82,8 @@ namespace PrivoTra.Calendars
         /// </summary>
         public new bool Validate()
         {
+            if (loadingPattern)
+                return true;
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
                 return base.Validate();
             Control control = ActiveControl;

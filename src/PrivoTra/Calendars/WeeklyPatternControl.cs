@@ -1,8 +1,8 @@
 /*
  * Edits the weekly part of RecurrencePattern: an interval and seven day check boxes.
  * InvokePatternChanged sets each box from the bit its day contributes to DaysOfWeekMask. Any check
- * or value change made outside it calls Validate, and the Validated handlers rebuild the interval
- * or mask and raise OnPatternChanged.
+ * or value change calls Validate, and the Validated handlers rebuild the interval or mask and
+ * raise OnPatternChanged.
  */
 #region Using Directives
 
@@ -21,7 +21,6 @@ namespace PrivoTra.Calendars
     /// Saturday.
     /// </summary>
     private CheckBox[] weekChecks;
-    private bool loadingPattern;
     System.ComponentModel.IContainer components;
     protected Label EverySufixLabel;
     protected Label EveryLabel;
@@ -52,29 +51,18 @@ namespace PrivoTra.Calendars
 
     internal override void InvokePatternChanged(EventArgs args)
     {
-      loadingPattern = true;
-      try
-      {
-        // An Interval below 1 throws, since IntervalEdit's minimum is 1.
-        IntervalEdit.Value = RecurrencePattern.Interval;
+      // An Interval below 1 throws, since IntervalEdit's minimum is 1.
+      IntervalEdit.Value = RecurrencePattern.Interval;
 
-        foreach (CheckBox weekCheck in weekChecks)
-        {
-          weekCheck.Checked = ((RecurrencePattern.DaysOfWeekMask & CalendarTools.ToDaysOfWeek((System.DayOfWeek)weekCheck.Tag)) != 0);
-        }
-      }
-      finally
+      foreach (CheckBox weekCheck in weekChecks)
       {
-        loadingPattern = false;
+        weekCheck.Checked = ((RecurrencePattern.DaysOfWeekMask & CalendarTools.ToDaysOfWeek((System.DayOfWeek)weekCheck.Tag)) != 0);
       }
     }
 
     private void ValidateControls(object sender, EventArgs e)
     {
-      if (!loadingPattern)
-      {
-        Validate();
-      }
+      Validate();
     }
 
     /// <summary>

@@ -1,9 +1,8 @@
 /*
  * Keeps the yearly part of a shared recurrence pattern and this panel's controls in step, in both
  * directions. InvokePatternChanged copies the pattern into the controls. Each value, index or
- * checked change calls ValidateControls, and that runs the Validating or Validated handlers (not
- * while InvokePatternChanged copies). Those handlers write the edit back into RecurrencePattern and
- * then call OnPatternChanged. The
+ * checked change calls ValidateControls, and that runs the Validating or Validated handlers. Those
+ * handlers write the edit back into RecurrencePattern and then call OnPatternChanged. The
  * day-of-week and month combos hold raw values (DaysOfWeek members and ints 1 to 12), so the
  * handlers cast SelectedItem straight back, and the Format handlers supply the display text.
  */
@@ -20,8 +19,6 @@ namespace PrivoTra.Calendars
     /// </summary>
     public partial class YearlyPatternControl : PatternControl
     {
-        private bool loadingPattern;
-
         public YearlyPatternControl() : base()
         {
             InitializeComponent();
@@ -46,7 +43,6 @@ namespace PrivoTra.Calendars
 
         internal override void InvokePatternChanged(EventArgs args)
         {
-            loadingPattern = true;
             IntervalEdit.Value = RecurrencePattern.Interval;
 
             NthOfMonth nthOfMonth = RecurrencePattern.NthOfMonth;
@@ -126,7 +122,6 @@ namespace PrivoTra.Calendars
             }
 
             NthDayEdit.Maximum = LastNthDayEdit.Maximum = maxDaysOfMonth;
-            loadingPattern = false;
         }
 
         /// <summary>
@@ -135,10 +130,7 @@ namespace PrivoTra.Calendars
         /// </summary>
         private void ValidateControls(object sender, EventArgs e)
         {
-            if (!loadingPattern)
-            {
-                Validate();
-            }
+            Validate();
         }
 
         private void IntervalEdit_Validated(object sender, EventArgs e)
