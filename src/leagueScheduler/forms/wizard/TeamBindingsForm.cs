@@ -88,8 +88,7 @@ namespace leagueScheduler.forms.wizard
             if (result.isAccepted())
             {
                 ivBindings.addGroup(group);
-                ivBindings.MaxTimeSameField = new TimeSpan(Convert.ToInt16(MaxHoursUpDown.Value), Convert.ToInt16(MaxMinutesUpDown.Value), 0);
-                ivBindings.MinTimeDiffField = new TimeSpan(Convert.ToInt16(MinHoursUpDown.Value), Convert.ToInt16(MinMinutesUpDown.Value), 0);
+                writeTimes(ivBindings);
                 populateForm();
             }
             form.Close();
@@ -100,10 +99,7 @@ namespace leagueScheduler.forms.wizard
         private void ButtonOK_Click(object sender, EventArgs e)
         {
             ivOriginalBindings.AllowDiffField = ivBindings.AllowDiffField;
-            // Maximum 23 hours and 59 minutes keep both Int16 conversions in range; 1 hour and 30
-            // minutes gives a TimeSpan of 1:30:00.
-            ivOriginalBindings.MaxTimeSameField = new TimeSpan(Convert.ToInt16(MaxHoursUpDown.Value), Convert.ToInt16(MaxMinutesUpDown.Value), 0);
-            ivOriginalBindings.MinTimeDiffField = new TimeSpan(Convert.ToInt16(MinHoursUpDown.Value), Convert.ToInt16(MinMinutesUpDown.Value), 0);
+            writeTimes(ivOriginalBindings);
             TeamGroup copy = null;
             // The target's groups are replaced wholesale by new TeamGroup objects, so it never
             // shares group instances with the working set.
@@ -119,6 +115,17 @@ namespace leagueScheduler.forms.wizard
             // Closed, not hidden: under Mono a modal dialog ended by Hide leaves its owner
             // disabled. The result stays readable in the FormResult.
             this.Close();
+        }
+
+
+        /// <summary>
+        /// Writes the spinners' times into pBindings. Maximum 23 hours and 59 minutes keep both
+        /// Int16 conversions in range; 1 hour and 30 minutes gives a TimeSpan of 1:30:00.
+        /// </summary>
+        private void writeTimes(TeamBindings pBindings)
+        {
+            pBindings.MaxTimeSameField = new TimeSpan(Convert.ToInt16(MaxHoursUpDown.Value), Convert.ToInt16(MaxMinutesUpDown.Value), 0);
+            pBindings.MinTimeDiffField = new TimeSpan(Convert.ToInt16(MinHoursUpDown.Value), Convert.ToInt16(MinMinutesUpDown.Value), 0);
         }
 
 
@@ -193,8 +200,7 @@ namespace leagueScheduler.forms.wizard
                 form.ShowDialog(this);
                 if (result.isAccepted())
                 {
-                    ivBindings.MaxTimeSameField = new TimeSpan(Convert.ToInt16(MaxHoursUpDown.Value), Convert.ToInt16(MaxMinutesUpDown.Value), 0);
-                    ivBindings.MinTimeDiffField = new TimeSpan(Convert.ToInt16(MinHoursUpDown.Value), Convert.ToInt16(MinMinutesUpDown.Value), 0);
+                    writeTimes(ivBindings);
                     populateForm();
                 }
                 form.Close();
