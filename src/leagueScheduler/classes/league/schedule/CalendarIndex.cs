@@ -38,11 +38,10 @@ namespace leagueScheduler.classes.league.schedule
 		/// </summary>
 		private ArrayList ivWeeks;
 		/// <summary>
-		/// Day buckets keyed by day of year and year (in ivDayYears), kept in the order they were
-		/// first seen.
+		/// Day buckets keyed by day of year and the year of their week, kept in the order they
+		/// were first seen.
 		/// </summary>
 		private ArrayList ivDays;
-		private Dictionary<TimeSlotDay, int> ivDayYears;
 
 		/// <summary>
 		/// Numbers weeks and days the way the current culture does, then indexes the league's slots
@@ -68,7 +67,6 @@ namespace leagueScheduler.classes.league.schedule
 			// slots removed since.
 			ivWeeks = new ArrayList();
 			ivDays = new ArrayList();
-			ivDayYears = new Dictionary<TimeSlotDay, int>();
 
 			Field lField;
 			FieldOpening lOpening;
@@ -150,7 +148,6 @@ namespace leagueScheduler.classes.league.schedule
 				// A new day is linked to the week bucket found or created just above.
 				lDay = new TimeSlotDay(lWeek, getDayNumber(pSlot), pSlot.getTime().DayOfWeek);
 				ivDays.Add(lDay);
-				ivDayYears[lDay] = getYear(pSlot);
 			}
 			lDay.addTimeSlot(pSlot);
 		}
@@ -299,7 +296,7 @@ namespace leagueScheduler.classes.league.schedule
 		{
 			foreach (TimeSlotDay lDay in ivDays)
 			{
-				if (lDay.getDayNumber() == getDayNumber(pSlot) && ivDayYears[lDay] == getYear(pSlot))
+				if (lDay.getDayNumber() == getDayNumber(pSlot) && lDay.getTimeSlotWeek().getWeekYear() == getYear(pSlot))
 				{
 					return lDay;
 				}
