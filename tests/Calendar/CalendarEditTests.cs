@@ -1,8 +1,8 @@
 /*
  * Tests of the calendar views and of editing appointments in them: switching views, a move that
  * fits against one that overlaps, adding, deleting plain appointments and single occurrences, the
- * hours resolutions a day view takes, the resource scheduler's rows, the month view's paging, and
- * printing.
+ * hours resolutions a day view takes, the resource scheduler's rows and its keys and clicks around
+ * them, the month view's paging, and printing.
  */
 using System;
 using System.Collections.Generic;
@@ -155,6 +155,40 @@ namespace tests.Calendar
 			Assert.False(rect.IsEmpty);
 			Assert.InRange(rect.Top + rect.Height / 2, row.Top, row.Bottom);
 			Assert.Same(ap, scheduler.HitAppointmentTest(new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2)));
+		}
+
+		private class TestScheduler : ResourceScheduler
+		{
+			public void Key(System.Windows.Forms.Keys key) { OnKeyDown(new System.Windows.Forms.KeyEventArgs(key)); }
+			public void Click(Point pt) { OnMouseDown(new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, pt.X, pt.Y, 0)); }
+		}
+
+		/// <summary>
+		/// Two rows in room for more: PageDown keeps the first row on top, a click in the empty
+		/// area below the rows keeps the selected row, and a click on the last row's label selects
+		/// it.
+		/// </summary>
+		[Fact]
+		public void SchedulerKeysAndClicksStayOnItsResources()
+		{
+			TestScheduler scheduler = new TestScheduler();
+			scheduler.Size = new Size(600, 300);
+			scheduler.Resources.Add(new Resource("Field 1"));
+			scheduler.Resources.Add(new Resource("Field 2"));
+			scheduler.HoursResolution = HoursResolutions.One;
+			scheduler.FirstDateTime = day;
+			Rectangle row = scheduler.GetResourceRectangle(0);
+
+			scheduler.Key(System.Windows.Forms.Keys.PageDown);
+			Assert.Equal(0, scheduler.FirstResource);
+			Assert.Equal(1, scheduler.SelectedResource);
+
+			scheduler.SelectedResource = 0;
+			scheduler.Click(new Point(row.Left + row.Width / 2, row.Bottom + 3 * row.Height));
+			Assert.Equal(0, scheduler.SelectedResource);
+
+			scheduler.Click(new Point(row.Left / 2, row.Bottom + row.Height / 2));
+			Assert.Equal(1, scheduler.SelectedResource);
 		}
 
 		[Fact]

@@ -1755,7 +1755,7 @@ namespace PrivoTra.Calendars {
             }
 
             if (index >= Resources.Visible.Count) {
-                return Resources.Visible.Count;
+                return -1;
             }
 
             return Resources.Visible[index].Index;
@@ -3542,7 +3542,7 @@ namespace PrivoTra.Calendars {
             if (reg == Regions.ResourcesLabel) {
                 int res = HitResourceTest(pt);
 
-                if (0 <= res && res < Resources.Count - 1) {
+                if (0 <= res && res < Resources.Count) {
                     SelectedResource = res;
                 }
 
@@ -3640,7 +3640,7 @@ namespace PrivoTra.Calendars {
 
                 case Keys.PageDown:
                 case Keys.PageDown | Keys.Shift: {
-                        FirstResource = Math.Min(FirstResource + VisibleResources, Resources.Visible.Count - VisibleResources + 1);
+                        FirstResource = Math.Max(Math.Min(FirstResource + VisibleResources, Resources.Visible.Count - VisibleResources + 1), 0);
 
                         int r = Resources.GetVisibleIndex(SelectedResource);
                         r = Math.Min(r + VisibleResources, Resources.Visible.Count - 1);
