@@ -1,7 +1,8 @@
 /*
  * Tests of recurring appointments through a ComboCalendar: the occurrences a weekly and a monthly
  * pattern put in the visible month, an exception of recurrence taking the place of its occurrence,
- * the weekly pattern control loading a pattern, and the recurrence dialog applying its pattern.
+ * the weekly and yearly pattern controls loading a pattern, and the recurrence dialog applying its
+ * pattern.
  */
 using System;
 using System.Linq;
@@ -115,6 +116,35 @@ namespace tests.Calendar
 			}
 
 			Assert.Equal(DaysOfWeek.Monday | DaysOfWeek.Tuesday, loaded.Recurrence.DaysOfWeekMask);
+		}
+
+		/// <summary>
+		/// The yearly control loads the 31st of January after a pattern on the 29th of February,
+		/// whose month had lowered the day inputs' limit.
+		/// </summary>
+		[Fact]
+		public void YearlyPatternLoadsTheLastDayOfALongMonthAfterFebruary()
+		{
+			Appointment february = new Appointment(new DateTime(2028, 2, 29, 10, 0, 0), new DateTime(2028, 2, 29, 11, 0, 0), false, "A", 0);
+			Appointment january = new Appointment(new DateTime(2028, 1, 31, 10, 0, 0), new DateTime(2028, 1, 31, 11, 0, 0), false, "B", 0);
+			february.IsRecurring = january.IsRecurring = true;
+			february.Recurrence.RecurrenceType = january.Recurrence.RecurrenceType = RecurrenceType.Yearly;
+			february.Recurrence.NthOfMonth = january.Recurrence.NthOfMonth = NthOfMonth.NthDay;
+			february.Recurrence.MonthOfYear = 2;
+			february.Recurrence.DayOfMonth = 29;
+			january.Recurrence.MonthOfYear = 1;
+			january.Recurrence.DayOfMonth = 31;
+			using (System.Windows.Forms.Form form = new System.Windows.Forms.Form())
+			{
+				YearlyPatternControl yearly = new YearlyPatternControl();
+				form.Controls.Add(yearly);
+				form.Show();
+				yearly.RecurrencePattern = february.Recurrence;
+
+				yearly.RecurrencePattern = january.Recurrence;
+			}
+
+			Assert.Equal(31, january.Recurrence.DayOfMonth);
 		}
 
 		private class TestRecurrenceForm : RecurrenceForm

@@ -59,6 +59,20 @@ namespace PrivoTra.Calendars
                 nthOfMonth == NthOfMonth.SecondWeek || nthOfMonth == NthOfMonth.ThirdWeek ||
                 nthOfMonth == NthOfMonth.FourthWeek || nthOfMonth == NthOfMonth.LastWeek;
 
+            // Year 1 is used only to find the month length. For month 2, Feb 1 plus one month
+            // minus one day gives Feb 28, so the result is 28, which then becomes 29. Month 4
+            // gives 30.
+            DateTime firstDayMonth = new DateTime(1, RecurrencePattern.MonthOfYear, 1);
+            int maxDaysOfMonth = firstDayMonth.AddMonths(1).AddDays(-1).Day;
+
+            // supporting february 29 to keep compatibility with OL
+            if (maxDaysOfMonth == 28)
+            {
+                maxDaysOfMonth = 29;
+            }
+
+            NthDayEdit.Maximum = LastNthDayEdit.Maximum = maxDaysOfMonth;
+
             // Maps the rule back to WeekCombo positions 0 to 4, in the same order
             // WeekCombo_Validated reads them. FirstWeek and both day-number rules land on 0.
             switch (nthOfMonth)
@@ -108,20 +122,6 @@ namespace PrivoTra.Calendars
             DaysOfWeekCombo.SelectedItem = RecurrencePattern.DaysOfWeekMask;
             NthMonthCombo.SelectedItem = LastNthMonthCombo.SelectedItem =
                 WeekMonthCombo.SelectedItem = RecurrencePattern.MonthOfYear;
-
-            // Year 1 is used only to find the month length. For month 2, Feb 1 plus one month
-            // minus one day gives Feb 28, so the result is 28, which then becomes 29. Month 4
-            // gives 30.
-            DateTime firstDayMonth = new DateTime(1, RecurrencePattern.MonthOfYear, 1);
-            int maxDaysOfMonth = firstDayMonth.AddMonths(1).AddDays(-1).Day;
-
-            // supporting february 29 to keep compatibility with OL
-            if (maxDaysOfMonth == 28)
-            {
-                maxDaysOfMonth = 29;
-            }
-
-            NthDayEdit.Maximum = LastNthDayEdit.Maximum = maxDaysOfMonth;
         }
 
         /// <summary>
