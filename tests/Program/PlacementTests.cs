@@ -1,7 +1,7 @@
 /*
  * The wizard's last screens: a league set up as the wizard sets it up, its matchups from
  * GameGenerator and their placement by GamePlacementEngine, checked with PlacementValidator; the
- * engine's times of day; a game assigned by hand (ManualAssignmentDetail) staying put; the
+ * engine's game weeks and times of day; a game assigned by hand (ManualAssignmentDetail) staying put; the
  * validator's refusals, its double header rules and its weeks at the end of a year; and the
  * GamePlacement screen's Start, Pause and Continue.
  */
@@ -58,6 +58,28 @@ namespace tests.Program
                 Game[] pair = (Game[])binding.getBoundGames().ToArray(typeof(Game));
                 Assert.Equal(pair[0].getTimeSlot().getTime().Date, pair[1].getTimeSlot().getTime().Date);
             }
+        }
+
+        /// <summary>
+        /// Double headers at the ideal of one game a week: their matchup set goes over the ideal,
+        /// and the engine still gives it a game week of its own.
+        /// </summary>
+        [Fact]
+        public void a_matchup_set_over_the_weekly_ideal_gets_a_game_week_of_its_own()
+        {
+            League league = TestLeague.build(2, 4, 4, 6);
+            Division doubles = (Division)league.getDivisions()[0];
+            doubles.getGameSettings().setDoDoubleHeaders(true);
+            GameGenerator.generateGamesAndMatchupSets(doubles);
+
+            TestLeague.place();
+
+            int inWeeks = 0;
+            foreach (GameWeek week in doubles.getGameWeeks())
+            {
+                inWeeks += week.Count;
+            }
+            Assert.Equal(doubles.getGames().Count, inWeeks);
         }
 
         /// <summary>

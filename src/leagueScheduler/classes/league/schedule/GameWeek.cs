@@ -1,7 +1,8 @@
 /*
  * Groups a week's games into matchup sets and admits a set only if every team in it stays within
- * its division's ideal games per week. An accepted set gets an ID if it has none, and its games
- * join the week's own collection.
+ * its division's ideal games per week, or if the week is still empty, so a set with more games for
+ * a team than the ideal gets a week of its own. An accepted set gets an ID if it has none, and its
+ * games join the week's own collection.
  */
 namespace leagueScheduler.classes.league.schedule {
     using System;
@@ -22,7 +23,7 @@ namespace leagueScheduler.classes.league.schedule {
         }
         public bool addMatchupSet(MatchupSet pSet){
             bool result = false;
-            if (canAddMatchupSet(pSet)) {
+            if (Count == 0 || canAddMatchupSet(pSet)) {
                 // An ID of 0 marks an unassigned set, so it takes the next ID from the league's
                 // generator before its games are added.
                 if (pSet.getID() == 0) pSet.setID(Global.ivLeague.getIDGenerator().nextMatchupSetID());
