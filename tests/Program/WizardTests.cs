@@ -132,7 +132,8 @@ namespace tests.Program
 
         /// <summary>
         /// A division of four teams, three games each, double headers for far travel. Team 1 v
-        /// Team 2 fits no set, and the games it would bump fit nowhere else.
+        /// Team 2 fits no set, and the games it would bump fit nowhere else. Then, after two games
+        /// of Team 1 are removed, Team 4 v Team 2 bumps games of which only some find another set.
         /// </summary>
         [Fact]
         public void a_game_added_on_the_review_screen_leaves_every_game_in_a_matchup_set()
@@ -154,6 +155,27 @@ namespace tests.Program
             Assert.True(MatchupSetFactory.manualAddGame(division, game));
 
             Assert.Equal(7, division.getGames().Count);
+            foreach (Game each in division.getGames())
+            {
+                Assert.NotNull(each.getMatchupSet());
+            }
+
+            league = TestLeague.build();
+            division = (Division)league.getDivisions()[0];
+            Team team1 = division.getTeamCollection().index(0);
+            foreach (Game each in new System.Collections.ArrayList(division.getGames()))
+            {
+                if (each.hasTeam(team1) && !each.hasTeam(division.getTeamCollection().index(2)))
+                {
+                    division.removeGame(each);
+                }
+            }
+            game = new Game(division);
+            game.setHomeTeam(division.getTeamCollection().index(3));
+            game.setAwayTeam(division.getTeamCollection().index(1));
+            Assert.True(MatchupSetFactory.manualAddGame(division, game));
+
+            Assert.Equal(5, division.getGames().Count);
             foreach (Game each in division.getGames())
             {
                 Assert.NotNull(each.getMatchupSet());

@@ -221,7 +221,8 @@ namespace leagueScheduler.classes.league.matchups
         /// <summary>
         /// Puts pGame into the first set where neither team plays. Otherwise it tries sets in order
         /// of fewest clashes: it moves pGame in, takes the clashing games out and recursively
-        /// re-places them with the same pHistory. Returns whether pGame was placed.
+        /// re-places them with the same pHistory. Returns whether pGame was placed with every game
+        /// it bumped placed again; otherwise the sets are left as they were.
         /// </summary>
         private static bool addGameToMatchupSet(ArrayList pMatchupSets, Game pGame, MatchupSetMoveHistory pHistory)
         {
@@ -276,6 +277,13 @@ namespace leagueScheduler.classes.league.matchups
 
                         if (_addedConflicts)
                         {
+                            // What each set holds now, so a failed try can put every set back.
+                            ArrayList _setsBefore = new ArrayList();
+                            foreach (MatchupSet _each in pMatchupSets)
+                            {
+                                _setsBefore.Add(new ArrayList(_each));
+                            }
+
                             // pGame goes in and the clashing games come out before any
                             // re-placement, so the recursive calls see _set with pGame already in
                             // it.
@@ -286,27 +294,35 @@ namespace leagueScheduler.classes.league.matchups
                                 ((MatchupSetMove)_matchupSetConflicts[k]).perform();
                             }
 
-                            for (int k = 0; k < _matchupSetConflicts.Count; k++)
+                            _addedGame = true;
+                            for (int k = 0; _addedGame && k < _matchupSetConflicts.Count; k++)
                             {
                                 // Bumped games are re-placed across all sets, not only the sorted
-                                // candidates, sharing the history; _addedGame turns true as soon
-                                // as any of these calls succeeds.
-                                if (addGameToMatchupSet(pMatchupSets,
+                                // candidates, sharing the history; pGame counts as placed only
+                                // when every one of them finds a set.
+                                _addedGame = addGameToMatchupSet(pMatchupSets,
                                     ((MatchupSetMove)_matchupSetConflicts[k]).getGame(),
-                                    pHistory))
-                                {
-                                    _addedGame = true;
-                                }
+                                    pHistory);
                             }
 
                             if (!_addedGame)
                             {
-                                // The clashing games go back into _set too, or they would be
-                                // left in no set at all.
-                                _gameAdd.undo();
-                                for (int k = 0; k < _matchupSetConflicts.Count; k++)
+                                // Every set gets back what it held: pGame leaves _set, the
+                                // clashing games return to it, and bumped games that did find
+                                // another set go back with whatever they moved in turn.
+                                foreach (MatchupSet _each in pMatchupSets)
                                 {
-                                    ((MatchupSetMove)_matchupSetConflicts[k]).undo();
+                                    foreach (Game _game in new ArrayList(_each))
+                                    {
+                                        _each.remove(_game);
+                                    }
+                                }
+                                for (int k = 0; k < pMatchupSets.Count; k++)
+                                {
+                                    foreach (Game _game in (ArrayList)_setsBefore[k])
+                                    {
+                                        ((MatchupSet)pMatchupSets[k]).add(_game);
+                                    }
                                 }
                             }
                         }
