@@ -138,15 +138,30 @@ namespace tests.Calendar
 			Assert.InRange(calendar.DailyCalendar.FirstHour, TimeSpan.Zero, TimeSpan.FromHours(1));
 		}
 
-		[Fact]
-		public void SchedulerPutsAnAppointmentInItsResourcesRow()
+		private class TestScheduler : ResourceScheduler
 		{
-			ResourceScheduler scheduler = new ResourceScheduler();
+			public void Key(System.Windows.Forms.Keys key) { OnKeyDown(new System.Windows.Forms.KeyEventArgs(key)); }
+			public void Click(Point pt) { OnMouseDown(new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, pt.X, pt.Y, 0)); }
+		}
+
+		/// <summary>
+		/// A scheduler of two fields in hour cells, starting on day.
+		/// </summary>
+		private static TestScheduler twoFields()
+		{
+			TestScheduler scheduler = new TestScheduler();
 			scheduler.Size = new Size(600, 300);
 			scheduler.Resources.Add(new Resource("Field 1"));
 			scheduler.Resources.Add(new Resource("Field 2"));
 			scheduler.HoursResolution = HoursResolutions.One;
 			scheduler.FirstDateTime = day;
+			return scheduler;
+		}
+
+		[Fact]
+		public void SchedulerPutsAnAppointmentInItsResourcesRow()
+		{
+			ResourceScheduler scheduler = twoFields();
 			Appointment ap = new Appointment(day.AddHours(2), day.AddHours(4), false, "Game", 1);
 			scheduler.Appointments.Add(ap);
 
@@ -157,12 +172,6 @@ namespace tests.Calendar
 			Assert.Same(ap, scheduler.HitAppointmentTest(new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2)));
 		}
 
-		private class TestScheduler : ResourceScheduler
-		{
-			public void Key(System.Windows.Forms.Keys key) { OnKeyDown(new System.Windows.Forms.KeyEventArgs(key)); }
-			public void Click(Point pt) { OnMouseDown(new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, pt.X, pt.Y, 0)); }
-		}
-
 		/// <summary>
 		/// Two rows in room for more: PageDown keeps the first row on top, a click in the empty
 		/// area below the rows keeps the selected row, and a click on the last row's label selects
@@ -171,12 +180,7 @@ namespace tests.Calendar
 		[Fact]
 		public void SchedulerKeysAndClicksStayOnItsResources()
 		{
-			TestScheduler scheduler = new TestScheduler();
-			scheduler.Size = new Size(600, 300);
-			scheduler.Resources.Add(new Resource("Field 1"));
-			scheduler.Resources.Add(new Resource("Field 2"));
-			scheduler.HoursResolution = HoursResolutions.One;
-			scheduler.FirstDateTime = day;
+			TestScheduler scheduler = twoFields();
 			Rectangle row = scheduler.GetResourceRectangle(0);
 
 			scheduler.Key(System.Windows.Forms.Keys.PageDown);

@@ -1,9 +1,9 @@
 /*
  * The wizard's last screens: a league set up as the wizard sets it up, its matchups from
  * GameGenerator and their placement by GamePlacementEngine, checked with PlacementValidator; the
- * engine's game weeks and times of day; a game assigned by hand (ManualAssignmentDetail) staying put; the
- * validator's refusals, its double header rules and its weeks at the end of a year; and the
- * GamePlacement screen's Start, Pause and Continue.
+ * engine's game weeks and times of day; a game assigned by hand (ManualAssignmentDetail) staying
+ * put; the validator's refusals, its double header rules and its weeks at the end of a year; and
+ * the GamePlacement screen's Start, Pause and Continue.
  */
 using System;
 using System.Collections;
